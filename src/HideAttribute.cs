@@ -1,0 +1,27 @@
+using System;
+using UnityEngine;
+
+[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+public class HideAttribute : PropertyAttribute
+{
+    public HideAttribute()
+    {
+    }
+}
+
+/// <summary>
+/// Stores a bool field name and whether the tagged field shows when that bool is true. isForGold is
+/// tagged with isUnregister and true.
+/// </summary>
+[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+public class VisibilityWithBoolAttribute : PropertyAttribute
+{
+    public string boolName;
+    public bool isShowWithTrue;
+
+    public VisibilityWithBoolAttribute(string boolName, bool isShowWithTrue)
+    {
+        this.boolName = boolName;
+        this.isShowWithTrue = isShowWithTrue;
+    }
+}
