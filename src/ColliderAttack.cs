@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using GameSDKUtils;
 
 public class ColliderAttack : MonoBehaviour
 {

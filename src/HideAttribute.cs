@@ -19,7 +19,7 @@ public class VisibilityWithBoolAttribute : PropertyAttribute
     public string boolName;
     public bool isShowWithTrue;
 
-    public VisibilityWithBoolAttribute(string boolName, bool isShowWithTrue)
+    public VisibilityWithBoolAttribute(string boolName, bool isShowWithTrue = true)
     {
         this.boolName = boolName;
         this.isShowWithTrue = isShowWithTrue;

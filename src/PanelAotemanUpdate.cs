@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using LSDK;
 
 /// <summary>
 /// Hero detail panel: shows the current hero's level, upgrade cost and combat power, and counts the
@@ -167,7 +168,7 @@ public class PanelAotemanUpdate : MonoBehaviour
         {
             Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
             {
-                if (payResult.code == PayResultCode.OK)
+                if (payResult.code == PayResultCode.Success)
                 {
                     SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
                     // levelLimit comes from the config row for the current level.

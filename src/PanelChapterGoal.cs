@@ -3,6 +3,7 @@ using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
+using LSDK;
 
 public class PanelChapterGoal : MonoBehaviour
 {

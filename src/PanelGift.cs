@@ -5,8 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using LitJson;
-using Language;
-using CodeStage.AntiCheat.ObscuredTypes;
 using LSDK;
 using GMGSDK;
 

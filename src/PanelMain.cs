@@ -1,12 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
 using Spine;
+using Spine.Unity;
 /// <summary>
 /// Main menu. It plays the intro animation, then shows the buttons, the ID, the mail tips and the
 /// activity entry.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using LSDK;
 
 /// <summary>
 /// Upgrade panel for the hero at DataManager.Instance.curPlayerI. heroData holds that hero's config

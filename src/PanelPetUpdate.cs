@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using CodeStage.AntiCheat.ObscuredTypes;
+using LSDK;
 
 public class PanelPetUpdate : MonoBehaviour
 {
@@ -157,7 +157,7 @@ public class PanelPetUpdate : MonoBehaviour
             {
                 Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
                 {
-                    if (payResult.code == PayResultCode.Succeed)
+                    if (payResult.code == PayResultCode.Success)
                     {
                         SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
                         // The stage is captured before the level changes, so MaxPetStar can play

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using LSDK;
 using UnityEngine.UI;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// 选择宠物
@@ -433,7 +432,7 @@ public class PanelSelectPet : MonoBehaviour {
             {
                 Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (LSDK.PayResult payResult, int num, int payType) =>
                 {
-                    if (payResult.code == LSDK.PayResultCode.success)
+                    if (payResult.code == LSDK.PayResultCode.Success)
                     {
                         SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
                         // Level is set to the cap first, so the stars are then read from the row

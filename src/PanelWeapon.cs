@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using LSDK;
 
 public class PanelWeapon : MonoBehaviour
 {
@@ -290,11 +291,9 @@ public class PanelWeapon : MonoBehaviour
         {
             System.Action lookAction = () =>
             {
-                // State changes only on a PAID result; any other result leaves the weapon as it
-                // was.
                 Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
                 {
-                    if (payResult.code == PayResultCode.PAID)
+                    if (payResult.code == PayResultCode.Success)
                     {
                         if (curWeapon == 0)
                         {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using LSDK;
 
 public class PanelXiaoTanChuang : MonoBehaviour
 {
@@ -43,10 +44,9 @@ public class PanelXiaoTanChuang : MonoBehaviour
 
     private void BuySmall()
     {
-        // The reward is granted, flagged and saved only on a PAID result.
         Payment.Instance.StartBuyItem(ItemIdEnum.OnePercentLiBao, (payResult, num, payType) =>
          {
-             if (payResult.code == PayResultCode.PAID)
+             if (payResult.code == PayResultCode.Success)
              {
                  // Reward list index 5 of the gift config is what this pack grants.
                  List<itemGet> award = DataManager.Instance.giftDataConfig[5];

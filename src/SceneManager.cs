@@ -1,8 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using CodeStage.AntiCheat.ObscuredTypes;
-using MEC;
-using GameSDKUtils;
 
 /// <summary>
 /// Holds the chosen level's layout and swaps the active controlled role between the hero and the

@@ -73,7 +73,7 @@ public class SelectManager : MonoBehaviour
             }
         }
         // Relies on ChangeRole having just spawned the current hero, so this entry is not null.
-        if (uiPlayers[DataManager.Instance.curPlayerI].playerStateEnum == UIPlayerStateEnum.Stand)
+        if (uiPlayers[DataManager.Instance.curPlayerI].playerStateEnum == UiPlayerState.Stand)
         {
             SetIdle();
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using LSDK;
 
 /// <summary>
 /// Shop entry bound to one ItemIdEnum. It buys through Payment, a gift panel, the month-gift

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using GM;
 
 /// <summary>
 /// Shows exactly one of three UI sets: the month-gift images, StrictUITfs or EasyUITfs.

@@ -14,7 +14,7 @@ public class UIStart : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
     }
 
-    public void WaitTips(Transform father, int kind)
+    public void WaitTips(Transform father, int kind = 0)
     {
         WaitTipsShow(father, kind);
     }

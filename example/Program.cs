@@ -1,0 +1,123 @@
+// The start: does the engine's part (the first scene, frames, taps and keys) and prints what the
+// screen shows: the open panels, their texts and their buttons.
+using System;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class FirstScene
+{
+    // Companions that the game's prefabs carry beside their panel (the button routers).
+    static readonly (string prefab, Type companion)[] companions =
+    {
+        ("PanelMain", typeof(BtnControlMain)),
+        ("PanelSelectAoteman", typeof(BtnControlSelectAoteman)),
+        ("PanelSelectPet", typeof(BtnControlSelectPet)),
+        ("PanelSelectChapter", typeof(BtnControlSelectChapter)),
+        ("PanelChapterGoal", typeof(BtnControlChapterGoal)),
+        ("PanelParadiseLost", typeof(BtnControlParadiseLost)),
+        ("PanelPetUpdate2", typeof(BtnControlPetUpdate2)),
+        ("GamePanel", typeof(BtnControlGame)),
+    };
+
+    // Builds the first scene's objects, each from its prefab; GameManager opens the first panels.
+    public static void Build()
+    {
+        foreach (var c in companions)
+        {
+            Host.AddToPrefab(c.prefab, c.companion);
+        }
+        foreach (var name in new[] { "DataManager", "UIStart", "SoundManager", "SelectManager", "GameManager" })
+        {
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name)).name = name;
+        }
+    }
+
+    // The open panels with their visible texts and tappable objects.
+    public static string Screen()
+    {
+        var sb = new StringBuilder();
+        GameObject root = Host.Find("UIRoot");
+        if (root == null)
+        {
+            return "(no panel open)\n";
+        }
+        foreach (Transform panel in root.transform)
+        {
+            if (!panel.gameObject.activeInHierarchy)
+            {
+                continue;
+            }
+            sb.AppendLine("[" + panel.name.Replace("(Clone)", "").Trim() + "]");
+            foreach (var text in panel.GetComponentsInChildren<Text>(false).Where(t => !string.IsNullOrEmpty(t.text)))
+            {
+                sb.AppendLine("  " + text.name + ": " + text.text);
+            }
+            var taps = panel.GetComponentsInChildren<EventTriggerListener>(false).Select(l => l.name).ToArray();
+            if (taps.Length > 0)
+            {
+                sb.AppendLine("  buttons: " + string.Join(" ", taps));
+            }
+        }
+        return sb.ToString();
+    }
+}
+
+public static class Program
+{
+    public static void Main()
+    {
+        FirstScene.Build();
+        Host.Seconds(5);
+        Console.Write(FirstScene.Screen());
+        string line;
+        while (!Host.QuitRequested && (line = Prompt()) != null)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                continue;
+            }
+            string arg = words.Length > 1 ? words[1] : "";
+            switch (words[0])
+            {
+                case "quit":
+                    return;
+                case "tap":
+                    GameObject target = Host.Find(arg);
+                    if (target == null)
+                    {
+                        Console.WriteLine("no object named " + arg);
+                        continue;
+                    }
+                    Host.SetInput(null, new[] { target });
+                    Host.Seconds(2);
+                    break;
+                case "key":
+                    Host.SetInput(new[] { (KeyCode)Enum.Parse(typeof(KeyCode), arg) }, null);
+                    Host.Seconds(2);
+                    break;
+                case "frames":
+                    Host.Frames(int.Parse(arg));
+                    break;
+                case "print":
+                    break;
+                default:
+                    Console.WriteLine("commands: tap NAME, key KEY, frames N, print, quit");
+                    continue;
+            }
+            Console.Write(FirstScene.Screen());
+        }
+        if (Host.QuitRequested)
+        {
+            Console.WriteLine("(the game quit)");
+        }
+    }
+
+    static string Prompt()
+    {
+        Console.Write("> ");
+        return Console.ReadLine();
+    }
+}

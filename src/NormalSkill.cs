@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A skill effect object, shown while its skill plays.
+/// </summary>
+public class NormalSkill : MonoBehaviour
+{
+}

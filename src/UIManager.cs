@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// Opens and closes the UI panels under one root kept across scenes, and holds the back-key stack.
+public class UIManager : Singleton<UIManager>
+{
+    public static UIManager Instance
+    {
+        get { return mInstance; }
+    }
+
+    // Full screens: sub-panels opened in their place (PanelWeapon...) go back to the last of these.
+    private static readonly List<EnumUIType> screens = new List<EnumUIType>
+    {
+        EnumUIType.PanelMain, EnumUIType.PanelSelectAoteman, EnumUIType.PanelSelectPet, EnumUIType.PanelSelectChapter, EnumUIType.GamePanel
+    };
+
+    public List<Action> PanelAction = new List<Action>();
+    public string beforePanelName = "";
+    public GamePanel panelGame;
+
+    private readonly Dictionary<EnumUIType, GameObject> panels = new Dictionary<EnumUIType, GameObject>();
+    private Transform root;
+    private string lastPanelName = "";
+
+    public void OpenUI(EnumUIType type)
+    {
+        beforePanelName = lastPanelName;
+        lastPanelName = type.ToString();
+        if (screens.Contains(type))
+        {
+            Singleton<Version>.mInstance.curUIType = type;
+        }
+        GameObject go = GetUIObject(type);
+        if (go == null)
+        {
+            if (root == null)
+            {
+                root = new GameObject("UIRoot").transform;
+                UnityEngine.Object.DontDestroyOnLoad(root.gameObject);
+            }
+            go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefab/" + type), root);
+            go.name = type.ToString();
+            panels[type] = go;
+        }
+        go.transform.SetAsLastSibling();
+    }
+
+    public void CloseUI(EnumUIType type)
+    {
+        GameObject go = GetUIObject(type);
+        if (go != null)
+        {
+            go.SetActive(false);
+            UnityEngine.Object.Destroy(go);
+        }
+        panels.Remove(type);
+    }
+
+    public GameObject GetUIObject(EnumUIType type)
+    {
+        GameObject go;
+        return panels.TryGetValue(type, out go) && go != null ? go : null;
+    }
+}

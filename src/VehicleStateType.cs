@@ -1,0 +1,8 @@
+/// <summary>
+/// The animation state of the racing levels' vehicle.
+/// </summary>
+public enum VehicleStateType
+{
+    Idle,
+    ComeIn
+}

@@ -1,0 +1,13 @@
+// Stand-in for DOTween (DG.Tweening): Ease, the easing curves the stand-in knows.
+namespace DG.Tweening
+{
+    public enum Ease
+    {
+        Unset,
+        Linear,
+        InQuad,
+        OutQuad,
+        InOutQuad,
+        OutBack
+    }
+}

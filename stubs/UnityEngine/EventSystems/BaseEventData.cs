@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine (UnityEngine.EventSystems): BaseEventData, the data passed to event handlers.
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem)
+        {
+        }
+
+        public bool used { get; private set; }
+
+        public void Use() => used = true;
+    }
+}

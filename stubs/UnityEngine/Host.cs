@@ -1,0 +1,144 @@
+// Stand-in for the Unity engine (UnityEngine): the host loop that plays the engine's part (frames, time, input, taps); only the example and the tests call it.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    /// <summary>The engine's frame loop and input; only the example and the tests call it, nothing in the game does.</summary>
+    public static class Host
+    {
+        public const float FrameTime = 0.05f;
+        static KeyCode[] nextKeys;
+        static GameObject[] nextTaps;
+        static Vector3? nextPointer;
+
+        public static bool QuitRequested { get; internal set; }
+        public static RuntimePlatform Platform { get => Application.platform; set => Application.platform = value; }
+        public static IList<GameObject> Roots => SceneGraph.roots.FindAll(g => !g.destroyed);
+
+        // Sets the keys pressed and the objects tapped in the coming frame; a pointer also sets the mouse position and one touch.
+        public static void SetInput(KeyCode[] keys, GameObject[] taps, Vector3? pointer = null)
+        {
+            nextKeys = keys;
+            nextTaps = taps;
+            nextPointer = pointer;
+        }
+
+        public static void Frame()
+        {
+            SceneGraph.inFrame = true;
+            try
+            {
+                Time.frameCount++;
+                Input.Begin(nextKeys, nextPointer);
+                foreach (GameObject g in nextTaps ?? new GameObject[0])
+                {
+                    if (g != null && g.activeInHierarchy)
+                    {
+                        Tap(g, nextPointer ?? Vector3.zero);
+                    }
+                }
+                Time.Advance(FrameTime);
+                Pass("Start");
+                Pass("FixedUpdate");
+                Pass("Update");
+                foreach (MonoBehaviour m in SceneGraph.live.ToArray())
+                {
+                    foreach (Coroutine c in m.routines.ToArray())
+                    {
+                        if (!c.done && c.Ready())
+                        {
+                            c.Step();
+                        }
+                    }
+                }
+                Pass("LateUpdate");
+                DG.Tweening.DOTween.Update();
+                Application.Tick();
+                SceneGraph.Flush();
+            }
+            finally
+            {
+                SceneGraph.inFrame = false;
+                Input.Clear();
+                nextKeys = null;
+                nextTaps = null;
+                nextPointer = null;
+            }
+        }
+
+        static void Pass(string message)
+        {
+            bool start = message == "Start";
+            foreach (MonoBehaviour m in SceneGraph.live.ToArray())
+            {
+                if (m.running && start && !m.started)
+                {
+                    m.started = true;
+                    Messages.Send(m, message);
+                }
+                else if (m.running && !start && m.started)
+                {
+                    Messages.Send(m, message);
+                }
+            }
+        }
+
+        static void Tap(GameObject g, Vector2 position)
+        {
+            var d = new PointerEventData(EventSystem.current) { position = position, pressPosition = position, clickCount = 1, eligibleForClick = true, pointerEnter = g };
+            d.pointerCurrentRaycast = d.pointerPressRaycast = new RaycastResult { gameObject = g };
+            d.pointerPress = ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(g);
+            ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerClickHandler);
+        }
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                Frame();
+            }
+        }
+
+        public static void Seconds(float s) => Frames((int)Math.Ceiling(s / FrameTime - 1e-4));
+
+        // Reports that other entered self's trigger: OnTriggerEnter(other) on self's scripts.
+        public static void Trigger(Component self, Collider other)
+        {
+            foreach (Component c in self.gameObject.comps.ToArray())
+            {
+                if (c is MonoBehaviour && self.gameObject.activeInHierarchy)
+                {
+                    Messages.Send((MonoBehaviour)c, "OnTriggerEnter", other);
+                }
+            }
+        }
+
+        // Adds a script to the placeholder prefab of that name (last path segment), beside its own, as the real prefab has it;
+        // its fields reuse the prefab's objects of the same name and its other scripts. Kept across Reset.
+        public static void AddToPrefab(string prefabName, Type component) => Placeholder.AddCompanion(prefabName, component);
+
+        // First object of that name anywhere in the scene, active or not, depth first.
+        public static GameObject Find(string name) => SceneGraph.All().Find(g => g.name == name);
+
+        // Back to an empty engine: every object destroyed, input, PlayerPrefs, time, scene loads, tweens and caches cleared.
+        public static void Reset()
+        {
+            SceneGraph.Clear();
+            Input.Clear();
+            Input.mousePosition = Vector3.zero;
+            nextKeys = null;
+            nextTaps = null;
+            nextPointer = null;
+            PlayerPrefs.DeleteAll();
+            Time.Reset();
+            Application.Reset();
+            DG.Tweening.DOTween.KillAll();
+            EventSystem.current = null;
+            Resources.Clear();
+            QuitRequested = false;
+        }
+    }
+}

@@ -1,0 +1,260 @@
+// Stand-in for the Unity engine (UnityEngine): blank placeholder prefabs for Resources.Load, since the game's prefabs are not part of the project.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    internal static class Placeholder
+    {
+        const int Elements = 10, Depth = 3;
+        static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        static readonly Dictionary<string, Type> scripts = new Dictionary<string, Type>();
+
+        static readonly Dictionary<string, List<Type>> companions = new Dictionary<string, List<Type>>();
+
+        internal static void Clear() => prefabs.Clear();
+
+        // Scripts that the prefab of that name carries beside its own (kept across Host.Reset).
+        internal static void AddCompanion(string name, Type type)
+        {
+            List<Type> list;
+            if (!companions.TryGetValue(name, out list))
+            {
+                companions[name] = list = new List<Type>();
+            }
+            list.Add(type);
+            foreach (KeyValuePair<string, GameObject> p in new List<KeyValuePair<string, GameObject>>(prefabs))
+            {
+                if (p.Value.name == name)
+                {
+                    prefabs.Remove(p.Key);
+                }
+            }
+        }
+
+        // A prefab named after the path's last segment, carrying the script of that name (and its companions) with their fields filled.
+        internal static GameObject Prefab(string path, string name)
+        {
+            GameObject g;
+            if (prefabs.TryGetValue(path, out g) && g != null)
+            {
+                return g;
+            }
+            var types = new List<Type>();
+            Type t = Script(name);
+            if (t != null)
+            {
+                types.Add(t);
+            }
+            List<Type> more;
+            if (companions.TryGetValue(name, out more))
+            {
+                types.AddRange(more);
+            }
+            g = new GameObject(name, true);
+            if (types.Exists(x => Ui(x, true)))
+            {
+                g.AddComponent<RectTransform>();
+            }
+            foreach (Type x in types)
+            {
+                Fill(g.AddComponent(x), g, 1);
+            }
+            return prefabs[path] = g;
+        }
+
+        static Type Script(string name)
+        {
+            Type t;
+            if (scripts.TryGetValue(name, out t))
+            {
+                return t;
+            }
+            t = Search(name);
+            if (t == null)
+            {
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    foreach (AssemblyName r in Serial.IsSystem(a) ? new AssemblyName[0] : a.GetReferencedAssemblies())
+                    {
+                        try
+                        {
+                            Assembly.Load(r);
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
+                }
+                t = Search(name);
+            }
+            return scripts[name] = t;
+        }
+
+        static Type Search(string name)
+        {
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (Serial.IsSystem(a))
+                {
+                    continue;
+                }
+                Type[] all;
+                try
+                {
+                    all = a.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    all = e.Types;
+                }
+                foreach (Type x in all)
+                {
+                    if (x != null && x.Name == name && !x.IsAbstract && typeof(MonoBehaviour).IsAssignableFrom(x))
+                    {
+                        return x;
+                    }
+                }
+            }
+            return null;
+        }
+
+        static bool Ui(Type t, bool deep)
+        {
+            if (typeof(UIBehaviour).IsAssignableFrom(t) || typeof(RectTransform).IsAssignableFrom(t) || t == typeof(Canvas) || t == typeof(CanvasGroup))
+            {
+                return true;
+            }
+            if (deep && typeof(MonoBehaviour).IsAssignableFrom(t))
+            {
+                foreach (FieldInfo f in Serial.Fields(t))
+                {
+                    if (Ui(Serial.Element(f.FieldType) ?? f.FieldType, false))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        static void Fill(object target, GameObject host, int depth)
+        {
+            foreach (FieldInfo f in Serial.Fields(target.GetType()))
+            {
+                if (f.DeclaringType.Assembly == Serial.Engine)
+                {
+                    continue;
+                }
+                Type ft = f.FieldType, e = Serial.Element(ft);
+                Component near = e == null && ft.Assembly != Serial.Engine ? Near(ft, host, target) : null;
+                if (near != null)
+                {
+                    f.SetValue(target, near);
+                    continue;
+                }
+                if (e == null)
+                {
+                    if (Fillable(ft))
+                    {
+                        f.SetValue(target, Blank(ft, f.Name, host, depth));
+                    }
+                    continue;
+                }
+                if (!Fillable(e))
+                {
+                    continue;
+                }
+                IList list = ft.IsArray ? Array.CreateInstance(e, Elements) : (IList)Activator.CreateInstance(ft);
+                for (int i = 0; i < Elements; i++)
+                {
+                    object b = Blank(e, f.Name + "_" + i, host, depth);
+                    if (ft.IsArray)
+                    {
+                        list[i] = b;
+                    }
+                    else
+                    {
+                        list.Add(b);
+                    }
+                }
+                f.SetValue(target, list);
+            }
+        }
+
+        static bool Fillable(Type t) => typeof(Object).IsAssignableFrom(t) ? !t.IsAbstract : Serial.IsPlain(t);
+
+        static object Blank(Type t, string name, GameObject host, int depth)
+        {
+            GameObject c = Existing(name, host);
+            if (t == typeof(GameObject))
+            {
+                return c ?? Child(name, host, false);
+            }
+            if (typeof(Component).IsAssignableFrom(t))
+            {
+                Component comp = c == null ? null : c.GetComponent(t);
+                if (comp != null || Game(t) && depth >= Depth)
+                {
+                    return comp;
+                }
+                c = c ?? Child(name, host, Ui(t, true));
+                comp = c.AddComponent(t);
+                if (Game(t))
+                {
+                    Fill(comp, c, depth + 1);
+                }
+                return comp;
+            }
+            if (typeof(Object).IsAssignableFrom(t))
+            {
+                var o = (Object)Activator.CreateInstance(t, true);
+                o.name = name;
+                return o;
+            }
+            object p = Serial.New(t);
+            if (depth < Depth)
+            {
+                Fill(p, host, depth + 1);
+            }
+            return p;
+        }
+
+        static bool Game(Type t) => typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly != Serial.Engine;
+
+        // A game script of that type on the host or an ancestor (a back reference, as to the panel that holds the field).
+        static Component Near(Type t, GameObject host, object target)
+        {
+            for (Transform x = host.tf; x != null; x = x.parentT)
+            {
+                Component c = x.go.comps.Find(k => t.IsInstanceOfType(k) && k != target);
+                if (c is MonoBehaviour)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        // A child of that name already made for another field (a companion shares its panel's objects).
+        static GameObject Existing(string name, GameObject host)
+        {
+            Transform k = host.tf.kids.Find(x => x.go.name == name);
+            return k == null ? null : k.go;
+        }
+
+        static GameObject Child(string name, GameObject host, bool ui)
+        {
+            var g = new GameObject(name, true);
+            if (ui || host.tf is RectTransform)
+            {
+                g.AddComponent<RectTransform>();
+            }
+            g.tf.Attach(host.tf);
+            return g;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine (UnityEngine): Renderer, drawing nothing; it keeps its sorting settings.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+    }
+}
