@@ -19,16 +19,25 @@ public static class FirstScene
         ("PanelParadiseLost", typeof(BtnControlParadiseLost)),
         ("PanelPetUpdate2", typeof(BtnControlPetUpdate2)),
         ("GamePanel", typeof(BtnControlGame)),
+        ("PanelAotemanUpdate2", typeof(PanelOfUpdate)),
+        ("PanelMain/obj_Others", typeof(Canvas)),
+        ("DataManager/upTips", typeof(UiTips)),
+        ("DataManager/showWordTips", typeof(ShowWordTips)),
     };
 
-    // Builds the first scene's objects, each from its prefab; GameManager opens the first panels.
-    public static void Build()
+    // Builds the first scene's objects, each from its prefab; GameManager (left out when start is false) opens the first panels.
+    public static void Build(bool start = true)
     {
         foreach (var c in companions)
         {
             Host.AddToPrefab(c.prefab, c.companion);
         }
-        foreach (var name in new[] { "DataManager", "UIStart", "SoundManager", "SelectManager", "GameManager" })
+        for (int i = 0; i < 5; i++)
+        {
+            Host.AddToPrefab("SelectManager/role_" + i, typeof(UIRole));
+            Host.AddToPrefab("SelectManager/pet_" + i, typeof(UIRole));
+        }
+        foreach (var name in new[] { "DataManager", "UIStart", "SoundManager", "SelectManager", "GameManager" }.Take(start ? 5 : 4))
         {
             UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name)).name = name;
         }

@@ -116,7 +116,8 @@ namespace UnityEngine
             }
         }
 
-        // Adds a script to the placeholder prefab of that name (last path segment), beside its own, as the real prefab has it;
+        // Adds a script to the placeholder prefab of that name (last path segment), beside its own, as the real prefab has it,
+        // or to the part of that name inside it ("Prefab/part");
         // its fields reuse the prefab's objects of the same name and its other scripts. Kept across Reset.
         public static void AddToPrefab(string prefabName, Type component) => Placeholder.AddCompanion(prefabName, component);
 

@@ -28,7 +28,7 @@ namespace UnityEngine
             list.Add(type);
             foreach (KeyValuePair<string, GameObject> p in new List<KeyValuePair<string, GameObject>>(prefabs))
             {
-                if (p.Value.name == name)
+                if (p.Value.name == name.Split('/')[0])
                 {
                     prefabs.Remove(p.Key);
                 }
@@ -63,7 +63,32 @@ namespace UnityEngine
             {
                 Fill(g.AddComponent(x), g, 1);
             }
+            foreach (KeyValuePair<string, List<Type>> c in companions)
+            {
+                GameObject part = c.Key.StartsWith(name + "/") ? Descendant(g.tf, c.Key.Substring(name.Length + 1)) : null;
+                foreach (Type x in part == null ? new List<Type>() : c.Value)
+                {
+                    Component k = part.AddComponent(x);
+                    if (Game(x))
+                    {
+                        Fill(k, part, 2);
+                    }
+                }
+            }
             return prefabs[path] = g;
+        }
+
+        static GameObject Descendant(Transform t, string name)
+        {
+            foreach (Transform k in t.kids)
+            {
+                GameObject found = k.go.name == name ? k.go : Descendant(k, name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         static Type Script(string name)
@@ -162,10 +187,19 @@ namespace UnityEngine
                     {
                         f.SetValue(target, Blank(ft, f.Name, host, depth));
                     }
+                    else if (ft == typeof(string) && f.GetValue(target) == null)
+                    {
+                        f.SetValue(target, "");
+                    }
                     continue;
                 }
                 if (!Fillable(e))
                 {
+                    // As the engine's serializer: a serialized array or list of plain values is never null.
+                    if (f.GetValue(target) == null)
+                    {
+                        f.SetValue(target, ft.IsArray ? Array.CreateInstance(e, 0) : Activator.CreateInstance(ft));
+                    }
                     continue;
                 }
                 IList list = ft.IsArray ? Array.CreateInstance(e, Elements) : (IList)Activator.CreateInstance(ft);
@@ -230,7 +264,7 @@ namespace UnityEngine
         {
             for (Transform x = host.tf; x != null; x = x.parentT)
             {
-                Component c = x.go.comps.Find(k => t.IsInstanceOfType(k) && k != target);
+                Component c = x.go.comps.Find(k => t.IsInstanceOfType(k) && !ReferenceEquals(k, target));
                 if (c is MonoBehaviour)
                 {
                     return c;
