@@ -287,17 +287,22 @@ public class DataManager : MonoBehaviour
         return true;
     }
 
+    /// <summary>
+    /// Starts a tutorial step: the tutorial mask (PanelTip) opens over the screen and passes taps to the control beneath.
+    /// </summary>
     public void SetStartTeach(TeachStep step)
     {
         Debug.Log("Teach: " + step);
+        UIManager.Instance.OpenUI(EnumUIType.PanelTutorial);
     }
 
     /// <summary>
-    /// Ends the tutorial step on screen, taking its finger hint away.
+    /// Ends the tutorial step on screen, closing its mask and taking its finger hint away.
     /// </summary>
     public void SetEndTeach()
     {
         HideFinger();
+        UIManager.Instance.CloseUI(EnumUIType.PanelTutorial);
     }
 
     /// <summary>

@@ -12,15 +12,18 @@ public class Enemy : RoleBase
     [NonSerialized]
     public bool isBlock;
     bool isBeCatch;
+    // The level it is listed in: leaving it must not make a new LevelManger while the scene closes.
+    LevelManger level;
 
     void OnEnable()
     {
-        LevelManger.Instance.LevelEnemys.Add(this);
+        level = LevelManger.Instance;
+        level.LevelEnemys.Add(this);
     }
 
     void OnDisable()
     {
-        LevelManger.Instance.LevelEnemys.Remove(this);
+        level.LevelEnemys.Remove(this);
     }
 
     public bool GetIsCanBeGrab()

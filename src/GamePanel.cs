@@ -72,17 +72,25 @@ public class GamePanel : MonoBehaviour
         objAllUI.SetActive(!isHide);
     }
 
-    // The role has no jump, skill, buff or sky-shot entry in this build: these taps only end their hint.
     public void OnClickJump()
     {
         EndTeach(TriggerTeachEnum.Jump);
+        if (Player.Instance)
+        {
+            Player.Instance.SetJump();
+        }
     }
 
     public void OnClickSkill(int i)
     {
         EndTeach(TriggerTeachEnum.Skill);
+        if (Player.Instance)
+        {
+            Player.Instance.SetSkill(i);
+        }
     }
 
+    // The role has no buff or sky-shot entry in this build: these presses do nothing.
     public void OnClickBuff(int i)
     {
     }

@@ -960,9 +960,9 @@ public class PanelChapterGoal : MonoBehaviour
         #endregion
         #region 英雄升级
         else if ((int)DataManager.Instance._savePlayers[0].level < ConfigData.Instance().roleConfigData[0][(int)DataManager.Instance._savePlayers[0].level].levelLimit
-            || (int)DataManager.Instance._savePlayers[2].level < ConfigData.Instance().roleConfigData[1][(int)DataManager.Instance._savePlayers[2].level].levelLimit
-            || (int)DataManager.Instance._savePlayers[3].level < ConfigData.Instance().roleConfigData[2][(int)DataManager.Instance._savePlayers[3].level].levelLimit
-            || (int)DataManager.Instance._savePlayers[4].level < ConfigData.Instance().roleConfigData[2][(int)DataManager.Instance._savePlayers[4].level].levelLimit)
+            || (int)DataManager.Instance._savePlayers[2].level < ConfigData.Instance().roleConfigData[2][(int)DataManager.Instance._savePlayers[2].level].levelLimit
+            || (int)DataManager.Instance._savePlayers[3].level < ConfigData.Instance().roleConfigData[3][(int)DataManager.Instance._savePlayers[3].level].levelLimit
+            || (int)DataManager.Instance._savePlayers[4].level < ConfigData.Instance().roleConfigData[4][(int)DataManager.Instance._savePlayers[4].level].levelLimit)
         {
             for (int i = 0; i < 5; i++)
             {

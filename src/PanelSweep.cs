@@ -86,9 +86,7 @@ public class PanelSweep : MonoBehaviour {
 					interValTm = 0;
 				}
 			} else {
-				// This subtracts the total unscaled time since startup, not the frame delta, so
-				// after the first seconds of play the interval reaches zero on the next frame.
-				interValTm -= Time.unscaledTime;
+				interValTm -= Time.unscaledDeltaTime;
 			}
 		}
 	}

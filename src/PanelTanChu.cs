@@ -178,7 +178,7 @@ public class PanelTanChu : MonoBehaviour {
 			EnargyManager.self.AddEnargy(20);
 			DataManager.Instance.SetSaveData ();
 			// Closes after 0.2 s instead of at once.
-			Tool.SetCoroutine (this, OnClickBack, 200/1000f);
+			Tool.SetCoroutine (this, OnClickBack, 200/1000f, true);
 		} else {
 			System.Action action = () => {
 				// Requests only the shortfall, e.g. 100 - 40 = 60, and re-checks the balance after
@@ -189,7 +189,7 @@ public class PanelTanChu : MonoBehaviour {
 						Payment.Instance.UseItem (ItemIdEnum.ZuanShi, 100, ItemIdEnum.TiLi);
 						EnargyManager.self.AddEnargy(20);
 						DataManager.Instance.SetSaveData ();
-						Tool.SetCoroutine (this, OnClickBack, 200/1000f);
+						Tool.SetCoroutine (this, OnClickBack, 200/1000f, true);
 					}
 				});
 			};

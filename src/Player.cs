@@ -38,11 +38,12 @@ public class Player : RoleBase
 
     void Update()
     {
-        // At the end of an attack the queued one follows, else the role goes back to idle.
+        // At the end of an attack, jump or skill the queued attack follows, else the role goes back to idle on the ground.
         animaInfo = animator.GetCurrentAnimatorStateInfo(0);
-        if (animaInfo.IsName("Attack") && animaInfo.normalizedTime >= 1)
+        if (!animaInfo.IsName("Idle") && animaInfo.normalizedTime >= 1)
         {
-            animator.Play(willAttack ? "Attack" : "Idle");
+            isGround = true;
+            animator.Play(willAttack ? "Attack" : "Idle", 0, 0f);
             willAttack = false;
         }
     }
@@ -68,6 +69,20 @@ public class Player : RoleBase
             animator.Play("Attack");
             willAttack = false;
         }
+    }
+
+    public void SetJump()
+    {
+        if (isGround)
+        {
+            isGround = false;
+            animator.Play("Jump", 0, 0f);
+        }
+    }
+
+    public void SetSkill(int i)
+    {
+        animator.Play("Skill" + i, 0, 0f);
     }
 
     public void SetFatalSkill()

@@ -208,31 +208,31 @@ public class ShopItem : MonoBehaviour
             case ItemIdEnum.ShouChongLiBao:
                 {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGift);
-                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(1, End);
+                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(1, End, null, null);
                 }
                 break;
             case ItemIdEnum.BaiYinVIP:
                 {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGift);
-                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(2, End);
+                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(2, End, null, null);
                 }
                 break;
             case ItemIdEnum.HuangJinVIP:
                 {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGift);
-                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(4, End);
+                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(4, End, null, null);
                 }
                 break;
             case ItemIdEnum.ChongWuDaLiBao:
                 {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGift);
-                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(3, End);
+                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(3, End, null, null);
                 }
                 break;
             case ItemIdEnum.QuanJueSeLiBao:
                 {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGift);
-                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(5, End);
+                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(5, End, null, null);
                 }
                 break;
             case ItemIdEnum.OnePercentLiBao:
@@ -269,7 +269,7 @@ public class ShopItem : MonoBehaviour
                 break;
             case ItemIdEnum.SaiLuoGift:
                 Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGift);
-                Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(12, End);
+                Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(12, End, null, null);
                 break;
             case ItemIdEnum.ShopVideoCoin:
                 {

@@ -441,10 +441,10 @@ public class UIRole : MonoBehaviour
             SoundManager.self.SetPlaySpeakAC(SoundManager.self.ef_AtmIdle[DataManager.Instance.curPlayerI]);
             beforeAnim = "Idle";
         }
-        else if (curAnimatorStateInfo.IsName("showTime"))
+        else if (curAnimatorStateInfo.IsName("ShowTime"))
         {
             SoundManager.self.SetPlaySpeakAC(SoundManager.self.ef_AtmShowTime[DataManager.Instance.curPlayerI]);
-            beforeAnim = "showTime";
+            beforeAnim = "ShowTime";
         }
         else if (curAnimatorStateInfo.IsName("Attack"))
         {

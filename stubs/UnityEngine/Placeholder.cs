@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     internal static class Placeholder
     {
-        const int Elements = 10, Depth = 3;
+        const int Elements = 15, Depth = 3;
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static readonly Dictionary<string, Type> scripts = new Dictionary<string, Type>();
 
@@ -24,6 +24,10 @@ namespace UnityEngine
             if (!companions.TryGetValue(name, out list))
             {
                 companions[name] = list = new List<Type>();
+            }
+            if (list.Contains(type))
+            {
+                return;
             }
             list.Add(type);
             foreach (KeyValuePair<string, GameObject> p in new List<KeyValuePair<string, GameObject>>(prefabs))
@@ -65,7 +69,7 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<string, List<Type>> c in companions)
             {
-                GameObject part = c.Key.StartsWith(name + "/") ? Descendant(g.tf, c.Key.Substring(name.Length + 1)) : null;
+                GameObject part = c.Key.StartsWith(name + "/") ? Part(g.tf, c.Key.Substring(name.Length + 1)) : null;
                 foreach (Type x in part == null ? new List<Type>() : c.Value)
                 {
                     Component k = part.AddComponent(x);
@@ -76,6 +80,19 @@ namespace UnityEngine
                 }
             }
             return prefabs[path] = g;
+        }
+
+        // A part by name; "part/child" also makes that child under the part when the prefab has none (in the order listed).
+        static GameObject Part(Transform t, string path)
+        {
+            int cut = path.LastIndexOf('/');
+            GameObject parent = cut < 0 ? null : Part(t, path.Substring(0, cut));
+            if (cut < 0 || parent == null)
+            {
+                return cut < 0 ? Descendant(t, path) : null;
+            }
+            string name = path.Substring(cut + 1);
+            return Existing(name, parent) ?? Child(name, parent, false);
         }
 
         static GameObject Descendant(Transform t, string name)
@@ -195,10 +212,10 @@ namespace UnityEngine
                 }
                 if (!Fillable(e))
                 {
-                    // As the engine's serializer: a serialized array or list of plain values is never null.
+                    // As the engine's serializer: a serialized array or list of plain values is never null; an array of texts gets blank texts.
                     if (f.GetValue(target) == null)
                     {
-                        f.SetValue(target, ft.IsArray ? Array.CreateInstance(e, 0) : Activator.CreateInstance(ft));
+                        f.SetValue(target, ft == typeof(string[]) ? Array.ConvertAll(new string[Elements], x => "") : ft.IsArray ? Array.CreateInstance(e, 0) : Activator.CreateInstance(ft));
                     }
                     continue;
                 }
