@@ -94,6 +94,10 @@ public class LevelManger : MonoBehaviour
         {
             SceneManager.Instance.InitPlayer();
         }
+        if (PanelDialog.self)
+        {
+            PanelDialog.self.Init(DataManager.Instance.selectChapterI, DialogPath.Path_ChapterStart);
+        }
         SoundManager.self.PlayBgAudioClip();
     }
 

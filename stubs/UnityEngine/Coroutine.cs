@@ -21,6 +21,10 @@ namespace UnityEngine
 
         internal bool Ready()
         {
+            if (Time.frameCount <= frame && !(wait is Coroutine))
+            {
+                return false; // as in the engine, a yield resumes no earlier than the next frame
+            }
             if (wait is WaitForSeconds)
             {
                 return Time.now >= until - 1e-6;

@@ -45,6 +45,22 @@ public class StoryTests
     }
 
     [Fact]
+    public void LevelStartShowsTheChapterStartDialog() // J91
+    {
+        StroyDialog lines = Lines(2, DialogPath.Path_ChapterStart, "出发");
+        lines.dialogList[0].delaytime = 100f;
+        PanelDialog d = Story(lines);
+        foreach (Component c in new Component[] { d, StoryDialogMgr.self, CameraManager.Instance })
+        {
+            Object.DontDestroyOnLoad(c.gameObject); // the level scene holds them once it has loaded
+        }
+        LevelManger.Instance.loadGameLevel(2);
+        Host.Seconds(10);
+        Assert.True(Game.IsOpen(EnumUIType.PanelJuqing));
+        Assert.Equal("出发", d.textDialog.text);
+    }
+
+    [Fact]
     public void BeiLiYaLineAnimatesHerPortrait() // J91
     {
         StroyDialog lines = Lines(0, DialogPath.Path_ChapterStart, "哈哈");
