@@ -6,22 +6,14 @@ using UnityEngine;
 /// The levels (goals, star goals, recommended power) and the running level's state: loading, enemies,
 /// doors, depth layers, hero/pet swap flags. Made on first use and kept across scene loads.
 /// </summary>
-public class LevelManger : MonoBehaviour
+public class LevelManger : DDOLSingleton<LevelManger>
 {
     const int LevelCount = 30;
     static readonly string[] enemyNames = { "小怪", "精英怪", "领主" };
-    static LevelManger instance;
 
     public static LevelManger Instance
     {
-        get
-        {
-            if (!instance)
-            {
-                instance = new GameObject("LevelManger").AddComponent<LevelManger>();
-            }
-            return instance;
-        }
+        get { return mInstance; }
     }
 
     public LevelInfor[] levelInfors;
@@ -39,8 +31,6 @@ public class LevelManger : MonoBehaviour
 
     void Awake()
     {
-        instance = this;
-        DontDestroyOnLoad(gameObject);
         // Five levels a planet, the fifth a boss; each has the same three star goals.
         levelInfors = new LevelInfor[LevelCount];
         levelStarsInfors = new LevelInfor[LevelCount];
