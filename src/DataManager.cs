@@ -36,13 +36,13 @@ public class DataManager : MonoBehaviour
     public int[] chapterStars = new int[30];
     public bool[] receiveBox = new bool[6];
     public int controlKind;
-    public bool isPassStartCG, isBeBite, isBeSwallow, isTeachLevelUp, isOpenChapter4;
+    public bool isPassStartCG, isBeBite, isBeSwallow, isTeachLevelUp, isOpenChapter4, isNoDead = true;
     public bool hasCharge, isVipby, isVipzz, isBuyOnePercent, isBuyQuanJueSeLiBao, isAllPetBuy;
 
     // The session.
     public int curPlayerI, curPetI, lastSelectRole, lastSelectPet;
     public int selectChapterI = -1, selectPlanetI, curSelectPlane;
-    public bool hadPassChapter, isNoDead, isShowOnLine;
+    public bool hadPassChapter, isShowOnLine;
 
     // Daily video counters, kept in PlayerPrefs under their own names and reset each day.
     public int curJinBiTanChuangVideoShowCnt, curZuanShiTanChuangVideoShowCnt, curFragmentTanChuangVideoShowCnt;
@@ -65,7 +65,7 @@ public class DataManager : MonoBehaviour
     private static readonly string[] SavedFields =
     {
         "_savePlayers", "_savePets", "_saveHallows", "savePassChapterI", "chapterStars", "receiveBox", "controlKind",
-        "isPassStartCG", "isBeBite", "isBeSwallow", "isTeachLevelUp", "isOpenChapter4",
+        "isPassStartCG", "isBeBite", "isBeSwallow", "isTeachLevelUp", "isOpenChapter4", "isNoDead",
         "hasCharge", "isVipby", "isVipzz", "isBuyOnePercent", "isBuyQuanJueSeLiBao", "isAllPetBuy",
     };
     private static readonly string[] VideoCounters =

@@ -92,6 +92,7 @@ public class PanelFailure : MonoBehaviour
             UIManager.Instance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>().Init(3);
             return;
         }
+        TimeScale.SetPause(false);
         UIManager.Instance.CloseUI(EnumUIType.PanelFailure);
         UIManager.Instance.CloseUI(EnumUIType.GamePanel);
         LevelManger.Instance.loadGameLevel(DataManager.Instance.selectChapterI);

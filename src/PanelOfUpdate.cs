@@ -171,10 +171,10 @@ public class PanelOfUpdate : MonoBehaviour
                             // 10 with 4 held needs (10 - 4) * 50 = 300.
                             if(Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count >= (heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50)
                             {
+                                Payment.Instance.UseItem(ItemIdEnum.ZuanShi,(heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50,forItemID);
                                 // Every crystal held is spent, because the ZuanShi payment covers
                                 // the rest.
                                 Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing,Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count,forItemID);
-                                Payment.Instance.UseItem(ItemIdEnum.ZuanShi,heroData.costCrystal * 50,forItemID);
                                 LevelUp0(heroData,forItemID);
                             }else
                             {
@@ -184,8 +184,8 @@ public class PanelOfUpdate : MonoBehaviour
                                     // not raise the balance enough.
                                     if(((heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50) <= Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count)
                                     {
+                                        Payment.Instance.UseItem(ItemIdEnum.ZuanShi,(heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50,forItemID);
                                         Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing,Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count,forItemID);
-                                        Payment.Instance.UseItem(ItemIdEnum.ZuanShi,heroData.costCrystal * 50,forItemID);
                                         LevelUp0(heroData,forItemID);
                                     }
                                 };

@@ -804,10 +804,9 @@ public class PanelSelectAoteman : MonoBehaviour
                             // held calls for 7 × 50 = 350 diamonds.
                             if (Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count >= (heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50)
                             {
-                                // Spends the full costCrystal × 50 in diamonds even though the
-                                // check above only needs the shortfall. The crystals held are also
+                                // Spends the shortfall × 50 in diamonds; the crystals held are
                                 // used up.
-                                Payment.Instance.UseItem(ItemIdEnum.ZuanShi, heroData.costCrystal * 50, itemID);
+                                Payment.Instance.UseItem(ItemIdEnum.ZuanShi, (heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50, itemID);
                                 Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count, itemID);
                                 LevelUp0(heroData, itemID);
                             }
@@ -816,8 +815,8 @@ public class PanelSelectAoteman : MonoBehaviour
                                 System.Action reBuy = () => {
                                     if ((heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50 <= Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count)
                                     {
+                                        Payment.Instance.UseItem(ItemIdEnum.ZuanShi, (heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50, itemID);
                                         Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count, itemID);
-                                        Payment.Instance.UseItem(ItemIdEnum.ZuanShi, heroData.costCrystal * 50, itemID);
                                         LevelUp0(heroData, itemID);
                                     }
                                 };

@@ -165,8 +165,8 @@ public class PanelSevenLogin : MonoBehaviour {
     	// This leaves the claimed state on screen for half a second before switching to the main
     	// panel.
     	yield return new WaitForSeconds(0.5f);
-    	Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelMain);
         Singleton<UIManager>.mInstance.CloseUI(EnumUIType.PanelSevenLogin);
+    	Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelMain);
         Canvas3DManager.Instance.ChangeCamera(0);
 
     }

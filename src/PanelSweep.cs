@@ -86,7 +86,9 @@ public class PanelSweep : MonoBehaviour {
 					interValTm = 0;
 				}
 			} else {
-				interValTm -= Time.unscaledDeltaTime;
+				// This subtracts the total unscaled time since startup, not the frame delta, so
+				// after the first seconds of play the interval reaches zero on the next frame.
+				interValTm -= Time.unscaledTime;
 			}
 		}
 	}

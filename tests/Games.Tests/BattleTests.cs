@@ -158,7 +158,10 @@ public class BattleTests
         Assert.False(b.gamePanel.tfRevive.gameObject.activeSelf);
         b.gamePanel.Dead();
         Game.Tap(b.btnExitGiveUp);
-        Assert.True(Game.IsOpen(EnumUIType.PanelFailure));
+        Game.Tap(Game.Panel<PanelFailure>(EnumUIType.PanelFailure).btnAgain);
+        Host.Seconds(8);
+        Assert.True(Game.IsOpen(EnumUIType.GamePanel) && !Game.IsOpen(EnumUIType.PanelFailure));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact] // J100

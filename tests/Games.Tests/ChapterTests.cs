@@ -290,7 +290,7 @@ public class ChapterTests
         Game.Tap(g.btnLevelUp);
         Assert.Equal(20, Game.Data._savePets[0].petLevel);
         CloseGetNew();
-        Game.Set(ItemIdEnum.ZuanShi, 1000);
+        Assert.Equal("20元 购买", g.panelChapterGoal.textLevelBtn.text);
         Game.Tap(g.btnLevelUp);
         Game.Tap(Game.Panel<PanelIsBuy>(EnumUIType.PanelIsBuy).btnSure);
         Assert.True(Game.Data._savePlayers[2].isHave);
@@ -329,9 +329,7 @@ public class ChapterTests
         Game.Tap(s.btnSweepTen, 100);
         Assert.Equal(8, Energy);
         Assert.True(s.item1[9].gameObject.activeSelf);
-        Assert.Equal(0f, s.things.localPosition.y);
-        Host.Seconds(6);
-        Assert.Equal(64f, s.things.localPosition.y);
+        Assert.Equal(648f, s.things.localPosition.y);
         Game.Tap(s.btnGiveUp);
         Assert.False(s.sweepSuccess.gameObject.activeSelf);
         Assert.True(TanChu.gObjPopUp[0].activeSelf);

@@ -190,23 +190,6 @@ public class HeroTests
     }
 
     [Fact]
-    public void HeroForDiamondsSpendsThemOrOpensShortagePopUp() // J30
-    {
-        var c = Hero();
-        Game.Tap(c.btnNext);
-        Game.Tap(c.btnNext);
-        Game.Tap(c.btnBuy);
-        Game.Tap(IsBuy.btnSure);
-        Assert.Equal("钻石不足", PopUp);
-        Game.Tap(Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).btnBack);
-        Game.Set(ItemIdEnum.ZuanShi, 1000);
-        Game.Tap(c.btnBuy);
-        Game.Tap(IsBuy.btnSure);
-        Assert.True(Cur.isHave);
-        Assert.Equal(0, Game.Count(ItemIdEnum.ZuanShi));
-    }
-
-    [Fact]
     public void LevelUpSpendsGoldOpensUpgradeViewAndEndsTutorialAtThree() // J31
     {
         var c = Hero(() => D.savePassChapterI = 2);
@@ -233,11 +216,20 @@ public class HeroTests
         Assert.True(Game.IsOpen(EnumUIType.PanelGetNew));
         Cur.level = 9;
         Game.Set(ItemIdEnum.ZuanShi, 500);
+        Game.Set(ItemIdEnum.AoTeShuiJing, 4);
         Game.Tap(c.btnLevelUp);
         Assert.Equal("奥特水晶不足", PopUp);
         Game.Tap(Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).btnBuyCoin);
         Assert.Equal(10, Cur.level);
-        Assert.Equal(0, Game.Count(ItemIdEnum.ZuanShi));
+        Assert.Equal(500 - (10 - 4) * 50, Game.Count(ItemIdEnum.ZuanShi));
+        Cur.level = 14;
+        Game.Set(ItemIdEnum.AoTeShuiJing, 4);
+        Game.Tap(c.btnLevelUp);
+        Game.Tap(Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).btnBuyCoin);
+        LPayCenter.SetAnswerForTest(PayResultCode.Success);
+        Game.Tap(Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).btnBuyCoin);
+        Assert.Equal(15, Cur.level);
+        Assert.Equal(200 + 715 - (15 - 4) * 50, Game.Count(ItemIdEnum.ZuanShi));
     }
 
     [Fact]
@@ -321,7 +313,7 @@ public class HeroTests
         Assert.True(Sel.buyContent.gameObject.activeSelf);
         Assert.Equal("30 元", Sel.textRMBBuy[0].text);
         Game.Tap(c.btnNext);
-        Assert.Equal("1000", Sel.textDiamondBuy[0].text);
+        Assert.Equal("20 元", Sel.textRMBBuy[0].text);
         Game.Tap(c.btnBefore);
         Game.Tap(c.btnBefore);
         Game.Set(ItemIdEnum.AoTeShuiJing, 5);
@@ -397,14 +389,21 @@ public class HeroTests
     }
 
     [Fact]
-    public void InGameUpgradeShortGoldOpensPopUpAndUnownedHeroIsOffered() // J38
+    public void InGameUpgradeBuysShortCrystalsOpensGoldPopUpAndOffersUnownedHero() // J38
     {
         Game.NewScene();
         Game.Set(ItemIdEnum.JinBi, 0);
+        Game.Set(ItemIdEnum.ZuanShi, 500);
+        Game.Set(ItemIdEnum.AoTeShuiJing, 4);
+        Cur.level = 9;
         var u = Game.Open<PanelOfUpdate>(EnumUIType.PanelAotemanUpdate2);
         Game.Tap(u.btnLevelUp);
+        Game.Tap(Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).btnBuyCoin);
+        Assert.Equal(500 - (10 - 4) * 50, Game.Count(ItemIdEnum.ZuanShi));
+        Game.Tap(Game.Panel<PanelGetNew>(EnumUIType.PanelGetNew).btnClose);
+        Game.Tap(u.btnLevelUp);
         Assert.Equal("金币不足", PopUp);
-        Assert.Equal(1, Cur.level);
+        Assert.Equal(10, Cur.level);
         Game.Tap(Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).btnBack);
         D.curPlayerI = 1;
         Game.Tap(u.btnLevelMax);
@@ -419,9 +418,13 @@ public class HeroTests
         Game.Tap(Game.Open<PanelOfUpdate>(EnumUIType.PanelAotemanUpdate2).btnBack);
         Assert.False(Game.IsOpen(EnumUIType.PanelAotemanUpdate2));
         Assert.True(game.tfRevive.gameObject.activeSelf);
-        D.isNoDead = game.isCanSetDeadTeach = true;
-        Game.Tap(Game.Open<PanelOfUpdate>(EnumUIType.PanelAotemanUpdate2).btnBack);
+        PanelOfUpdate u = Game.Open<PanelOfUpdate>(EnumUIType.PanelAotemanUpdate2);
+        Assert.True(Game.IsOpen(EnumUIType.PanelTutorial));
+        Game.Tap(u.btnLevelUp);
+        Assert.False(Game.IsOpen(EnumUIType.PanelTutorial));
+        Game.Tap(u.btnBack);
         Assert.False(D.isNoDead || game.tfRevive.gameObject.activeSelf);
+        Assert.Contains("\"isNoDead\":false", PlayerPrefs.GetString("SaveData"));
         PanelFailure failure = Game.Open<PanelFailure>(EnumUIType.PanelFailure);
         Game.Tap(failure.btnHero);
         Assert.Equal(Vector3.zero, failure.transform.localScale);

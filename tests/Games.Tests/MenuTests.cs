@@ -250,6 +250,8 @@ public class MenuTests
         Host.Seconds(1);
         Assert.True(Game.IsOpen(EnumUIType.PanelMain));
         Assert.False(Game.IsOpen(EnumUIType.PanelSevenLogin));
+        Game.Key(KeyCode.Escape);
+        Assert.True(Host.QuitRequested);
     }
 
     [Fact] // J22
