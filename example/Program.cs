@@ -66,6 +66,7 @@ public static class FirstScene
             Host.AddToPrefab("SelectManager/role_" + i, typeof(UIRole));
             Host.AddToPrefab("SelectManager/pet_" + i, typeof(UIRole));
         }
+        Resources.Load<SoundManager>("SoundManager").beAllSoundPlay = true; // as the prefab holds it: the sound starts on
         foreach (var name in new[] { "DataManager", "UIStart", "SoundManager", "SelectManager", "GameManager" }.Take(start ? 5 : 4))
         {
             UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name)).name = name;

@@ -288,12 +288,25 @@ public class DataManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts a tutorial step: the tutorial mask (PanelTip) opens over the screen and passes taps to the control beneath.
+    /// Starts a tutorial step: the tutorial mask (PanelTip) opens over the screen with the step's light and tip and passes
+    /// taps to the control beneath; a step that hides by itself closes the mask after its hideTime.
     /// </summary>
     public void SetStartTeach(TeachStep step)
     {
-        Debug.Log("Teach: " + step);
         UIManager.Instance.OpenUI(EnumUIType.PanelTutorial);
+        PanelTip mask = UIManager.Instance.GetUIObject(EnumUIType.PanelTutorial).GetComponent<PanelTip>();
+        mask.Init(step.isShowLight, step.lightPos, step.isShowTip, step.tip, step.tipPos, step.isHideAuto, step.hideTime);
+        mask.SetBGAlpha(step.isTransparent);
+        if (step.isHideAuto)
+        {
+            mask.StartCoroutine(HideTeach(step.hideTime));
+        }
+    }
+
+    IEnumerator HideTeach(float hideTime)
+    {
+        yield return GameDelayTime(hideTime);
+        UIManager.Instance.CloseUI(EnumUIType.PanelTutorial);
     }
 
     /// <summary>

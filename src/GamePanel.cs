@@ -17,8 +17,8 @@ public class GamePanel : MonoBehaviour
     public GameObject objExit;
     // One hint per TriggerTeachEnum value.
     public GameObject[] objTeach;
-    public TeachStep tutorialForward = TeachStep.TutorialForward;
-    public TeachStep tutorialCorss = TeachStep.TutorialCross;
+    public TeachStep tutorialForward;
+    public TeachStep tutorialCorss;
 
     // A new player's first death teaches the hero upgrade and then revives for free.
     [NonSerialized]
@@ -90,13 +90,20 @@ public class GamePanel : MonoBehaviour
         }
     }
 
-    // The role has no buff or sky-shot entry in this build: these presses do nothing.
     public void OnClickBuff(int i)
     {
+        if (Player.Instance)
+        {
+            Player.Instance.SetBuff(i);
+        }
     }
 
     public void OnClickSky(PointerEventData data)
     {
+        if (Player.Instance)
+        {
+            Player.Instance.SetSky();
+        }
     }
 
     public void OnClickKO()

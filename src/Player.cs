@@ -85,6 +85,16 @@ public class Player : RoleBase
         animator.Play("Skill" + i, 0, 0f);
     }
 
+    public void SetBuff(int i)
+    {
+        animator.Play("Buff" + i, 0, 0f);
+    }
+
+    public void SetSky()
+    {
+        animator.Play("Sky", 0, 0f);
+    }
+
     public void SetFatalSkill()
     {
         animator.Play("FatalSkill");

@@ -1,17 +1,17 @@
+using UnityEngine;
+
 /// <summary>
-/// Tutorial steps started through DataManager.SetStartTeach; each panel holds the step of its own hint.
+/// A tutorial step handed to DataManager.SetStartTeach: what the tutorial mask (PanelTip) shows.
 /// </summary>
-public enum TeachStep
+[System.Serializable]
+public class TeachStep
 {
-    None,
-    StartGameCG,
-    StartGameNormal,
-    Upgrade0,
-    Upgrade1,
-    Upgrade,
-    SelectStar,
-    Next,
-    Reward,
-    TutorialForward,
-    TutorialCross,
+    public bool isShowLight;
+    public Transform lightPos;
+    public bool isShowTip;
+    public string tip;
+    public Vector3 tipPos;
+    public bool isHideAuto;
+    public float hideTime;
+    public bool isTransparent;
 }

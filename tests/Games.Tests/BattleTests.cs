@@ -64,7 +64,7 @@ public class BattleTests
     }
 
     [Fact] // J99
-    public void PauseSwitchPadJumpAndSkillButtonsAct()
+    public void PauseSwitchPadJumpSkillBuffAndSkyButtonsAct()
     {
         Player hero = Hero();
         Game.Data.selectChapterI = 0;
@@ -82,6 +82,10 @@ public class BattleTests
         Assert.True(hero.animator.GetCurrentAnimatorStateInfo(0).IsName("Jump"));
         Game.Tap(b.btnSkill[1]);
         Assert.True(hero.animator.GetCurrentAnimatorStateInfo(0).IsName("Skill1"));
+        Game.Tap(b.btnBuff[1]);
+        Assert.True(hero.animator.GetCurrentAnimatorStateInfo(0).IsName("Buff1"));
+        Game.Tap(b.btnSky);
+        Assert.True(hero.animator.GetCurrentAnimatorStateInfo(0).IsName("Sky"));
     }
 
     [Fact] // J99

@@ -345,6 +345,15 @@ public class HeroTests
     }
 
     [Fact]
+    public void BackKeyClosesDrawAndLeavesHeroScreen() // J36
+    {
+        Game.Tap(Hero().btnDraw);
+        Game.Key(KeyCode.Escape);
+        Assert.False(Game.IsOpen(EnumUIType.PanelDraw));
+        Assert.True(Game.IsOpen(EnumUIType.PanelSelectAoteman));
+    }
+
+    [Fact]
     public void ButtonsOpenTheOtherHeroScreens() // J36
     {
         var c = Hero();

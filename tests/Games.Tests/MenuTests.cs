@@ -188,11 +188,19 @@ public class MenuTests
         Assert.True(Host.QuitRequested);
     }
 
-    [Fact] // J17
-    public void SettingsButtonOpensSettings()
+    [Fact] // J17, J2
+    public void SettingsFromMenuMutesAndUnmutesAndBackKeyClosesOnlySettings()
     {
         Game.Tap(Menu().btnSetting);
-        Assert.True(Game.IsOpen(EnumUIType.PanelGameSetting));
+        PanelGameSetting setting = Game.Panel<PanelGameSetting>(EnumUIType.PanelGameSetting);
+        Game.Tap(setting.btnSound);
+        Assert.Equal(0f, SoundManager.self.bgAS.volume);
+        Game.Tap(setting.btnSound);
+        Assert.Equal(1f, SoundManager.self.bgAS.volume);
+        Game.Tap(setting.btnSound);
+        Game.Key(KeyCode.Escape);
+        Assert.False(Game.IsOpen(EnumUIType.PanelGameSetting) || SoundManager.self.beAllSoundPlay || Host.QuitRequested);
+        Assert.True(Game.IsOpen(EnumUIType.PanelMain));
     }
 
     [Fact] // J18

@@ -172,31 +172,37 @@ public class StoryTests
     }
 
     [Fact]
-    public void FirstRunChapterMaskPassesTapToPlanetWhichEndsTutorial() // J96
+    public void FirstRunChapterMaskShowsStepLightAndTipAndPassesTapToPlanetWhichEndsTutorial() // J96
     {
         Game.NewScene();
+        BtnControlSelectChapter prefab = Resources.Load<BtnControlSelectChapter>("UIPrefab/PanelSelectChapter");
+        TeachStep step = prefab.selectStar;
+        step.isShowLight = step.isShowTip = true;
+        step.lightPos = prefab.btnStar[0].transform;
+        step.lightPos.position = new Vector3(3, 4, 5);
+        step.tip = "点击星球";
         Game.Open<PanelSelectChapter>(EnumUIType.PanelSelectChapter);
-        Assert.True(Game.IsOpen(EnumUIType.PanelTutorial));
-        Game.Tap(Game.Panel<PanelTip>(EnumUIType.PanelTutorial));
+        PanelTip tip = Game.Panel<PanelTip>(EnumUIType.PanelTutorial);
+        Assert.Equal("点击星球", tip.tipText.text);
+        Assert.Equal(new Vector3(3, 4, tip.lightTf.position.z), tip.lightTf.position);
+        Assert.Equal(0.7f, tip.bg.GetComponent<Image>().color.a);
+        Game.Tap(tip);
         Assert.False(Game.IsOpen(EnumUIType.PanelTutorial));
     }
 
     [Fact]
-    public void AutoHideTipShowsLightAndTextAndIgnoresTaps() // J96
+    public void AutoHideStepIgnoresTapsAndClosesAfterItsTime() // J96
     {
         Game.NewScene();
         Game.Open<PanelSelectChapter>(EnumUIType.PanelSelectChapter);
+        Game.Data.SetStartTeach(new TeachStep { isHideAuto = true, hideTime = 2f, isTransparent = true });
         PanelTip tip = Game.Panel<PanelTip>(EnumUIType.PanelTutorial);
-        Transform star = Host.Find("btnStar_0").transform;
-        star.position = new Vector3(3, 4, 5);
-        tip.Init(true, star, true, "点击星球", Vector3.up, true, 2f);
-        tip.SetBGAlpha(true);
         Game.Tap(tip);
         Assert.True(Game.IsOpen(EnumUIType.PanelTutorial));
         Assert.False(tip.bg.activeSelf);
         Assert.Equal(0f, tip.bg.GetComponent<Image>().color.a);
-        Assert.Equal("点击星球", tip.tipText.text);
-        Assert.Equal(new Vector3(3, 4, tip.lightTf.position.z), tip.lightTf.position);
+        Host.Seconds(2);
+        Assert.False(Game.IsOpen(EnumUIType.PanelTutorial));
     }
 
     [Fact]
