@@ -146,9 +146,8 @@ public class DataManager : MonoBehaviour
             _savePets[i] = new SavePet { petStageI = 1 };
             _saveHallows[i] = new SaveHallow();
         }
-        Payment.Instance.wallet = new Dictionary<string, int>();
-        Payment.Instance.AddItem(ItemIdEnum.JinBi, 1000);
-        Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 50);
+        // Not through AddItem, which saves: these defaults must not overwrite a stored save before it loads.
+        Payment.Instance.wallet = new Dictionary<string, int> { { ItemIdEnum.JinBi.ToString(), 1000 }, { ItemIdEnum.ZuanShi.ToString(), 50 } };
     }
 
     private void LoadSaveData()

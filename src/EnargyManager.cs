@@ -24,6 +24,7 @@ public class EnargyManager
         {
             Recover();
             PlayerPrefs.SetInt(LackKey, MAX_NUM - value);
+            UIManager.Instance.ShowTopData();
         }
     }
 

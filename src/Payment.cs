@@ -28,6 +28,8 @@ public class Payment
     public void AddItem(ItemIdEnum id, int num)
     {
         wallet[id.ToString()] = GetItem(id).Count + num;
+        DataManager.Instance.SetSaveData();
+        UIManager.Instance.ShowTopData();
     }
 
     /// <summary>

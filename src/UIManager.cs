@@ -24,13 +24,31 @@ public class UIManager : Singleton<UIManager>
     private Transform root;
     private string lastPanelName = "";
 
+    // The top bar (gold, diamonds, energy, the shop) opens under these screens and stays under what opens
+    // over them; the other screens (main menu, battle) close it.
+    private static readonly List<EnumUIType> topScreens = new List<EnumUIType>
+    {
+        EnumUIType.PanelSelectAoteman, EnumUIType.PanelSelectPet, EnumUIType.PanelSelectChapter
+    };
+
     public void OpenUI(EnumUIType type)
     {
-        beforePanelName = lastPanelName;
-        lastPanelName = type.ToString();
+        if (type != EnumUIType.Top)
+        {
+            beforePanelName = lastPanelName;
+            lastPanelName = type.ToString();
+        }
         if (screens.Contains(type))
         {
             Singleton<Version>.mInstance.curUIType = type;
+            if (topScreens.Contains(type))
+            {
+                OpenUI(EnumUIType.Top);
+            }
+            else
+            {
+                CloseUI(EnumUIType.Top);
+            }
         }
         GameObject go = GetUIObject(type);
         if (go == null)
@@ -56,6 +74,16 @@ public class UIManager : Singleton<UIManager>
             UnityEngine.Object.Destroy(go);
         }
         panels.Remove(type);
+    }
+
+    // The open top bar rewrites its counts after the wallet or the energy changed.
+    public void ShowTopData()
+    {
+        GameObject top = GetUIObject(EnumUIType.Top);
+        if (top != null)
+        {
+            top.GetComponent<TopCompent>().showTopData();
+        }
     }
 
     public GameObject GetUIObject(EnumUIType type)

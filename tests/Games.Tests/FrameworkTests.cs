@@ -55,7 +55,6 @@ public class FrameworkTests
         Game.Data.chapterStars[4] = 3;
         Game.Set(ItemIdEnum.JinBi, 1234);
         Game.Data.SetSaveData();
-        Game.Set(ItemIdEnum.JinBi, 0);
         Object.Instantiate(Resources.Load<GameObject>("DataManager"));
         Assert.True(Game.Data.isVipby && Game.Data._savePlayers[3].isHave);
         Assert.Equal(3, Game.Data.chapterStars[4]);

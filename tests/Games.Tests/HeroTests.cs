@@ -210,9 +210,14 @@ public class HeroTests
     public void LevelUpSpendsGoldOpensUpgradeViewAndEndsTutorialAtThree() // J31
     {
         var c = Hero(() => D.savePassChapterI = 2);
+        TopCompent top = Game.Panel<TopCompent>(EnumUIType.Top);
+        Assert.Equal(("1000", "50", "20/20"), (top.coinsTX.text, top.diamondTX.text, top.enargyTX.text));
+        Assert.Equal("PanelSelectAoteman", UIManager.Instance.beforePanelName); // before the tutorial mask, not Top
         Game.Tap(c.btnLevelUp, 10);
         Assert.Equal(2, Cur.level);
-        Assert.Equal(700, Game.Count(ItemIdEnum.JinBi));
+        Assert.Equal((700, "700"), (Game.Count(ItemIdEnum.JinBi), top.coinsTX.text));
+        EnargyManager.self.CurEnargy = 5;
+        Assert.Equal("5/20", top.enargyTX.text);
         Assert.True(Sel.panelAotemanUpdate.gameObject.activeSelf && c.btnLevelUp2.gameObject.activeSelf);
         Assert.Equal("角色升级", Sel.textTitle.text);
         Game.Tap(c.btnLevelUp2, 15);
@@ -339,7 +344,7 @@ public class HeroTests
         Assert.False(Sel.panelAotemanUpdate.gameObject.activeSelf);
         Assert.Equal("选择奥特曼", Sel.textTitle.text);
         Game.Tap(c.btnBack);
-        Assert.False(Game.IsOpen(EnumUIType.PanelSelectAoteman));
+        Assert.False(Game.IsOpen(EnumUIType.PanelSelectAoteman) || Game.IsOpen(EnumUIType.Top));
         Assert.True(Game.IsOpen(EnumUIType.PanelMain));
         Assert.False(SelectManager.self.cameraTf.gameObject.activeSelf);
     }
@@ -352,6 +357,7 @@ public class HeroTests
         {
             (c.btnDraw, EnumUIType.PanelDraw), (c.btnAchievement, EnumUIType.PanelAchieve),
             (c.btnMonth.transform, EnumUIType.MonthlyPackage), (c.btnVip, EnumUIType.PanelGift),
+            (Game.Panel<TopCompent>(EnumUIType.Top).btnShop, EnumUIType.PanelShop),
         };
         foreach (var (button, panel) in opens)
         {

@@ -301,7 +301,6 @@ public class MenuTests
         Assert.Equal("20/20", top.enargyTX.text);
         Game.Set(ItemIdEnum.JinBi, 7);
         EnargyManager.self.CurEnargy = 0;
-        top.showTopData();
         Host.Seconds(1.1f);
         Assert.Equal("7", top.coinsTX.text);
         Assert.Matches("^0[45]:[0-5][0-9]$", top.enargyTX.text);

@@ -207,6 +207,8 @@ public class ShopTests
         Game.Tap(Buy(2, 500, null).btnWatchVideo);
         Assert.Equal(3000, Game.Count(ItemIdEnum.JinBi));
         Assert.True(Tipped("今日次数已用完"));
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("DataManager")); // the next start reads the save
+        Assert.Equal(3000, Game.Count(ItemIdEnum.JinBi));
     }
 
     [Fact]
