@@ -17,7 +17,7 @@ namespace LSDK
         }
 
         /// <summary>Tests only: every later purchase answers this code. Tests set it back to Failed when done.</summary>
-        public static void SetAnswerForTest(PayResultCode code)
+        internal static void SetAnswerForTest(PayResultCode code)
         {
             answer = code;
         }
