@@ -2,8 +2,10 @@
 // screen shows: the open panels, their texts and their buttons.
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class FirstScene
@@ -54,6 +56,24 @@ public static class FirstScene
         ("PanelSelectPet/points2_4/off", typeof(Image)), ("PanelSelectPet/points2_4/on", typeof(Image)),
     };
 
+    // Parts that the prefabs keep hidden until the code shows them: the hero and pet screens' upgrade views and their buttons,
+    // the chapter goal's power warning, the battle panel's hints (one per TriggerTeachEnum value).
+    static readonly string[] hidden =
+    {
+        "PanelSelectAoteman/panelAotemanUpdate", "PanelSelectAoteman/btnLevelUp2", "PanelSelectAoteman/btnLevelMax",
+        "PanelSelectPet/panelPetUpdate", "PanelSelectPet/btnLevelUp2", "PanelSelectPet/btnLevelMax", "PanelChapterGoal/levelMaxTf",
+        "GamePanel/objTeach_0", "GamePanel/objTeach_1", "GamePanel/objTeach_2", "GamePanel/objTeach_3",
+    };
+
+    // Handlers that the prefabs call through an inspector binding (a Button's On Click, an Event Trigger entry), not from code:
+    // the object that takes the tap, the script called and its method. `send` calls these and nothing else.
+    static readonly (string obj, Type script, string method)[] bindings =
+    {
+        ("PanelBossChallenge", typeof(PanelBossChallenge), "OnClickCharacter"), ("PanelBossChallenge", typeof(PanelBossChallenge), "OnClickBack"),
+        ("btnAttack", typeof(BtnControlGame), "OnClickButtonEnter"), ("btnAttack", typeof(BtnControlGame), "OnClickButtonUp"),
+        ("PanelDialog", typeof(PanelDialog), "NextWord"), ("slideEventTrigger", typeof(SlideEventTrigger), "PointClick"),
+    };
+
     // Builds the first scene's objects, each from its prefab; GameManager (left out when start is false) opens the first panels.
     public static void Build(bool start = true)
     {
@@ -61,15 +81,101 @@ public static class FirstScene
         {
             Host.AddToPrefab(c.prefab, c.companion);
         }
+        // The select stage's models are prefabs of their own (hidden here, so that only the copies spawned from them run);
+        // a pet's big form shows its skill.
         for (int i = 0; i < 5; i++)
         {
             Host.AddToPrefab("SelectManager/role_" + i, typeof(UIRole));
             Host.AddToPrefab("SelectManager/pet_" + i, typeof(UIRole));
+            Host.AddToPrefab("SelectManager/pet_" + i + "/objPetBig", typeof(UiPetSkill));
+            Host.AddToPrefab("SelectManager/pet_" + i + "/objPetBig", typeof(UiPetSkillHideSon));
+            Host.HideInPrefab("SelectManager/role_" + i);
+            Host.HideInPrefab("SelectManager/pet_" + i);
         }
-        foreach (var name in new[] { "DataManager", "UIStart", "SoundManager", "SelectManager", "GameManager" }.Take(start ? 5 : 4))
+        foreach (string part in hidden)
+        {
+            Host.HideInPrefab(part);
+        }
+        // The prefabs' counts (five heroes and five pets on the select stage; the game's and the login's cameras), the seconds
+        // that the hero screen's hero stands idle before it shows off by itself, and the control mode's toggle group.
+        var stage = Resources.Load<SelectManager>("SelectManager");
+        stage.role = stage.role.Take(5).ToArray();
+        stage.pet = stage.pet.Take(5).ToArray();
+        var canvas = Resources.Load<Canvas3DManager>("Canvas3DManager");
+        canvas.cameras = canvas.cameras.Take(2).ToArray();
+        Resources.Load<PanelSelectAoteman>("UIPrefab/PanelSelectAoteman").autoMaxTime = 10;
+        var mode = Resources.Load<PanelChangeMode>("UIPrefab/PanelChangeMode");
+        mode.togForward.group = mode.togCross.group = mode.gameObject.AddComponent<ToggleGroup>();
+        Host.BuildScene = BuildScene;
+        Instantiate(new[] { "DataManager", "UIStart", "SoundManager", "SelectManager", "Canvas3DManager", "GameManager" }.Take(start ? 6 : 5).ToArray());
+    }
+
+    static void Instantiate(params string[] names)
+    {
+        foreach (var name in names)
         {
             UnityEngine.Object.Instantiate(Resources.Load<GameObject>(name)).name = name;
         }
+    }
+
+    // The level scenes' objects that the scripts look up there, from blank placeholders: "Data" the battle prefabs (heroes and
+    // pets carrying Player, each pet's follower); "Game" a building and birth point a level (-1 the practice), the camera, the
+    // story dialog and two enemies.
+    static void BuildScene(string scene)
+    {
+        if (scene == "Data")
+        {
+            var roles = Resources.Load<PlayerManager>("PlayerManager");
+            roles.rolePrefabs = Enumerable.Range(0, 5).Select(i => Named("Heroes/" + i + "/Player", "Hero" + i)).ToArray();
+            roles.petPrefabs = Enumerable.Range(0, 5).Select(i => Named("Pets/" + i + "/Player", "Pet" + i)).ToArray();
+            roles.FollowPets = Enumerable.Range(0, 5).Select(i => new FollowPet { petId = i, followPet = Named("Pets/" + i + "/Pet", "Follower" + i) }).ToArray();
+            Instantiate("PlayerManager");
+        }
+        else if (scene == "Game")
+        {
+            Resources.Load<SceneManager>("SceneManager").sceneBuildings = Enumerable.Range(-1, LevelManger.Instance.levelInfors.Length + 1).Select(i =>
+                new SceneManager.SceneBuilding { levelId = i, building = new GameObject("building" + i), BitthPoint = new GameObject("birthPoint" + i).transform }).ToArray();
+            Instantiate("CameraManager", "StoryDialogMgr", "PanelDialog", "Enemy", "Enemy", "SceneManager");
+        }
+    }
+
+    static GameObject Named(string path, string name)
+    {
+        GameObject prefab = Resources.Load<GameObject>(path);
+        prefab.name = name;
+        return prefab;
+    }
+
+    // Queues for the coming frame the call of a listed binding on the object of that name, as the prefab's binding makes it
+    // (with the int given when the method takes one); false when none is listed or the object is missing.
+    public static bool Send(string name, string method, int? arg)
+    {
+        var b = bindings.FirstOrDefault(x => x.obj == name && x.method == method);
+        MethodInfo m = b.script?.GetMethod(method);
+        GameObject go = Host.Find(name);
+        Component target = m == null || go == null ? null : go.GetComponentsInParent<Component>().FirstOrDefault(b.script.IsInstanceOfType);
+        if (target == null || m.GetParameters().Any(p => p.ParameterType == typeof(int)) != arg.HasValue)
+        {
+            return false;
+        }
+        Host.SetInput(null, null, null, () => m.Invoke(target, m.GetParameters().Select(p => p.ParameterType == typeof(int) ? arg : (object)new PointerEventData(EventSystem.current)).ToArray()));
+        return true;
+    }
+
+    // Drags the swipe area of that name by dx pixels, as its Event Trigger entries call its SlideEventTrigger: the drag begins in
+    // one frame and moves in the coming one; false when there is none.
+    public static bool Swipe(string name, float dx)
+    {
+        GameObject go = Host.Find(name);
+        SlideEventTrigger slide = go == null ? null : go.GetComponent<SlideEventTrigger>();
+        if (slide == null)
+        {
+            return false;
+        }
+        Host.SetInput(null, null, Vector3.zero, () => slide.SetBeginDrag(new PointerEventData(EventSystem.current)));
+        Host.Frame();
+        Host.SetInput(null, null, new Vector3(dx, 0, 0), () => slide.SetDrag(new PointerEventData(EventSystem.current)));
+        return true;
     }
 
     // The open panels with their visible texts and tappable objects.
@@ -97,6 +203,12 @@ public static class FirstScene
             {
                 sb.AppendLine("  buttons: " + string.Join(" ", taps));
             }
+        }
+        if (Player.Instance)
+        {
+            Player p = Player.Instance;
+            sb.AppendLine("[level] " + p.name.Replace("(Clone)", "") + " at " + p.transform.position + ", " + p.animator.StateName + ", HP " + p.HP + "/" + p.maxHP
+                + "; enemies left: " + LevelManger.Instance.LevelEnemys.Count);
         }
         return sb.ToString();
     }
@@ -136,13 +248,29 @@ public static class Program
                     Host.SetInput(new[] { (KeyCode)Enum.Parse(typeof(KeyCode), arg) }, null);
                     Host.Seconds(2);
                     break;
+                case "send":
+                    if (!FirstScene.Send(arg, words.Length > 2 ? words[2] : "", words.Length > 3 ? int.Parse(words[3]) : (int?)null))
+                    {
+                        Console.WriteLine("no binding " + string.Join(" ", words.Skip(1)));
+                        continue;
+                    }
+                    Host.Seconds(2);
+                    break;
+                case "swipe":
+                    if (!FirstScene.Swipe(arg, words.Length > 2 ? float.Parse(words[2]) : 0))
+                    {
+                        Console.WriteLine("no swipe area named " + arg);
+                        continue;
+                    }
+                    Host.Seconds(2);
+                    break;
                 case "frames":
                     Host.Frames(int.Parse(arg));
                     break;
                 case "print":
                     break;
                 default:
-                    Console.WriteLine("commands: tap NAME, key KEY, frames N, print, quit");
+                    Console.WriteLine("commands: tap NAME, key KEY, send NAME METHOD [INT], swipe NAME DX, frames N, print, quit");
                     continue;
             }
             Console.Write(FirstScene.Screen());

@@ -153,11 +153,11 @@ public class PanelSelectPet : MonoBehaviour {
         points2[(int)DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
         points2[(int)DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
         
-        // Moving back from pet 0 wraps to the last saved pet.
+        // Moving back from pet 0 wraps to the last pet model.
         if (DataManager.Instance.curPetI > 0) {
             DataManager.Instance.curPetI--;
         } else {
-            DataManager.Instance.curPetI = DataManager.Instance._savePets.Length - 1;
+            DataManager.Instance.curPetI = SelectManager.self.pet.Length - 1;
         }
         // When IsApply2 is set, pet 4 is skipped and the cursor lands on pet 3.
         if (Singleton<Version>.mInstance.IsApply2 && DataManager.Instance.curPetI == 4)

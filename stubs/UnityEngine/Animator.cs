@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Animator, with no animation graph: it keeps the state last played (its time advancing with scaled time) and the parameters set.
+// Stand-in for the Unity engine (UnityEngine): Animator, with no animation graph: it starts in "Idle" (the default state of the game's controllers) and keeps the state last played (its time advancing with scaled time) and the parameters set.
 using System;
 using System.Collections.Generic;
 
@@ -7,7 +7,7 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         float spd = 1f;
-        [NonSerialized] string state = "";
+        [NonSerialized] string state = "Idle";
         [NonSerialized] double baseTime, mark;
         [NonSerialized] Dictionary<string, object> values = new Dictionary<string, object>();
         [NonSerialized] Dictionary<string, float> lengths = new Dictionary<string, float>();
@@ -33,6 +33,9 @@ namespace UnityEngine
 
         // Host-facing: the length in seconds of a state (1 second unless set).
         public void SetStateLength(string stateName, float seconds) => lengths[stateName] = seconds;
+
+        // Host-facing: the state playing.
+        public string StateName => state;
 
         public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Application; a scene load finishes on a later frame and then destroys every root not kept across loads (scenes add nothing).
+// Stand-in for the Unity engine (UnityEngine): Application; a scene load finishes on a later frame and then destroys every root not kept across loads; the host builds the new scene's objects (Host.BuildScene).
 namespace UnityEngine
 {
     public static class Application
@@ -51,6 +51,7 @@ namespace UnityEngine
                 }
             }
             loadedLevelName = loadingName;
+            Host.BuildScene?.Invoke(loadingName);
             loading.prog = 1f;
             loading.done = true;
             loading = null;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the host loop that plays the engine's part (frames, time, input, taps); only the example and the tests call it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -12,17 +13,23 @@ namespace UnityEngine
         static KeyCode[] nextKeys;
         static GameObject[] nextTaps;
         static Vector3? nextPointer;
+        static Action nextCall;
 
         public static bool QuitRequested { get; internal set; }
         public static RuntimePlatform Platform { get => Application.platform; set => Application.platform = value; }
         public static IList<GameObject> Roots => SceneGraph.roots.FindAll(g => !g.destroyed);
 
-        // Sets the keys pressed and the objects tapped in the coming frame; a pointer also sets the mouse position and one touch.
-        public static void SetInput(KeyCode[] keys, GameObject[] taps, Vector3? pointer = null)
+        // Builds the objects of a scene that has just loaded (scenes are not written); the example sets it. Kept across Reset.
+        public static Action<string> BuildScene;
+
+        // Sets the keys pressed and the objects tapped in the coming frame; a pointer also sets the mouse position and one touch;
+        // a call runs after the taps, as the event system runs a handler bound in the inspector.
+        public static void SetInput(KeyCode[] keys, GameObject[] taps, Vector3? pointer = null, Action call = null)
         {
             nextKeys = keys;
             nextTaps = taps;
             nextPointer = pointer;
+            nextCall = call;
         }
 
         public static void Frame()
@@ -39,6 +46,7 @@ namespace UnityEngine
                         Tap(g, nextPointer ?? Vector3.zero);
                     }
                 }
+                nextCall?.Invoke();
                 Time.Advance(FrameTime);
                 Pass("Start");
                 Pass("FixedUpdate");
@@ -65,6 +73,7 @@ namespace UnityEngine
                 nextKeys = null;
                 nextTaps = null;
                 nextPointer = null;
+                nextCall = null;
             }
         }
 
@@ -121,8 +130,13 @@ namespace UnityEngine
         // its fields reuse the prefab's objects of the same name and its other scripts. Kept across Reset.
         public static void AddToPrefab(string prefabName, Type component) => Placeholder.AddCompanion(prefabName, component);
 
-        // First object of that name anywhere in the scene, active or not, depth first.
-        public static GameObject Find(string name) => SceneGraph.All().Find(g => g.name == name);
+        // Makes the part of the placeholder prefab at that path ("Prefab/part[/child]") start hidden, as the real prefab keeps it. Kept across Reset.
+        public static void HideInPrefab(string path) => Placeholder.Hide(path);
+
+        // The object of that name that a tap reaches: an active one that a script listens to (a pointer handler), else an active one,
+        // else the first anywhere, depth first.
+        public static GameObject Find(string name) => SceneGraph.All().FindAll(g => g.name == name)
+            .OrderBy(g => !g.activeInHierarchy ? 2 : g.GetComponent<IEventSystemHandler>() == null ? 1 : 0).FirstOrDefault();
 
         // Back to an empty engine: every object destroyed, input, PlayerPrefs, time, scene loads, tweens and caches cleared.
         public static void Reset()
@@ -133,6 +147,7 @@ namespace UnityEngine
             nextKeys = null;
             nextTaps = null;
             nextPointer = null;
+            nextCall = null;
             PlayerPrefs.DeleteAll();
             Time.Reset();
             Application.Reset();

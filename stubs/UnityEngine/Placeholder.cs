@@ -14,8 +14,18 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> scripts = new Dictionary<string, Type>();
 
         static readonly Dictionary<string, List<Type>> companions = new Dictionary<string, List<Type>>();
+        static readonly HashSet<string> hidden = new HashSet<string>();
 
         internal static void Clear() => prefabs.Clear();
+
+        // A part that the prefab of the path's first segment keeps hidden (kept across Host.Reset).
+        internal static void Hide(string path)
+        {
+            if (hidden.Add(path))
+            {
+                Forget(path);
+            }
+        }
 
         // Scripts that the prefab of that name carries beside its own (kept across Host.Reset).
         internal static void AddCompanion(string name, Type type)
@@ -30,9 +40,15 @@ namespace UnityEngine
                 return;
             }
             list.Add(type);
+            Forget(name);
+        }
+
+        // Drops the built copies of the prefab that the path starts with, so that the next load builds it anew.
+        static void Forget(string path)
+        {
             foreach (KeyValuePair<string, GameObject> p in new List<KeyValuePair<string, GameObject>>(prefabs))
             {
-                if (p.Value.name == name.Split('/')[0])
+                if (p.Value.name == path.Split('/')[0])
                 {
                     prefabs.Remove(p.Key);
                 }
@@ -77,6 +93,14 @@ namespace UnityEngine
                     {
                         Fill(k, part, 2);
                     }
+                }
+            }
+            foreach (string h in hidden)
+            {
+                GameObject part = h.StartsWith(name + "/") ? Part(g.tf, h.Substring(name.Length + 1)) : null;
+                if (part != null)
+                {
+                    part.SetActive(false);
                 }
             }
             return prefabs[path] = g;

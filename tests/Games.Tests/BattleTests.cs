@@ -18,42 +18,20 @@ public class BattleTests
 
     static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, actual.ToString());
 
-    static GameObject Prefab(string path, string name)
-    {
-        GameObject p = Resources.Load<GameObject>(path);
-        p.name = name;
-        return p;
-    }
-
-    // The "Data" scene's role prefabs (heroes 0-4, pets 0-4 as roles, pet 0's follower), then the level started as
-    // the chapter screen does; when "Game" has loaded, its scene: a building per level (-1 to 3) and the racing vehicle.
+    // The level started as the chapter screen does once the "Data" scene has loaded (the start builds both scenes' objects);
+    // when "Game" has loaded, the level's birth point moved to x 2 and the racing vehicle added.
     static SceneManager Play(int chapter)
     {
-        PlayerManager pm = Make<PlayerManager>();
-        for (int i = 0; i < 5; i++)
-        {
-            pm.rolePrefabs[i] = Prefab("Heroes/" + i + "/Player", "Hero" + i);
-            pm.petPrefabs[i] = Prefab("Pets/" + i + "/Player", "Pet" + i);
-        }
-        pm.FollowPets[0].followPet = Resources.Load<GameObject>("Pet");
+        Application.LoadLevelAsync("Data");
         LevelManger.Instance.loadGameLevel(chapter);
         for (int i = 0; i < 200 && Application.loadedLevelName != "Game"; i++)
         {
             Host.Frame();
         }
+        SceneManager.Instance.playerBitthPoint.position = new Vector3(2, 0, 0);
         Make<Vehicle>();
-        var b = new SceneManager.SceneBuilding[5];
-        for (int i = 0; i < 5; i++)
-        {
-            var cinema = new GameObject("cinema");
-            cinema.SetActive(false);
-            var birth = new GameObject("birth").transform;
-            birth.position = new Vector3(i, 0, 0);
-            b[i] = new SceneManager.SceneBuilding { levelId = i - 1, building = new GameObject("building"), BitthPoint = birth, cinemaMgr = cinema, DoorTFs = new Transform[1] };
-        }
-        SceneManager sm = Make<SceneManager>(null, s => s.sceneBuildings = b);
         Host.Seconds(5);
-        return sm;
+        return SceneManager.Instance;
     }
 
     // A hero as the role prefab holds it, in control.
@@ -216,10 +194,12 @@ public class BattleTests
     {
         Game.NewScene(true);
         SceneManager sm = Play(1);
-        for (int i = 0; i < 5; i++)
-        {
-            Assert.Equal(i == 2, sm.sceneBuildings[i].building.activeSelf);
-        }
+        Assert.All(sm.sceneBuildings, b => Assert.Equal(b.levelId == 1, b.building.activeSelf));
+        sm.sceneBuildings[2].cinemaMgr = new GameObject("cinema");
+        sm.sceneBuildings[2].cinemaMgr.SetActive(false);
+        sm.sceneBuildings[2].DoorTFs = new Transform[1];
+        sm.gameObject.SetActive(false);
+        sm.gameObject.SetActive(true);
         Assert.Same(sm.sceneBuildings[2].DoorTFs, LevelManger.Instance.doorTFs);
         Assert.True(sm.cinemaMgr.activeSelf);
         sm.cinemaMgr.SetActive(false);
@@ -565,18 +545,8 @@ public class BattleTests
     // Calls a drag handler in the coming frame, with one touch (and the mouse) at x, as the event system does.
     static void Drag(System.Action<BaseEventData> handler, float x)
     {
-        var d = new GameObject("eventSystem").AddComponent<Deliver>();
-        d.handler = handler;
-        Host.SetInput(null, null, new Vector3(x, 0, 0));
+        Host.SetInput(null, null, new Vector3(x, 0, 0), () => handler(new PointerEventData(EventSystem.current)));
         Host.Frame();
-        Object.Destroy(d.gameObject);
-    }
-
-    class Deliver : MonoBehaviour
-    {
-        public System.Action<BaseEventData> handler;
-
-        void Update() => handler(new PointerEventData(EventSystem.current));
     }
 
     [Fact] // J120

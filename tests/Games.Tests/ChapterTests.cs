@@ -361,12 +361,13 @@ public class ChapterTests
         PanelBossChallenge b = Game.Panel<PanelBossChallenge>(EnumUIType.PanelBossChallenge);
         Assert.Equal("50", b.textDiamond.text);
         Assert.Equal("1000", b.textCoin.text);
-        b.OnClickCharacter(4);
+        FirstScene.Send("PanelBossChallenge", "OnClickCharacter", 4); // the character button's inspector binding
         Host.Seconds(8);
         Assert.True(Game.IsOpen(EnumUIType.GamePanel));
         Assert.Equal(4, Game.Data.selectChapterI);
         Assert.Equal(20, Energy);
-        b.OnClickBack();
+        FirstScene.Send("PanelBossChallenge", "OnClickBack", null);
+        Host.Frame();
         Assert.True(Game.IsOpen(EnumUIType.PanelSelectChapter) && !Game.IsOpen(EnumUIType.PanelBossChallenge));
     }
 

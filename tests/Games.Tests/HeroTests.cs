@@ -137,9 +137,12 @@ public class HeroTests
         Assert.Equal(4, D.curPlayerI);
         Game.Tap(c.btnNext2);
         Assert.Equal(0, D.curPlayerI);
+        FirstScene.Swipe("slideEventTrigger", -60);
+        Host.Frame();
+        Assert.Equal(1, D.curPlayerI);
         Version.Instance.IsApply = true;
         Game.Tap(c.btnNext);
-        Assert.Equal(0, D.curPlayerI);
+        Assert.Equal(1, D.curPlayerI);
     }
 
     [Fact]

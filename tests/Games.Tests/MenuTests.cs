@@ -221,7 +221,7 @@ public class MenuTests
     public void LoginButtonSwapsMenuForSevenDayLoginAndItsCamera()
     {
         BtnControlMain m = Menu();
-        Camera[] cams = Canvas3DManager.Instance.cameras = new[] { new GameObject("c0").AddComponent<Camera>(), new GameObject("c1").AddComponent<Camera>() };
+        Camera[] cams = Canvas3DManager.Instance.cameras;
         Game.Tap(m.btnLogin);
         Assert.True(Game.IsOpen(EnumUIType.PanelSevenLogin) && cams[1].gameObject.activeSelf);
         Assert.False(Game.IsOpen(EnumUIType.PanelMain) || cams[0].gameObject.activeSelf);

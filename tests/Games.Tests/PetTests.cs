@@ -61,7 +61,7 @@ public class PetTests
         Game.Tap(b.btnBefore, 20);
         Game.Tap(b.btnBefore2, 20);
         Assert.Equal(4, D.curPetI);
-        Assert.True(Model(4).gameObject.activeSelf);
+        Assert.True(Model(4).gameObject.activeSelf && !Model(0).gameObject.activeSelf);
     }
 
     [Fact] // J42
@@ -78,7 +78,8 @@ public class PetTests
     [Fact] // J42
     public void StartWithUnownedPetFallsBackToPetZeroOrOffersItInThreePetMode()
     {
-        BtnControlSelectPet b = Open(pet: 3);
+        BtnControlSelectPet b = Open();
+        Game.Tap(b.btnBefore);
         D.isThreePetChoose = true;
         Game.Tap(b.btnStart);
         Assert.True(Game.IsOpen(EnumUIType.PanelIsBuy));
@@ -147,7 +148,7 @@ public class PetTests
     public void LevelUpSpendsGoldAndOpensUpgradeView()
     {
         BtnControlSelectPet b = Open(owned: true);
-        Game.Tap(b.btnLevelUp, 10);
+        Game.Tap(b.btnLevelUp, 15);
         Assert.Equal(2, Cur.petLevel);
         Assert.Equal(500, Game.Count(ItemIdEnum.JinBi));
         Assert.True(SelectManager.self.isUpdate);
@@ -336,12 +337,9 @@ public class PetTests
     {
         Open();
         GameObject big = Model(0).objPetBig;
-        UiPetSkill s = Resources.Load<GameObject>("UiPetSkill").GetComponent<UiPetSkill>();
+        UiPetSkill s = big.GetComponent<UiPetSkill>();
         s.moveTime = 0.5f;
         s.petAnimatorScale = new Vector3(2, 2, 2);
-        s = Object.Instantiate(s.gameObject, big.transform).GetComponent<UiPetSkill>();
-        var hide = Object.Instantiate(Resources.Load<GameObject>("UiPetSkillHideSon"), big.transform).GetComponent<UiPetSkillHideSon>();
-        s.petBigAni.Play("Idle");
         Host.Seconds(2.5f);
         Assert.True(big.activeSelf);
         Assert.True(s.petBigAni.GetCurrentAnimatorStateInfo(0).IsName("Show"));
@@ -352,6 +350,6 @@ public class PetTests
         Assert.True(Model(0).objPetQ.activeSelf);
         Assert.False(s.ShowSkill.gameObject.activeSelf);
         Assert.Equal(Vector3.one, s.petBigAni.transform.localScale);
-        Assert.False(hide.sonTfs[0].gameObject.activeSelf);
+        Assert.False(big.GetComponent<UiPetSkillHideSon>().sonTfs[0].gameObject.activeSelf);
     }
 }

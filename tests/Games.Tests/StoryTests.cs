@@ -4,7 +4,7 @@ using Xunit;
 
 public class StoryTests
 {
-    // The level scene's story objects (the scene is not written): the dialog manager with its dialogs, the camera and the dialog panel.
+    // The level scene's story objects, built here without the level: the dialog manager with its dialogs, the camera and the dialog panel.
     static PanelDialog Story(params StroyDialog[] dialogs)
     {
         Game.NewScene();
@@ -49,15 +49,13 @@ public class StoryTests
     {
         StroyDialog lines = Lines(2, DialogPath.Path_ChapterStart, "出发");
         lines.dialogList[0].delaytime = 100f;
-        PanelDialog d = Story(lines);
-        foreach (Component c in new Component[] { d, StoryDialogMgr.self, CameraManager.Instance })
-        {
-            Object.DontDestroyOnLoad(c.gameObject); // the level scene holds them once it has loaded
-        }
+        Game.NewScene(true);
+        Resources.Load<StoryDialogMgr>("StoryDialogMgr").storyDialog = new[] { lines }; // the level scene's dialogs
+        Application.LoadLevelAsync("Data");
         LevelManger.Instance.loadGameLevel(2);
         Host.Seconds(10);
         Assert.True(Game.IsOpen(EnumUIType.PanelJuqing));
-        Assert.Equal("出发", d.textDialog.text);
+        Assert.Equal("出发", PanelDialog.self.textDialog.text);
     }
 
     [Fact]
@@ -206,7 +204,6 @@ public class StoryTests
         GamePanel game = Game.Open<GamePanel>(EnumUIType.GamePanel);
         TriggerTeach zone = new GameObject("zone").AddComponent<TriggerTeach>();
         zone.triggerTeachEnum = TriggerTeachEnum.KO;
-        game.objTeach[2].SetActive(false);
         BoxCollider other = new GameObject("enemy").AddComponent<BoxCollider>();
         Host.Trigger(zone, other);
         Host.Frame();
@@ -225,7 +222,6 @@ public class StoryTests
         Game.NewScene();
         GamePanel game = Game.Open<GamePanel>(EnumUIType.GamePanel);
         PanelChangeMode mode = Game.Open<PanelChangeMode>(EnumUIType.PanelChangeMode);
-        mode.togForward.group = mode.togCross.group = mode.gameObject.AddComponent<ToggleGroup>(); // the prefab's group
         Game.Tap(mode.togCross);
         Game.Tap(mode.btnSure);
         Assert.True(game.controlPad[1].activeSelf);
