@@ -29,10 +29,6 @@ namespace UnityEngine
             {
                 return Time.now >= until - 1e-6;
             }
-            if (wait is WaitForSecondsRealtime)
-            {
-                return Time.unow >= until - 1e-6;
-            }
             if (wait is Coroutine)
             {
                 return ((Coroutine)wait).done;
@@ -40,14 +36,6 @@ namespace UnityEngine
             if (wait is AsyncOperation)
             {
                 return ((AsyncOperation)wait).isDone;
-            }
-            if (wait is WaitUntil)
-            {
-                return ((WaitUntil)wait).predicate();
-            }
-            if (wait is WaitWhile)
-            {
-                return !((WaitWhile)wait).predicate();
             }
             return Time.frameCount > frame;
         }
@@ -79,10 +67,6 @@ namespace UnityEngine
             if (cur is WaitForSeconds)
             {
                 until = Time.now + ((WaitForSeconds)cur).seconds;
-            }
-            else if (cur is WaitForSecondsRealtime)
-            {
-                until = Time.unow + ((WaitForSecondsRealtime)cur).waitTime;
             }
             else if (cur is IEnumerator)
             {

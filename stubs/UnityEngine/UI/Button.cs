@@ -3,13 +3,9 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         public void OnPointerClick(PointerEventData eventData)
-        {
-        }
-
-        public void OnSubmit(BaseEventData eventData)
         {
         }
     }

@@ -1,7 +1,0 @@
-// Stand-in for the Unity engine (UnityEngine): SphereCollider, a plain Collider.
-namespace UnityEngine
-{
-    public sealed class SphereCollider : Collider
-    {
-    }
-}
