@@ -22,7 +22,6 @@ namespace DG.Tweening
                 if (complete)
                 {
                     t.Complete();
-                    t.onComplete?.Invoke();
                 }
             }
             return hit.Count;
@@ -43,7 +42,6 @@ namespace DG.Tweening
                 else if (t.Advance(t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime))
                 {
                     tweens.Remove(t);
-                    t.onComplete?.Invoke();
                 }
             }
         }

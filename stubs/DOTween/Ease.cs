@@ -3,11 +3,7 @@ namespace DG.Tweening
 {
     public enum Ease
     {
-        Unset,
         Linear,
-        InQuad,
-        OutQuad,
-        InOutQuad,
-        OutBack
+        OutQuad
     }
 }

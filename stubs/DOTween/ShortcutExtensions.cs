@@ -19,10 +19,6 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) => Local(target, endValue, Vector3.one, duration);
 
-        public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration) => Local(target, X * endValue, X, duration);
-
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) => Local(target, Y * endValue, Y, duration);
-
         public static Tweener DOScale(this Transform target, float endValue, float duration) => Scale(target, Vector3.one * endValue, Vector3.one, duration);
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) => Scale(target, endValue, Vector3.one, duration);

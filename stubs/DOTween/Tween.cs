@@ -5,11 +5,9 @@ namespace DG.Tweening
     {
         internal readonly UnityEngine.Object target;
         internal readonly float duration;
-        internal float delay, elapsed;
+        internal float elapsed;
         internal bool unscaled, started;
-        internal int loops = 1, loopsDone;
         internal Ease ease = Ease.OutQuad;
-        internal TweenCallback onComplete;
 
         internal Tween(UnityEngine.Object target, float duration)
         {
@@ -28,16 +26,6 @@ namespace DG.Tweening
         // Advances by dt; true when the tween has finished. A zero duration was applied at creation.
         internal bool Advance(float dt)
         {
-            if (delay > 0f)
-            {
-                delay -= dt;
-                if (delay > 0f)
-                {
-                    return false;
-                }
-                dt = -delay;
-                delay = 0f;
-            }
             if (!started)
             {
                 started = true;
@@ -52,11 +40,6 @@ namespace DG.Tweening
             if (duration > 0f)
             {
                 Apply(1f);
-            }
-            if (loops < 0 || ++loopsDone < loops)
-            {
-                elapsed = 0f;
-                return false;
             }
             return true;
         }
@@ -82,13 +65,6 @@ namespace DG.Tweening
             {
                 case Ease.Linear:
                     return t;
-                case Ease.InQuad:
-                    return t * t;
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-                case Ease.OutBack:
-                    t -= 1f;
-                    return t * t * (2.70158f * t + 1.70158f) + 1f;
                 default:
                     return 1f - (1f - t) * (1f - t);
             }

@@ -45,23 +45,5 @@ namespace DG.Tweening
             unscaled = isIndependentUpdate;
             return this;
         }
-
-        public Tweener SetDelay(float delay)
-        {
-            this.delay = delay;
-            return this;
-        }
-
-        public Tweener SetLoops(int loops)
-        {
-            this.loops = loops;
-            return this;
-        }
-
-        public Tweener OnComplete(TweenCallback action)
-        {
-            onComplete = action;
-            return this;
-        }
     }
 }

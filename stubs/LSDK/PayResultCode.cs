@@ -4,7 +4,6 @@ namespace LSDK
     public enum PayResultCode
     {
         Success,
-        Failed,
-        Cancel
+        Failed
     }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop, mute, playOnAwake = true;
+        public bool loop;
         // Host-facing: every clip played, in order, for the tests.
         [NonSerialized] public List<AudioClip> played = new List<AudioClip>();
         [NonSerialized] bool on;
@@ -25,10 +25,6 @@ namespace UnityEngine
 
         public void Stop() => on = false;
 
-        public void Pause() => on = false;
-
         public void PlayOneShot(AudioClip clip) => played.Add(clip);
-
-        public void PlayOneShot(AudioClip clip, float volumeScale) => played.Add(clip);
     }
 }

@@ -6,23 +6,12 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        static bool mouse;
         static Touch[] touches = new Touch[0];
 
         public static Vector3 mousePosition { get; internal set; }
         public static int touchCount => touches.Length;
 
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
-
-        public static bool GetKeyUp(KeyCode key) => keys.Contains(key);
-
-        public static bool GetMouseButtonDown(int button) => mouse && button == 0;
-
-        public static bool GetMouseButton(int button) => mouse && button == 0;
-
-        public static bool GetMouseButtonUp(int button) => mouse && button == 0;
 
         public static Touch GetTouch(int index) => touches[index];
 
@@ -31,7 +20,6 @@ namespace UnityEngine
             keys.UnionWith(down ?? new KeyCode[0]);
             if (pointer.HasValue)
             {
-                mouse = true;
                 mousePosition = pointer.Value;
                 touches = new[] { new Touch { position = pointer.Value, phase = TouchPhase.Began, tapCount = 1 } };
             }
@@ -40,7 +28,6 @@ namespace UnityEngine
         internal static void Clear()
         {
             keys.Clear();
-            mouse = false;
             touches = new Touch[0];
         }
     }

@@ -70,24 +70,5 @@ namespace UnityEngine
                 g.transform.root.gameObject.ddol = true;
             }
         }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject g in SceneGraph.All())
-            {
-                if (!g.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component c in g.comps)
-                {
-                    if (c is T)
-                    {
-                        return (T)(Object)c;
-                    }
-                }
-            }
-            return null;
-        }
     }
 }

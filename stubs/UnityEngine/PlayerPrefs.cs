@@ -15,30 +15,12 @@ namespace UnityEngine
 
         public static int GetInt(string key) => Get(key, 0);
 
-        public static int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-
         public static void SetInt(string key, int value) => store[key] = value;
-
-        public static float GetFloat(string key) => Get(key, 0f);
-
-        public static float GetFloat(string key, float defaultValue) => Get(key, defaultValue);
-
-        public static void SetFloat(string key, float value) => store[key] = value;
 
         public static string GetString(string key) => Get(key, "");
 
-        public static string GetString(string key, string defaultValue) => Get(key, defaultValue);
-
         public static void SetString(string key, string value) => store[key] = value;
 
-        public static bool HasKey(string key) => store.ContainsKey(key);
-
-        public static void DeleteKey(string key) => store.Remove(key);
-
         public static void DeleteAll() => store.Clear();
-
-        public static void Save()
-        {
-        }
     }
 }

@@ -19,13 +19,10 @@ namespace UnityEngine
         public Transform parent { get => parentT; set => SetParent(value); }
         public int childCount => kids.Count;
         public Vector3 localPosition { get => lp; set => lp = value; }
-        public Quaternion localRotation { get => lr; set => lr = value; }
         public Vector3 localScale { get => ls; set => ls = value; }
         public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public Transform root
         {
@@ -54,20 +51,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => kids[index];
 
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t.kids.Find(k => k.go.name == part);
-                if (t == null)
-                {
-                    return null;
-                }
-            }
-            return t;
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 w = lp + lr * Vector3.Scale(ls, p);
@@ -84,22 +67,7 @@ namespace UnityEngine
 
         internal Vector3 Lossy() => parentT == null ? ls : Vector3.Scale(parentT.Lossy(), ls);
 
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
-
         public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.World ? translation : rotation * translation;
-
-        public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
-
-        public void LookAt(Transform target) => LookAt(target.position);
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 d = worldPosition - position;
-            if (d != Vector3.zero)
-            {
-                rotation = Quaternion.LookRotation(d);
-            }
-        }
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -194,8 +162,6 @@ namespace UnityEngine
         }
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
     }

@@ -227,7 +227,7 @@ public class BattleTests
         Game.Data.curPlayerI = 2;
         Play(1);
         Assert.StartsWith("Hero2", Player.Instance.name);
-        Assert.Null(Object.FindObjectOfType<Pet>());
+        Assert.Null(Host.Find("Follower0(Clone)"));
         Game.NewScene(true);
         Game.Data._savePets[0].isHave = true;
         Play(1);
