@@ -246,7 +246,12 @@ public static class Program
                     Host.Seconds(2);
                     break;
                 case "key":
-                    Host.SetInput(new[] { (KeyCode)Enum.Parse(typeof(KeyCode), arg) }, null);
+                    if (!Enum.TryParse(arg, out KeyCode key))
+                    {
+                        Console.WriteLine("keys: " + string.Join(" ", Enum.GetNames(typeof(KeyCode))));
+                        continue;
+                    }
+                    Host.SetInput(new[] { key }, null);
                     Host.Seconds(2);
                     break;
                 case "send":
