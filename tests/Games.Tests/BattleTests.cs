@@ -140,6 +140,7 @@ public class BattleTests
         Assert.False(b.gamePanel.tfRevive.gameObject.activeSelf);
         b.gamePanel.Dead();
         Game.Tap(b.btnExitGiveUp);
+        Application.LoadLevelAsync("Data"); // as the chapter screen had it loaded
         Game.Tap(Game.Panel<PanelFailure>(EnumUIType.PanelFailure).btnAgain);
         Host.Seconds(8);
         Assert.True(Game.IsOpen(EnumUIType.GamePanel) && !Game.IsOpen(EnumUIType.PanelFailure));

@@ -133,7 +133,9 @@ public class ChapterTests
     [Fact]
     public void StartSpendsOneEnergyAndLoadsTheLevel() // J67
     {
-        Game.Tap(Goal().btnStart);
+        BtnControlChapterGoal g = Goal();
+        Application.LoadLevelAsync("Data"); // loaded on the way from the hero screen
+        Game.Tap(g.btnStart);
         Assert.Equal(19, Energy);
         Assert.True(Game.IsOpen(EnumUIType.PanelLoading));
         Assert.False(Game.IsOpen(EnumUIType.PanelChapterGoal));
@@ -356,6 +358,7 @@ public class ChapterTests
     public void BossChallengeShowsWalletAndLoadsLevelWithoutEnergy() // J115
     {
         Game.Tap(Chapters().btnBossChallenge);
+        Application.LoadLevelAsync("Data");
         PanelBossChallenge b = Game.Panel<PanelBossChallenge>(EnumUIType.PanelBossChallenge);
         Assert.Equal("50", b.textDiamond.text);
         Assert.Equal("1000", b.textCoin.text);

@@ -13,6 +13,8 @@ public static class Game
     public static void NewScene(bool start = false)
     {
         Host.Reset();
+        PlayerManager.Instance = null; // kept by the last level's "Data" scene, which Reset destroyed
+        ShowGiftBox.self = new ShowGiftBox(); // a new session offers the bundles again
         LPayCenter.SetAnswerForTest(PayResultCode.Failed);
         foreach (Type t in new[] { typeof(Singleton<UIManager>), typeof(Singleton<Version>) })
         {

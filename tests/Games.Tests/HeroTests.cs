@@ -431,7 +431,7 @@ public class HeroTests
     [Fact]
     public void LeavingInGameUpgradeReturnsToDeathFreeReviveOrFailure() // J39
     {
-        Game.NewScene();
+        Game.NewScene(true);
         GamePanel game = Game.Open<GamePanel>(EnumUIType.GamePanel);
         Game.Tap(Game.Open<PanelOfUpdate>(EnumUIType.PanelAotemanUpdate2).btnBack);
         Assert.False(Game.IsOpen(EnumUIType.PanelAotemanUpdate2));

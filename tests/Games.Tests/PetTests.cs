@@ -21,6 +21,7 @@ public class PetTests
         Pet(pet).petLevel = owned ? level : 0;
         Game.Tap(Game.Panel<BtnControlMain>(EnumUIType.PanelMain).btnStart, 5);
         Game.Tap(Game.Panel<BtnControlSelectAoteman>(EnumUIType.PanelSelectAoteman).btnStart, 20);
+        Game.Tap(Game.Panel<PanelGift>(EnumUIType.PanelGift).btnClose[3], 20); // the pet bundle, offered once a session
         return Game.Panel<BtnControlSelectPet>(EnumUIType.PanelSelectPet);
     }
 
