@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Switches which camera shows the 3-D canvas (0 the game's, 1 the login screen's). Made on first use.
+/// Switches which camera shows the 3-D canvas (0 the game's, 1 the login screen's). Made on first use; kept across scene loads.
 /// </summary>
 public class Canvas3DManager : MonoBehaviour
 {
@@ -24,6 +24,7 @@ public class Canvas3DManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+        DontDestroyOnLoad(gameObject);
     }
 
     public void ChangeCamera(int index)

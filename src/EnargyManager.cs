@@ -33,7 +33,7 @@ public class EnargyManager
         return (int)(DateTime.UtcNow - new DateTime(2000, 1, 1)).TotalSeconds;
     }
 
-    // Adds the points earned since the last one; while full, the clock waits at now.
+    // Adds the points earned since the last one, and shows them on the open top bar; while full, the clock waits at now.
     void Recover()
     {
         int lack = PlayerPrefs.GetInt(LackKey);
@@ -47,6 +47,7 @@ public class EnargyManager
         {
             PlayerPrefs.SetInt(LackKey, Math.Max(0, lack - n));
             PlayerPrefs.SetInt(TimeKey, PlayerPrefs.GetInt(TimeKey) + n * RecoverSeconds);
+            UIManager.Instance.ShowTopData();
         }
     }
 

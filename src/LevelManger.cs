@@ -86,6 +86,11 @@ public class LevelManger : DDOLSingleton<LevelManger>
         }
         if (PanelDialog.self)
         {
+            // The battle UI hides under the opening story; the dialog's end shows it again.
+            if (StoryDialogMgr.self.beShowDialog(DataManager.Instance.selectChapterI, DialogPath.Path_ChapterStart) != null)
+            {
+                UIManager.Instance.panelGame.HideAllUI(true);
+            }
             PanelDialog.self.Init(DataManager.Instance.selectChapterI, DialogPath.Path_ChapterStart);
         }
         SoundManager.self.PlayBgAudioClip();

@@ -26,9 +26,9 @@ public class PanelBossChallenge : MonoBehaviour {
 
     public void OnClickCharacter(int i)
     {
-        // Loads the chosen level, then swaps the chapter panel for this one.
+        // Loads the chosen level, then closes this panel.
         LevelManger.Instance.loadGameLevel(i);
-        UIManager.Instance.OpenUI(EnumUIType.PanelBossChallenge);
+        UIManager.Instance.CloseUI(EnumUIType.PanelBossChallenge);
         UIManager.Instance.CloseUI(EnumUIType.PanelSelectChapter);
     }
 }

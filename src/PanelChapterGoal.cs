@@ -722,6 +722,9 @@ public class PanelChapterGoal : MonoBehaviour
 
     public void OnClickReceive()
     {
+        // The panel closes first, whether or not a reward is given. This pops the back handler that
+        // OnClickBox pushed, before the reward pop-up pushes its own.
+        OnClickBoxBack();
         // The reward is given only once per world. It needs all 15 stars, and the receiveBox flag
         // must not already be set.
         if (CountStar() >= 15 && !DataManager.Instance.receiveBox[DataManager.Instance.selectPlanetI])
@@ -745,10 +748,6 @@ public class PanelChapterGoal : MonoBehaviour
 
             UpdateBox();
         }
-
-        // The panel closes whether or not a reward was given. This also pops the back handler that
-        // OnClickBox pushed.
-        OnClickBoxBack();
     }
     #endregion
 

@@ -24,8 +24,8 @@ public class UIManager : Singleton<UIManager>
     private Transform root;
     private string lastPanelName = "";
 
-    // The top bar (gold, diamonds, energy, the shop) opens under these screens and stays under what opens
-    // over them; the other screens (main menu, battle) close it.
+    // The top bar (gold, diamonds, energy, the shop) opens with these screens, lies over the screen and stays
+    // under what opens over it; the other screens (main menu, battle) close it.
     private static readonly List<EnumUIType> topScreens = new List<EnumUIType>
     {
         EnumUIType.PanelSelectAoteman, EnumUIType.PanelSelectPet, EnumUIType.PanelSelectChapter
@@ -62,7 +62,17 @@ public class UIManager : Singleton<UIManager>
             go.name = type.ToString();
             panels[type] = go;
         }
-        go.transform.SetAsLastSibling();
+        else
+        {
+            // Brought to the top when already open; one made new keeps its place, under the panels that it opened as it was made.
+            go.transform.SetAsLastSibling();
+        }
+        if (topScreens.Contains(type))
+        {
+            Transform top = GetUIObject(EnumUIType.Top).transform;
+            int i = go.transform.GetSiblingIndex();
+            top.SetSiblingIndex(top.GetSiblingIndex() < i ? i : i + 1);
+        }
     }
 
     public void CloseUI(EnumUIType type)

@@ -362,14 +362,15 @@ public class ChapterTests
         PanelBossChallenge b = Game.Panel<PanelBossChallenge>(EnumUIType.PanelBossChallenge);
         Assert.Equal("50", b.textDiamond.text);
         Assert.Equal("1000", b.textCoin.text);
-        FirstScene.Send("PanelBossChallenge", "OnClickCharacter", 4); // the character button's inspector binding
-        Host.Seconds(8);
-        Assert.True(Game.IsOpen(EnumUIType.GamePanel));
-        Assert.Equal(4, Game.Data.selectChapterI);
-        Assert.Equal(20, Energy);
-        FirstScene.Send("PanelBossChallenge", "OnClickBack", null);
+        FirstScene.Send("PanelBossChallenge", "OnClickBack", null); // the inspector bindings
         Host.Frame();
         Assert.True(Game.IsOpen(EnumUIType.PanelSelectChapter) && !Game.IsOpen(EnumUIType.PanelBossChallenge));
+        Game.Tap(Game.Panel<BtnControlSelectChapter>(EnumUIType.PanelSelectChapter).btnBossChallenge);
+        FirstScene.Send("PanelBossChallenge", "OnClickCharacter", 4);
+        Host.Seconds(8);
+        Assert.True(Game.IsOpen(EnumUIType.GamePanel) && !Game.IsOpen(EnumUIType.PanelBossChallenge));
+        Assert.Equal(4, Game.Data.selectChapterI);
+        Assert.Equal(20, Energy);
     }
 
     [Fact]

@@ -96,7 +96,11 @@ public class HeroTests
     public void PetTurnsBigOnceAndSmallAgainOnLeave() // J11
     {
         Game.Tap(Hero().btnStart);
-        Game.Tap(Game.Panel<PanelGift>(EnumUIType.PanelGift).btnClose[0], 10);
+        PanelGift gift = Game.Panel<PanelGift>(EnumUIType.PanelGift);
+        int screen = Game.Panel<PanelSelectPet>(EnumUIType.PanelSelectPet).transform.GetSiblingIndex();
+        Assert.Equal(screen + 1, UIManager.Instance.GetUIObject(EnumUIType.Top).transform.GetSiblingIndex()); // the top bar over the screen
+        Assert.True(gift.transform.GetSiblingIndex() > screen + 1); // the bundle over both
+        Game.Tap(gift.btnClose[0], 10);
         UIRole pet = SelectManager.self.uiPets[D.curPetI];
         Assert.True(pet.objPetQ.activeSelf);
         Host.Seconds(2);

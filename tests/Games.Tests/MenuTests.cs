@@ -229,6 +229,8 @@ public class MenuTests
     public void LoginButtonSwapsMenuForSevenDayLoginAndItsCamera()
     {
         BtnControlMain m = Menu();
+        Application.LoadLevelAsync("Data"); // as after a level
+        Host.Frames(3);
         Camera[] cams = Canvas3DManager.Instance.cameras;
         Game.Tap(m.btnLogin);
         Assert.True(Game.IsOpen(EnumUIType.PanelSevenLogin) && cams[1].gameObject.activeSelf);
@@ -314,6 +316,9 @@ public class MenuTests
         Host.Seconds(1.1f);
         Assert.Equal("7", top.coinsTX.text);
         Assert.Matches("^0[45]:[0-5][0-9]$", top.enargyTX.text);
+        PlayerPrefs.SetInt("EnargyTime", PlayerPrefs.GetInt("EnargyTime") - 300); // a point due
+        Host.Frame();
+        Assert.Equal("1/20", top.enargyTX.text);
     }
 
     [Fact] // J90

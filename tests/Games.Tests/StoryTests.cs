@@ -184,7 +184,8 @@ public class StoryTests
         Assert.Equal("点击星球", tip.tipText.text);
         Assert.Equal(new Vector3(3, 4, tip.lightTf.position.z), tip.lightTf.position);
         Assert.Equal(0.7f, tip.bg.GetComponent<Image>().color.a);
-        Game.Tap(tip);
+        Host.SetInput(null, new[] { tip.gameObject }, new Vector3(3, 4, 0)); // a tap in the light
+        Host.Frame();
         Assert.False(Game.IsOpen(EnumUIType.PanelTutorial));
     }
 

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine.EventSystems): EventSystem; its raycast ignores geometry and lists every active object with a pointer handler, topmost (last in hierarchy order) first.
+// Stand-in for the Unity engine (UnityEngine.EventSystems): EventSystem; its raycast lists every active object with a pointer handler, those nearest the pointer first (placeholders have no size), the topmost (last in hierarchy order) first among equals.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
@@ -24,13 +25,11 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
-            List<GameObject> all = SceneGraph.All();
-            for (int i = all.Count - 1; i >= 0; i--)
+            Vector2 p = eventData.position;
+            foreach (GameObject g in SceneGraph.All().Where(g => g.activeInHierarchy && g.comps.Exists(c => c is IEventSystemHandler && (!(c is Behaviour) || ((Behaviour)c).enabled)))
+                .Reverse().OrderBy(g => Mathf.Abs(g.transform.position.x - p.x) + Mathf.Abs(g.transform.position.y - p.y)))
             {
-                if (all[i].activeInHierarchy && all[i].comps.Exists(c => c is IEventSystemHandler && (!(c is Behaviour) || ((Behaviour)c).enabled)))
-                {
-                    raycastResults.Add(new RaycastResult { gameObject = all[i], index = raycastResults.Count });
-                }
+                raycastResults.Add(new RaycastResult { gameObject = g, index = raycastResults.Count });
             }
         }
     }
