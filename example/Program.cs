@@ -57,12 +57,42 @@ public static class FirstScene
     };
 
     // Parts that the prefabs keep hidden until the code shows them: the hero and pet screens' upgrade views and their buttons,
-    // the chapter goal's power warning, the battle panel's hints (one per TriggerTeachEnum value).
+    // the chapter screens' tips, the chapter goal's power warning, the battle panel's hints (one per TriggerTeachEnum value).
     static readonly string[] hidden =
     {
         "PanelSelectAoteman/panelAotemanUpdate", "PanelSelectAoteman/btnLevelUp2", "PanelSelectAoteman/btnLevelMax",
-        "PanelSelectPet/panelPetUpdate", "PanelSelectPet/btnLevelUp2", "PanelSelectPet/btnLevelMax", "PanelChapterGoal/levelMaxTf",
+        "PanelSelectPet/panelPetUpdate", "PanelChapterGoal/levelMaxTf", "PanelSelectChapter/tips", "PanelChapterGoal/gObjTips",
         "GamePanel/objTeach_0", "GamePanel/objTeach_1", "GamePanel/objTeach_2", "GamePanel/objTeach_3",
+    };
+
+    // Parts that sit inside a group of their prefab ("Prefab/group/part"), so that hiding the group hides them: the hero and pet
+    // screens' and PanelPetUpdate2's buy, level-up and max buttons in the groups shown by ownership and level; the shop's grids in their tabs.
+    static readonly string[] nested =
+    {
+        "PanelSelectAoteman/buyContent/btnBuy", "PanelSelectAoteman/buyContent/btnBuy2", "PanelSelectAoteman/upGradeContent/btnLevelUp",
+        "PanelSelectAoteman/upGradeContent/btnLevel_Max", "PanelSelectAoteman/maxContent/btnIsMax",
+        "PanelSelectPet/panelPetUpdate/gObjNotMax/btnLevelUp2", "PanelSelectPet/panelPetUpdate/gObjNotMax/btnLevelMax",
+        "PanelSelectPet/panelPetUpdate/gObjNotBuy/btnBuy2", "PanelSelectPet/panelPetUpdate/gObjNotBuy/btnPieceCompose2",
+        "PanelPetUpdate2/gObjNotMax/btnLevelUp", "PanelPetUpdate2/gObjNotMax/btnLevelMax", "PanelPetUpdate2/gObjNotBuy/btnBuy", "PanelPetUpdate2/gObjNotBuy/btnCompuse",
+        "PanelShop/SellKind_0/rectGrid_0", "PanelShop/SellKind_1/rectGrid_1", "PanelShop/SellKind_2/rectGrid_2",
+    };
+
+    // Fields that hold another part of their prefab, one object under two names: the hero upgrade view's buttons are the routed
+    // ones, the pet screen's compose button the router's.
+    static readonly (string field, string part)[] shared =
+    {
+        ("PanelSelectAoteman/panelAotemanUpdate/btnLevelUp", "btnLevelUp2"), ("PanelSelectAoteman/panelAotemanUpdate/btnLevelMax", "btnLevelMax"),
+        ("PanelSelectAoteman/panelAotemanUpdate/btnBuy", "btnBuy2"), ("PanelSelectPet/pieceCompose", "btnPieceCompose"),
+    };
+
+    // The shop's items in its three tabs' grids, one for each item that ShopItem sells: the gold packs and the gold video, the
+    // diamond packs and the diamond video, the gift packs.
+    static readonly ItemIdEnum[][] shopItems =
+    {
+        new[] { ItemIdEnum.JinBi10000, ItemIdEnum.JinBi50000, ItemIdEnum.JinBi150000, ItemIdEnum.ShopVideoCoin },
+        new[] { ItemIdEnum.ZuanShi288, ItemIdEnum.ZuanShi888, ItemIdEnum.ZuanShi1500, ItemIdEnum.ShopVideoDiamond },
+        new[] { ItemIdEnum.ShouChongLiBao, ItemIdEnum.BaiYinVIP, ItemIdEnum.HuangJinVIP, ItemIdEnum.ChongWuDaLiBao, ItemIdEnum.QuanJueSeLiBao, ItemIdEnum.OnePercentLiBao,
+            ItemIdEnum.MonthForCM, ItemIdEnum.MonthForCUVIP, ItemIdEnum.MonthForCUJinPai, ItemIdEnum.MonthForCUBoJin, ItemIdEnum.SaiLuoGift },
     };
 
     // Handlers that the prefabs call through an inspector binding (a Button's On Click, an Event Trigger entry), not from code:
@@ -96,13 +126,40 @@ public static class FirstScene
         {
             Host.HideInPrefab(part);
         }
-        // The prefabs' counts (five heroes and five pets on the select stage; the game's and the login's cameras), the seconds
-        // that the hero screen's hero stands idle before it shows off by itself, and the control mode's toggle group.
+        foreach (string part in nested)
+        {
+            Host.NestInPrefab(part);
+        }
+        foreach (var s in shared)
+        {
+            Host.ShareInPrefab(s.field, s.part);
+        }
+        for (int tab = 0; tab < 3; tab++)
+        {
+            foreach (ItemIdEnum id in shopItems[tab])
+            {
+                Host.AddToPrefab("PanelShop/rectGrid_" + tab + "/" + id, typeof(ShopItem));
+            }
+        }
+        // The prefabs' counts (five heroes and five pets on the select stage; the game's and the login's cameras; the shop's three
+        // tabs; the battle panel's three skill buttons), the shop items' items, the seconds that the hero screen's hero stands idle
+        // before it shows off by itself, and the control mode's toggle group.
         var stage = Resources.Load<SelectManager>("SelectManager");
         stage.role = stage.role.Take(5).ToArray();
         stage.pet = stage.pet.Take(5).ToArray();
         var canvas = Resources.Load<Canvas3DManager>("Canvas3DManager");
         canvas.cameras = canvas.cameras.Take(2).ToArray();
+        var shop = Resources.Load<PanelShop>("UIPrefab/PanelShop");
+        shop.btnMenu = shop.btnMenu.Take(3).ToArray();
+        shop.menuSelect = shop.menuSelect.Take(3).ToArray();
+        shop.SellKind = shop.SellKind.Take(3).ToArray();
+        shop.rectGrid = shop.rectGrid.Take(3).ToArray();
+        foreach (ShopItem item in shop.GetComponentsInChildren<ShopItem>(true))
+        {
+            item.itemId = Enum.Parse<ItemIdEnum>(item.name);
+        }
+        var game = Resources.Load<BtnControlGame>("UIPrefab/GamePanel");
+        game.btnSkill = game.btnSkill.Take(3).ToArray();
         Resources.Load<PanelSelectAoteman>("UIPrefab/PanelSelectAoteman").autoMaxTime = 10;
         var mode = Resources.Load<PanelChangeMode>("UIPrefab/PanelChangeMode");
         mode.togForward.group = mode.togCross.group = mode.gameObject.AddComponent<ToggleGroup>();

@@ -133,6 +133,14 @@ namespace UnityEngine
         // Makes the part of the placeholder prefab at that path ("Prefab/part[/child]") start hidden, as the real prefab keeps it. Kept across Reset.
         public static void HideInPrefab(string path) => Placeholder.Hide(path);
 
+        // Puts the part of the placeholder prefab named last in the path under the part before it ("Prefab/group/part"), as the real
+        // prefab nests it, so that hiding the group hides it. Kept across Reset.
+        public static void NestInPrefab(string path) => Placeholder.Nest(path);
+
+        // Makes a script's field in the placeholder prefab ("Prefab[/part]/field") hold the prefab's part of that name, as the real
+        // prefab links one object under two names. Kept across Reset.
+        public static void ShareInPrefab(string field, string part) => Placeholder.Share(field, part);
+
         // The object of that name that a tap reaches: an active one that a script listens to (a pointer handler), else an active one,
         // else the first anywhere, depth first.
         public static GameObject Find(string name) => SceneGraph.All().FindAll(g => g.name == name)

@@ -15,6 +15,8 @@ namespace UnityEngine
 
         static readonly Dictionary<string, List<Type>> companions = new Dictionary<string, List<Type>>();
         static readonly HashSet<string> hidden = new HashSet<string>();
+        static readonly HashSet<string> nested = new HashSet<string>();
+        static readonly Dictionary<string, string> shared = new Dictionary<string, string>();
 
         internal static void Clear() => prefabs.Clear();
 
@@ -25,6 +27,22 @@ namespace UnityEngine
             {
                 Forget(path);
             }
+        }
+
+        // A part that sits under another part of its prefab ("Prefab/group/part") (kept across Host.Reset).
+        internal static void Nest(string path)
+        {
+            if (nested.Add(path))
+            {
+                Forget(path);
+            }
+        }
+
+        // A field ("Prefab[/part]/field") that holds the prefab's part of that name instead of a blank of its own (kept across Host.Reset).
+        internal static void Share(string field, string part)
+        {
+            shared[field] = part;
+            Forget(field);
         }
 
         // Scripts that the prefab of that name carries beside its own (kept across Host.Reset).
@@ -93,6 +111,16 @@ namespace UnityEngine
                     {
                         Fill(k, part, 2);
                     }
+                }
+            }
+            foreach (string n in nested)
+            {
+                int cut = n.LastIndexOf('/');
+                GameObject group = n.StartsWith(name + "/") && cut > name.Length ? Part(g.tf, n.Substring(name.Length + 1, cut - name.Length - 1)) : null;
+                GameObject part = group == null ? null : Part(g.tf, n.Substring(cut + 1));
+                if (part != null)
+                {
+                    part.tf.Attach(group.tf);
                 }
             }
             foreach (string h in hidden)
@@ -207,12 +235,26 @@ namespace UnityEngine
             return false;
         }
 
+        // Fills a script's (or plain object's) fields on host; a shared field ("Prefab/part/field") gets the prefab's part of that name.
         static void Fill(object target, GameObject host, int depth)
         {
+            GameObject top = host;
+            string path = "";
+            for (Transform x = host.tf; x != null; x = x.parentT)
+            {
+                path = x.go.name + "/" + path;
+                top = x.go;
+            }
             foreach (FieldInfo f in Serial.Fields(target.GetType()))
             {
                 if (f.DeclaringType.Assembly == Serial.Engine)
                 {
+                    continue;
+                }
+                string part;
+                if (shared.TryGetValue(path + f.Name, out part))
+                {
+                    f.SetValue(target, Blank(f.FieldType, part, top, depth));
                     continue;
                 }
                 Type ft = f.FieldType, e = Serial.Element(ft);

@@ -52,6 +52,7 @@ public class ChapterTests
     public void FrontPlanetOpensItsLevelsUnlessLocked() // J61
     {
         BtnControlSelectChapter c = Chapters(4, 2);
+        Assert.False(c.panelSelectChapter.tips.activeSelf);
         Game.Tap(c.btnStart);
         Assert.True(c.panelSelectChapter.tips.activeSelf);
         Assert.Equal("尚未解锁", c.panelSelectChapter.textTips.text);

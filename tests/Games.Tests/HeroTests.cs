@@ -182,9 +182,11 @@ public class HeroTests
     {
         var c = Hero();
         Game.Tap(c.btnNext);
+        Game.Tap(c.btnLevelUp);
         Game.Tap(c.btnBuy);
         Game.Tap(IsBuy.btnSure);
         Assert.False(Cur.isHave);
+        Assert.Equal(1000, Game.Count(ItemIdEnum.JinBi));
         LPayCenter.SetAnswerForTest(PayResultCode.Success);
         Game.Tap(c.btnBuy2);
         Game.Tap(IsBuy.btnSure);

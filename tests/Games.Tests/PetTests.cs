@@ -99,7 +99,7 @@ public class PetTests
         Assert.Equal("钻石不足", PopUp());
         Assert.False(Pet(0).isHave);
         Game.Set(ItemIdEnum.ZuanShi, 120);
-        Game.Tap(b.btnBuy2);
+        Game.Tap(b.btnBuy);
         Assert.True(Pet(0).isHave);
         Assert.Equal(1, Pet(0).petLevel);
         Assert.Equal(20, Game.Count(ItemIdEnum.ZuanShi));
@@ -139,8 +139,8 @@ public class PetTests
         Assert.Equal("碎片不足", PopUp());
         Assert.False(Pet(4).isHave);
         Game.Set(ItemIdEnum.DianZiGeMoLaSuiPian + 4, 30);
-        Game.Tap(b.btnPieceCompose2);
-        Assert.True(Pet(4).isHave);
+        Game.Tap(b.btnPieceCompose);
+        Assert.True(Pet(4).isHave && !b.btnPieceCompose.gameObject.activeSelf);
         Assert.Equal(1, Pet(4).petLevel);
         Assert.Equal(0, Game.Count(ItemIdEnum.DianZiGeMoLaSuiPian + 4));
     }
@@ -166,6 +166,9 @@ public class PetTests
         Game.Tap(Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).btnBuyCoin);
         Assert.Equal(4, Cur.petLevel);
         Assert.Equal(65000 - 1100, Game.Count(ItemIdEnum.JinBi));
+        Game.Tap(b.btnNext2, 20);
+        Game.Tap(b.btnLevelUp2);
+        Assert.Equal(0, Pet(1).petLevel);
     }
 
     [Fact] // J45
@@ -288,11 +291,12 @@ public class PetTests
     public void FailurePetUpgradeLevelsUpBrowsesAndReturns()
     {
         BtnControlPetUpdate2 b = Update2();
-        Game.Tap(b.btnLevelUp);
+        Game.Tap(b.btnLevelUp, 15);
         Assert.Equal(2, Pet(0).petLevel);
         Assert.Equal(500, Game.Count(ItemIdEnum.JinBi));
         Game.Tap(b.slectRight);
-        Assert.Equal(1, D.curPetI);
+        Game.Tap(b.btnLevelUp);
+        Assert.Equal((1, 0), (D.curPetI, Pet(1).petLevel));
         Game.Tap(b.selectLeft);
         Game.Tap(b.selectLeft);
         Assert.Equal(4, D.curPetI);

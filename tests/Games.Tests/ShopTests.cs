@@ -23,14 +23,11 @@ public class ShopTests
         return t;
     }
 
-    static ShopItem Item(ItemIdEnum id, int tab = 0)
+    // The shop's item of that id, the shop opened if it is not.
+    static ShopItem Item(ItemIdEnum id)
     {
         PanelShop shop = Game.Panel<PanelShop>(EnumUIType.PanelShop) ?? Game.Open<PanelShop>(EnumUIType.PanelShop);
-        GameObject prefab = Resources.Load<GameObject>("ShopItem");
-        prefab.GetComponent<ShopItem>().itemId = id;
-        ShopItem item = UnityEngine.Object.Instantiate(prefab, shop.rectGrid[tab]).GetComponent<ShopItem>();
-        Host.Frame();
-        return item;
+        return Array.Find(shop.GetComponentsInChildren<ShopItem>(true), i => i.itemId == id);
     }
 
     static PanelGift Gift(int kind, params object[] p)
@@ -258,7 +255,7 @@ public class ShopTests
         // J81 J82
         Game.NewScene();
         LPayCenter.SetAnswerForTest(PayResultCode.Success);
-        ShopItem item = Item(ItemIdEnum.OnePercentLiBao, 2);
+        ShopItem item = Item(ItemIdEnum.OnePercentLiBao);
         Game.Tap(item.btnBuy);
         Assert.True(Game.Data.isBuyOnePercent);
         Assert.Equal(100, Game.Count(ItemIdEnum.ZuanShi));
@@ -288,6 +285,7 @@ public class ShopTests
         // J81
         Game.NewScene();
         ShopItem item = Item(ItemIdEnum.ShopVideoDiamond);
+        Game.Tap(Game.Panel<PanelShop>(EnumUIType.PanelShop).btnMenu[1]);
         for (int i = 0; i < 4; i++)
         {
             Game.Tap(item.btnBuy);
