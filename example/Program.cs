@@ -107,6 +107,37 @@ public static class FirstScene
         var mode = Resources.Load<PanelChangeMode>("UIPrefab/PanelChangeMode");
         mode.togForward.group = mode.togCross.group = mode.gameObject.AddComponent<ToggleGroup>();
         Resources.Load<SoundManager>("SoundManager").beAllSoundPlay = true; // as the prefab holds it: the sound starts on
+        // The select stage's heroes are players, the third with its entry shot; a pet's big form grows to twice its size in
+        // half a second.
+        for (int i = 0; i < 5; i++)
+        {
+            stage.role[i].GetComponent<UIRole>().isPlayer = true;
+            UiPetSkill big = stage.pet[i].GetComponent<UIRole>().objPetBig.GetComponent<UiPetSkill>();
+            big.moveTime = 0.5f;
+            big.petAnimatorScale = new Vector3(2, 2, 2);
+        }
+        UIRole shot = stage.role[2].GetComponent<UIRole>();
+        shot.isHaveSelfCamera = true;
+        shot.CameraCotinueTm = 3;
+        // Each hero's second weapon costs gold, its third diamonds; each planet's star box gives diamonds and gold.
+        Resources.Load<PanelWeapon>("UIPrefab/PanelWeapon").weaponCost = Enumerable.Range(0, 10).Select(i =>
+            new CostItemNum { itemType = i % 2 == 0 ? ItemIdEnum.JinBi : ItemIdEnum.ZuanShi, num = i % 2 == 0 ? 600 : 300 }).ToArray();
+        Resources.Load<PanelChapterGoal>("UIPrefab/PanelChapterGoal").boxItem = Enumerable.Range(1, 6).Select(n => new PanelChapterGoal.BoxItem
+        {
+            reward = new[] { new CostItemNum { itemType = ItemIdEnum.ZuanShi, num = 100 * n }, new CostItemNum { itemType = ItemIdEnum.JinBi, num = 5000 * n } }
+        }).ToArray();
+        // The control mode's tutorial steps hide by themselves (DataManager.SetStartTeach closes a step with isHideAuto after its hideTime).
+        var game = Resources.Load<GamePanel>("UIPrefab/GamePanel");
+        game.tutorialForward.isHideAuto = game.tutorialCorss.isHideAuto = true;
+        game.tutorialForward.hideTime = game.tutorialCorss.hideTime = 3;
+        // The level scene's story: the first level's chapter-start dialog, and the seconds of BeiLiYa's five portrait frames.
+        Resources.Load<StoryDialogMgr>("StoryDialogMgr").storyDialog = new[] { new StroyDialog { chapterI = 0, dialogPath = DialogPath.Path_ChapterStart, dialogList = new[]
+        {
+            new DialogDetails { isLeft = true, roleType = DialogRole.DiJia, dialogTx = "怪兽出现了！" },
+            new DialogDetails { isLeft = false, roleType = DialogRole.SaiLuo, dialogTx = "一起上吧！" },
+            new DialogDetails { isLeft = false, roleType = DialogRole.BeiLiYa, dialogTx = "哈哈哈，来得正好！" },
+        } } };
+        Resources.Load<PanelDialog>("PanelDialog").blyTime = new[] { 0.2f, 0.2f, 0.2f, 0.2f, 0.2f };
         Host.BuildScene = BuildScene;
         Instantiate(new[] { "DataManager", "UIStart", "SoundManager", "SelectManager", "Canvas3DManager", "GameManager" }.Take(start ? 6 : 5).ToArray());
     }

@@ -217,7 +217,6 @@ public class ChapterTests
     {
         BtnControlChapterGoal g = Goal(4, 0, 2);
         PanelChapterGoal p = g.panelChapterGoal;
-        p.boxItem[0].reward = new[] { new CostItemNum { itemType = ItemIdEnum.ZuanShi, num = 100 } };
         Game.Tap(g.btnBox);
         Assert.Equal("10/15", p.textStarCount.text);
         Game.Tap(g.btnBoxReceive);

@@ -65,7 +65,6 @@ public class HeroTests
     public void ShowTimePlaysItsVoiceOnce() // J9
     {
         Hero();
-        Model.isPlayer = true;
         UnityEngine.Random.InitState(0);
         Sel.slideEventTrigger.PointClick(null);
         Host.Frames(5);
@@ -79,15 +78,12 @@ public class HeroTests
     {
         var c = Hero();
         Game.Tap(c.btnNext);
-        Model.isPlayer = Model.isHaveSelfCamera = true;
-        Model.CameraCotinueTm = 1;
-        Game.Tap(c.btnBefore);
         Game.Tap(c.btnNext);
         Assert.True(GameManager.Instance.AnimaPlayStopBtn && Model.selfCameraTf.gameObject.activeSelf);
         Assert.False(Sel.AnimatorHide.gameObject.activeSelf);
         Game.Tap(c.btnBack);
         Assert.True(Game.IsOpen(EnumUIType.PanelSelectAoteman));
-        Host.Seconds(1);
+        Host.Seconds(3);
         Assert.False(GameManager.Instance.AnimaPlayStopBtn || Model.selfCameraTf.gameObject.activeSelf);
         Assert.True(SelectManager.self.cameraTf.gameObject.activeSelf && Sel.AnimatorHide.gameObject.activeSelf);
     }
@@ -465,14 +461,7 @@ public class HeroTests
     [Fact]
     public void WeaponIsBoughtWithGoldOrDiamondsOrPopUpWhenShort() // J53
     {
-        PanelWeapon w = Weapons(() =>
-        {
-            CostItemNum[] cost = Prefab<PanelWeapon>("PanelWeapon").weaponCost;
-            cost[0].itemType = ItemIdEnum.JinBi;
-            cost[0].num = 600;
-            cost[1].itemType = ItemIdEnum.ZuanShi;
-            cost[1].num = 300;
-        });
+        PanelWeapon w = Weapons();
         Game.Tap(w.btnWeapon[1]);
         Game.Tap(w.btnBuy);
         Assert.True(Cur.saveWeapons[1].isHave);

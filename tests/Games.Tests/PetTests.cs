@@ -339,8 +339,6 @@ public class PetTests
         Open();
         GameObject big = Model(0).objPetBig;
         UiPetSkill s = big.GetComponent<UiPetSkill>();
-        s.moveTime = 0.5f;
-        s.petAnimatorScale = new Vector3(2, 2, 2);
         Host.Seconds(2.5f);
         Assert.True(big.activeSelf);
         Assert.True(s.petBigAni.GetCurrentAnimatorStateInfo(0).IsName("Show"));

@@ -4,13 +4,17 @@ using Xunit;
 
 public class StoryTests
 {
-    // The level scene's story objects, built here without the level: the dialog manager with its dialogs, the camera and the dialog panel.
+    // The level scene's story objects, built here without the level: the dialog manager with its dialogs (the start's, or
+    // those given for a case it lacks), the camera and the dialog panel.
     static PanelDialog Story(params StroyDialog[] dialogs)
     {
         Game.NewScene();
         Game.Open<GamePanel>(EnumUIType.GamePanel);
         GameObject mgr = Resources.Load<GameObject>("StoryDialogMgr");
-        mgr.GetComponent<StoryDialogMgr>().storyDialog = dialogs;
+        if (dialogs.Length > 0)
+        {
+            mgr.GetComponent<StoryDialogMgr>().storyDialog = dialogs;
+        }
         Object.Instantiate(mgr);
         Object.Instantiate(Resources.Load<GameObject>("CameraManager"));
         return Object.Instantiate(Resources.Load<GameObject>("PanelDialog")).GetComponent<PanelDialog>();
@@ -29,64 +33,53 @@ public class StoryTests
     [Fact]
     public void ChapterStartDialogPausesAndShowsLinesAdvancedByTap() // J91
     {
-        PanelDialog d = Story(Lines(0, DialogPath.Path_ChapterStart, "出发", "跟上"));
+        PanelDialog d = Story();
         d.Init(0, DialogPath.Path_ChapterStart);
         Host.Seconds(1.1f);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(Game.IsOpen(EnumUIType.PanelJuqing));
-        Assert.Equal("出发", d.textDialog.text);
+        Assert.Equal("怪兽出现了！", d.textDialog.text);
         Assert.Equal("迪迦", d.textAtmName[0].text);
         Assert.Equal("赛罗", d.textAtmName[2].text);
         Assert.False(d.player[1].activeSelf);
         d.NextWord();
         Host.Frame();
-        Assert.Equal("跟上", d.textDialog.text);
+        Assert.Equal("一起上吧！", d.textDialog.text);
         Assert.True(d.gObjChooseRight[0].activeSelf);
+        d.NextWord();
+        Host.Frame();
+        Assert.Equal("贝利亚", d.textAtmName[2].text); // her portrait animates
+        Assert.Same(d.spProtrait[3], d.imgRight.sprite);
+        Host.Seconds(0.25f);
+        Assert.Same(d.spProtrait[4], d.imgRight.sprite);
     }
 
     [Fact]
     public void LevelStartShowsTheChapterStartDialog() // J91
     {
-        StroyDialog lines = Lines(2, DialogPath.Path_ChapterStart, "出发");
-        lines.dialogList[0].delaytime = 100f;
         Game.NewScene(true);
-        Resources.Load<StoryDialogMgr>("StoryDialogMgr").storyDialog = new[] { lines }; // the level scene's dialogs
         Application.LoadLevelAsync("Data");
-        LevelManger.Instance.loadGameLevel(2);
-        Host.Seconds(10);
+        LevelManger.Instance.loadGameLevel(0);
+        Host.Seconds(9);
         Assert.True(Game.IsOpen(EnumUIType.PanelJuqing));
-        Assert.Equal("出发", PanelDialog.self.textDialog.text);
-    }
-
-    [Fact]
-    public void BeiLiYaLineAnimatesHerPortrait() // J91
-    {
-        StroyDialog lines = Lines(0, DialogPath.Path_ChapterStart, "哈哈");
-        lines.dialogList[0].roleType = DialogRole.BeiLiYa;
-        PanelDialog d = Story(lines);
-        d.blyTime = new float[] { 0.2f, 0.2f, 0.2f, 0.2f, 0.2f };
-        d.Init(0, DialogPath.Path_ChapterStart);
-        Host.Seconds(1.1f);
-        Assert.Equal("贝利亚", d.textAtmName[0].text);
-        Assert.Same(d.spProtrait[3], d.imgLeft.sprite);
-        Host.Seconds(0.2f);
-        Assert.Same(d.spProtrait[4], d.imgLeft.sprite);
+        Assert.Equal("怪兽出现了！", PanelDialog.self.textDialog.text);
     }
 
     [Fact]
     public void ChapterStartDialogEndResumesAndOffersControlModeOnce() // J92
     {
-        PanelDialog d = Story(Lines(0, DialogPath.Path_ChapterStart, "出发"), Lines(1, DialogPath.Path_ChapterStart, "再出发"));
+        PanelDialog d = Story();
         UIManager.Instance.panelGame.HideAllUI(true);
         d.Init(0, DialogPath.Path_ChapterStart);
-        Host.Seconds(3.2f);
+        Host.Seconds(16.2f);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Game.IsOpen(EnumUIType.PanelJuqing));
         Assert.True(UIManager.Instance.panelGame.objAllUI.activeSelf);
         Assert.True(Game.IsOpen(EnumUIType.PanelChangeMode));
         UIManager.Instance.CloseUI(EnumUIType.PanelChangeMode);
-        d.Init(1, DialogPath.Path_ChapterStart);
-        Host.Seconds(3.2f);
+        StoryDialogMgr.self.SetInit();
+        d.Init(0, DialogPath.Path_ChapterStart);
+        Host.Seconds(16.2f);
         Assert.False(Game.IsOpen(EnumUIType.PanelChangeMode));
     }
 
@@ -235,6 +228,10 @@ public class StoryTests
         Assert.Contains("\"controlKind\":2", PlayerPrefs.GetString("SaveData"));
         Assert.False(Game.IsOpen(EnumUIType.PanelChangeMode));
         Assert.True(Game.IsOpen(EnumUIType.PanelTutorial));
+        Host.Seconds(3);
+        Assert.False(Game.IsOpen(EnumUIType.PanelTutorial));
+        Game.Key(KeyCode.Escape);
+        Assert.True(game.objPause.activeSelf);
     }
 
     [Fact]
