@@ -184,9 +184,9 @@ public static class FirstScene
             reward = new[] { new CostItemNum { itemType = ItemIdEnum.ZuanShi, num = 100 * n }, new CostItemNum { itemType = ItemIdEnum.JinBi, num = 5000 * n } }
         }).ToArray();
         // The control mode's tutorial steps hide by themselves (DataManager.SetStartTeach closes a step with isHideAuto after its hideTime).
-        var game = Resources.Load<GamePanel>("UIPrefab/GamePanel");
-        game.tutorialForward.isHideAuto = game.tutorialCorss.isHideAuto = true;
-        game.tutorialForward.hideTime = game.tutorialCorss.hideTime = 3;
+        var gamePanel = Resources.Load<GamePanel>("UIPrefab/GamePanel");
+        gamePanel.tutorialForward.isHideAuto = gamePanel.tutorialCorss.isHideAuto = true;
+        gamePanel.tutorialForward.hideTime = gamePanel.tutorialCorss.hideTime = 3;
         // The level scene's story: the first level's chapter-start dialog, and the seconds of BeiLiYa's five portrait frames.
         Resources.Load<StoryDialogMgr>("StoryDialogMgr").storyDialog = new[] { new StroyDialog { chapterI = 0, dialogPath = DialogPath.Path_ChapterStart, dialogList = new[]
         {
