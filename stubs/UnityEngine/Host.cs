@@ -133,10 +133,14 @@ namespace UnityEngine
         // Makes the part of the placeholder prefab at that path ("Prefab/part[/child]") start hidden, as the real prefab keeps it. Kept across Reset.
         public static void HideInPrefab(string path) => Placeholder.Hide(path);
 
-        // The object of that name that a tap reaches: an active one that a script listens to (a pointer handler), else an active one,
-        // else the first anywhere, depth first.
-        public static GameObject Find(string name) => SceneGraph.All().FindAll(g => g.name == name)
-            .OrderBy(g => !g.activeInHierarchy ? 2 : g.GetComponent<IEventSystemHandler>() == null ? 1 : 0).FirstOrDefault();
+        // The object of that name that a tap reaches, the one drawn on top: of the active ones that a script listens to (a pointer
+        // handler), the last in hierarchy order (depth first); else the first active one, else the first anywhere.
+        public static GameObject Find(string name)
+        {
+            List<GameObject> all = SceneGraph.All().FindAll(g => g.name == name);
+            return all.LastOrDefault(g => g.activeInHierarchy && g.GetComponent<IEventSystemHandler>() != null)
+                ?? all.Find(g => g.activeInHierarchy) ?? all.FirstOrDefault();
+        }
 
         // Back to an empty engine: every object destroyed, input, PlayerPrefs, time, scene loads, tweens and caches cleared.
         public static void Reset()
