@@ -1,6 +1,7 @@
 // The start: does the engine's part (the first scene, frames, taps and keys) and prints what the
 // screen shows: the open panels, their texts and their buttons.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -101,6 +102,10 @@ public static class FirstScene
         var stage = Resources.Load<SelectManager>("SelectManager");
         stage.role = stage.role.Take(5).ToArray();
         stage.pet = stage.pet.Take(5).ToArray();
+        foreach (GameObject role in stage.role) // the heroes' controllers go back to Idle when ComeIn, Attack or ShowTime ends
+        {
+            role.GetComponent<UIRole>().myAnimator.exits = new Dictionary<string, string> { ["ComeIn"] = "Idle", ["Attack"] = "Idle", ["ShowTime"] = "Idle" };
+        }
         var canvas = Resources.Load<Canvas3DManager>("Canvas3DManager");
         canvas.cameras = canvas.cameras.Take(2).ToArray();
         Resources.Load<PanelSelectAoteman>("UIPrefab/PanelSelectAoteman").autoMaxTime = 10;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Animator, with no animation graph: it starts in "Idle" (the default state of the game's controllers) and keeps the state last played (one second long, its time advancing with scaled time) and the parameters set.
+// Stand-in for the Unity engine (UnityEngine): Animator, with no animation graph: it starts in "Idle" (the default state of the game's controllers) and keeps the state last played (one second long, its time advancing with scaled time), or moves on by an exit that the host gives it when the clip ends, and the parameters set.
 using System;
 using System.Collections.Generic;
 
@@ -24,8 +24,23 @@ namespace UnityEngine
 
         double Elapsed() => baseTime + (Time.now - mark) * spd;
 
+        // Host-facing: the state that a state moves on to when its clip ends, as the model's controller holds it (none: the state stays).
+        public Dictionary<string, string> exits;
+
         // Host-facing: the state playing.
-        public string StateName => state;
+        public string StateName => State();
+
+        string State()
+        {
+            string next;
+            if (exits != null && exits.TryGetValue(state, out next) && Elapsed() >= 1)
+            {
+                baseTime = Elapsed() - 1;
+                mark = Time.now;
+                state = next;
+            }
+            return state;
+        }
 
         public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
 
@@ -33,7 +48,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime)
         {
             bool keep = float.IsNegativeInfinity(normalizedTime);
-            if (keep && stateName == state)
+            if (keep && stateName == State())
             {
                 return;
             }
@@ -44,7 +59,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(state, 1f, (float)Elapsed());
+            return new AnimatorStateInfo(State(), 1f, (float)Elapsed());
         }
 
         public void SetInteger(string name, int value) => values[name] = value;

@@ -72,6 +72,11 @@ public class HeroTests
         Assert.True(Model.curAnimatorStateInfo.IsName("ShowTime"));
         Assert.Equal(SoundManager.self.ef_AtmShowTime[0], SoundManager.self.speakAS.clip);
         Assert.Single(SoundManager.self.speakAS.played, SoundManager.self.ef_AtmShowTime[0]);
+        Host.Seconds(1); // the show-off ends in Idle, where the next tap shows off again with its voice
+        UnityEngine.Random.InitState(0);
+        Sel.slideEventTrigger.PointClick(null);
+        Host.Frame();
+        Assert.Equal(2, SoundManager.self.speakAS.played.FindAll(a => a == SoundManager.self.ef_AtmShowTime[0]).Count);
     }
 
     [Fact]
@@ -152,6 +157,11 @@ public class HeroTests
         Assert.Equal(UiPlayerState.Idle, Model.playerStateEnum);
         Host.Seconds(2);
         Assert.NotEqual(UiPlayerState.Idle, Model.playerStateEnum);
+        Game.Tap(c.btnNext);
+        Game.Tap(c.btnBefore, 21); // the hero comes in again and then stands in Idle, where a tap shows it off
+        Sel.slideEventTrigger.PointClick(null);
+        Host.Frame();
+        Assert.NotEqual(UiPlayerState.ComeIn, Model.playerStateEnum);
         Game.Tap(c.btnLevelUp, 3);
         Sel.slideEventTrigger.PointClick(null);
         Host.Frame();
