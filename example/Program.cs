@@ -193,7 +193,9 @@ public static class FirstScene
         {
             return "(no panel open)\n";
         }
-        foreach (Transform panel in root.transform)
+        // The story dialog, in the level scene rather than under UIRoot, shows while its story panel is open.
+        bool story = PanelDialog.self && UIManager.Instance.GetUIObject(EnumUIType.PanelJuqing);
+        foreach (Transform panel in root.transform.Cast<Transform>().Concat(story ? new[] { PanelDialog.self.transform } : new Transform[0]))
         {
             if (!panel.gameObject.activeInHierarchy)
             {
