@@ -1,6 +1,7 @@
 // The start: does the engine's part (the first scene, frames, taps and keys) and prints what the
 // screen shows: the open panels, their texts and their buttons.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -147,6 +148,10 @@ public static class FirstScene
         var stage = Resources.Load<SelectManager>("SelectManager");
         stage.role = stage.role.Take(5).ToArray();
         stage.pet = stage.pet.Take(5).ToArray();
+        foreach (GameObject role in stage.role) // the heroes' controllers go back to Idle when ComeIn, Attack or ShowTime ends
+        {
+            role.GetComponent<UIRole>().myAnimator.exits = new Dictionary<string, string> { ["ComeIn"] = "Idle", ["Attack"] = "Idle", ["ShowTime"] = "Idle" };
+        }
         var canvas = Resources.Load<Canvas3DManager>("Canvas3DManager");
         canvas.cameras = canvas.cameras.Take(2).ToArray();
         var shop = Resources.Load<PanelShop>("UIPrefab/PanelShop");
@@ -276,7 +281,9 @@ public static class FirstScene
         {
             return "(no panel open)\n";
         }
-        foreach (Transform panel in root.transform)
+        // The story dialog, in the level scene rather than under UIRoot, shows while its story panel is open.
+        bool story = PanelDialog.self && UIManager.Instance.GetUIObject(EnumUIType.PanelJuqing);
+        foreach (Transform panel in root.transform.Cast<Transform>().Concat(story ? new[] { PanelDialog.self.transform } : new Transform[0]))
         {
             if (!panel.gameObject.activeInHierarchy)
             {
