@@ -231,7 +231,8 @@ public class ChapterTests
         Game.Tap(g.btnBoxReceive);
         Assert.True(Game.Data.receiveBox[0] && Game.IsOpen(EnumUIType.PanelGetNew));
         Assert.Equal("已领取", p.textReceive.text);
-        CloseGetNew();
+        Game.Key(KeyCode.Escape); // closes the reward pop-up, not the chapter goal
+        Assert.True(!Game.IsOpen(EnumUIType.PanelGetNew) && Game.IsOpen(EnumUIType.PanelChapterGoal));
         Game.Tap(g.btnBox);
         Game.Tap(g.btnBoxReceive);
         Assert.Equal(150, Game.Count(ItemIdEnum.ZuanShi));

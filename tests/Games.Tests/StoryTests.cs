@@ -63,6 +63,9 @@ public class StoryTests
         Host.Seconds(9);
         Assert.True(Game.IsOpen(EnumUIType.PanelJuqing));
         Assert.Equal("怪兽出现了！", PanelDialog.self.textDialog.text);
+        Assert.False(UIManager.Instance.panelGame.objAllUI.activeSelf); // the battle UI hides under the story
+        Host.Seconds(15);
+        Assert.True(UIManager.Instance.panelGame.objAllUI.activeSelf && !Game.IsOpen(EnumUIType.PanelJuqing));
     }
 
     [Fact]
