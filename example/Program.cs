@@ -67,7 +67,8 @@ public static class FirstScene
     };
 
     // Parts that sit inside a group of their prefab ("Prefab/group/part"), so that hiding the group hides them: the hero and pet
-    // screens' and PanelPetUpdate2's buy, level-up and max buttons in the groups shown by ownership and level; the shop's grids in their tabs.
+    // screens' and PanelPetUpdate2's buy, level-up and max buttons in the groups shown by ownership and level; the shop's grids in their tabs;
+    // the battle panel's pause, exit and revive buttons in its pause, exit and death views.
     static readonly string[] nested =
     {
         "PanelSelectAoteman/buyContent/btnBuy", "PanelSelectAoteman/buyContent/btnBuy2", "PanelSelectAoteman/upGradeContent/btnLevelUp",
@@ -76,6 +77,8 @@ public static class FirstScene
         "PanelSelectPet/panelPetUpdate/gObjNotBuy/btnBuy2", "PanelSelectPet/panelPetUpdate/gObjNotBuy/btnPieceCompose2",
         "PanelPetUpdate2/gObjNotMax/btnLevelUp", "PanelPetUpdate2/gObjNotMax/btnLevelMax", "PanelPetUpdate2/gObjNotBuy/btnBuy", "PanelPetUpdate2/gObjNotBuy/btnCompuse",
         "PanelShop/SellKind_0/rectGrid_0", "PanelShop/SellKind_1/rectGrid_1", "PanelShop/SellKind_2/rectGrid_2",
+        "GamePanel/objPause/btnPauseContinue", "GamePanel/objPause/btnPauseExit", "GamePanel/objPause/btnPauseClose", "GamePanel/objExit/btnExitSure",
+        "GamePanel/tfRevive/btnRevive", "GamePanel/tfRevive/btnReviveVideo", "GamePanel/tfRevive/btnUpgrade", "GamePanel/tfRevive/btnExitGiveUp",
     };
 
     // Fields that hold another part of their prefab, one object under two names: the hero upgrade view's buttons are the routed
@@ -127,7 +130,10 @@ public static class FirstScene
         {
             Host.HideInPrefab(part);
         }
-        foreach (string part in nested)
+        // The battle panel's controls sit in the group that it hides under a story.
+        string[] controls = { "btnAutomatic", "btnJump", "btnAttack", "btnKO", "btnPause", "btnSky", "controlPad_0", "controlPad_1" };
+        foreach (string part in nested.Concat(controls.Concat(Enumerable.Range(0, 15).SelectMany(i => new[] { "btnSkill_" + i, "btnSwitch_" + i, "btnBuff_" + i }))
+            .Select(c => "GamePanel/objAllUI/" + c)))
         {
             Host.NestInPrefab(part);
         }

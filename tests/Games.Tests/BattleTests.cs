@@ -97,6 +97,7 @@ public class BattleTests
     {
         Game.NewScene(true);
         BtnControlGame b = Buttons();
+        Game.Key(KeyCode.Escape); // the pause view
         Game.Tap(b.btnPauseExit);
         Assert.True(b.gamePanel.objExit.activeSelf);
         Game.Tap(b.btnExitSure);
