@@ -174,7 +174,7 @@ public static class FirstScene
         Resources.Load<PanelSelectAoteman>("UIPrefab/PanelSelectAoteman").autoMaxTime = 10;
         var mode = Resources.Load<PanelChangeMode>("UIPrefab/PanelChangeMode");
         mode.togForward.group = mode.togCross.group = mode.gameObject.AddComponent<ToggleGroup>();
-        Resources.Load<SoundManager>("SoundManager").beAllSoundPlay = true; // as the prefab holds it: the sound starts on
+        Resources.Load<SoundManager>("SoundManager").beAllSoundPlay = true; // as the prefab holds it: the sound starts on, and the settings' first tap mutes it
         // The select stage's heroes are players, the third with its entry shot; a pet's big form grows to twice its size in
         // half a second.
         for (int i = 0; i < 5; i++)

@@ -14,7 +14,6 @@ namespace UnityEngine
 
         public float length { get; }
         public float normalizedTime { get; }
-        public bool loop => false;
 
         public bool IsName(string name) => state != null && (name == state || name == "Base Layer." + state);
     }

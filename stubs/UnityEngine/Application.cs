@@ -39,10 +39,6 @@ namespace UnityEngine
                 loading.prog = 0.9f;
                 return;
             }
-            if (!loading.allowSceneActivation)
-            {
-                return;
-            }
             foreach (GameObject g in SceneGraph.roots.ToArray())
             {
                 if (!g.ddol)

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         internal bool done;
         internal float prog;
-        public bool allowSceneActivation = true;
 
         public bool isDone => done;
         public float progress => prog;

@@ -8,13 +8,12 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
         // Host-facing: every clip played, in order, for the tests.
         [NonSerialized] public List<AudioClip> played = new List<AudioClip>();
         [NonSerialized] bool on;
         [NonSerialized] double startedAt;
 
-        public bool isPlaying => on && clip != null && (loop || Time.unow - startedAt < clip.length);
+        public bool isPlaying => on && clip != null && Time.unow - startedAt < clip.length;
 
         public void Play()
         {

@@ -47,7 +47,7 @@ namespace UnityEngine
 
         static GameObject Copy(GameObject src, Dictionary<Object, Object> map, List<Component> originals)
         {
-            var g = new GameObject(src.name, true) { act = src.act, layer = src.layer, tag = src.tag };
+            var g = new GameObject(src.name, true) { act = src.act, layer = src.layer };
             if (src.tf is RectTransform)
             {
                 g.AddComponent<RectTransform>();

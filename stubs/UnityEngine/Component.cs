@@ -10,7 +10,6 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.tf;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
 

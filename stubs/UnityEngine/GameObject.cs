@@ -11,7 +11,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> comps = new List<Component>();
         [NonSerialized] internal bool act = true, isAsset, ddol;
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object")
         {

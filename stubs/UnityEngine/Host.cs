@@ -17,7 +17,6 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
         public static RuntimePlatform Platform { get => Application.platform; set => Application.platform = value; }
-        public static IList<GameObject> Roots => SceneGraph.roots.FindAll(g => !g.destroyed);
 
         // Builds the objects of a scene that has just loaded (scenes are not written); the example sets it. Kept across Reset.
         public static Action<string> BuildScene;
@@ -96,9 +95,8 @@ namespace UnityEngine
 
         static void Tap(GameObject g, Vector2 position)
         {
-            var d = new PointerEventData(EventSystem.current) { position = position, pressPosition = position, clickCount = 1, eligibleForClick = true, pointerEnter = g };
-            d.pointerCurrentRaycast = d.pointerPressRaycast = new RaycastResult { gameObject = g };
-            d.pointerPress = ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(g);
+            var d = new PointerEventData(EventSystem.current) { position = position, pointerCurrentRaycast = new RaycastResult { gameObject = g } };
+            ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerUpHandler);
             ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerClickHandler);
         }

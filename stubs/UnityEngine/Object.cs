@@ -17,7 +17,6 @@ namespace UnityEngine
 
         public virtual string name { get => objName; set => objName = value; }
 
-        public int GetInstanceID() => id;
 
         public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 

@@ -9,7 +9,6 @@ namespace UnityEngine
         {
         }
 
-        public Vector2 anchoredPosition { get => lp; set => lp = new Vector3(value.x, value.y, lp.z); }
         public Vector3 anchoredPosition3D { get => lp; set => lp = value; }
     }
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
                     string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
                     if (File.Exists(file))
                     {
-                        return new TextAsset(File.ReadAllText(file), File.ReadAllBytes(file)) { name = name };
+                        return new TextAsset(File.ReadAllText(file)) { name = name };
                     }
                 }
                 if (type == typeof(TextAsset))

@@ -18,7 +18,7 @@ namespace UnityEngine
             return n.StartsWith("System") || n.StartsWith("Microsoft") || n == "mscorlib" || n == "netstandard";
         }
 
-        // Serialized fields: the engine's own state, and a script's public or [SerializeField] fields of serializable types.
+        // Serialized fields: the engine's own state, and a script's public fields of serializable types.
         internal static FieldInfo[] Fields(Type type)
         {
             FieldInfo[] r;
@@ -32,7 +32,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (t.Assembly == Engine
-                        || (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType)))
+                        || f.IsPublic && Serializable(f.FieldType)))
                     {
                         list.Add(f);
                     }

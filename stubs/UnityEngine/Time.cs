@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup => (float)unow;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; internal set; }
         public static float timeScale { get => scale; set => scale = value; }
 
@@ -28,7 +27,6 @@ namespace UnityEngine
             now = unow = 0;
             scale = 1f;
             deltaTime = unscaledDeltaTime = 0f;
-            fixedDeltaTime = 0.02f;
             frameCount = 0;
         }
     }

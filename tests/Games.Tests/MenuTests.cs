@@ -49,18 +49,6 @@ public class MenuTests
         Assert.True(s.speakAS.isPlaying);
     }
 
-    [Fact] // J2
-    public void MuteSetsEveryVolumeToZeroAndUnmuteBackToOne()
-    {
-        Game.NewScene();
-        SoundManager s = SoundManager.self;
-        s.SetAllSoundStop();
-        Assert.All(new[] { s.bgAS, s.effectAS, s.speakAS, s.loopAS, s.teachAs }, a => Assert.Equal(0f, a.volume));
-        s.SetAllSoundPlay();
-        Assert.True(s.beAllSoundPlay);
-        Assert.All(new[] { s.bgAS, s.effectAS, s.speakAS, s.loopAS, s.teachAs }, a => Assert.Equal(1f, a.volume));
-    }
-
     [Fact] // J3
     public void LevelMusicFallsBackToFightMusicAndPetMusicIsRestored()
     {
@@ -193,10 +181,12 @@ public class MenuTests
     {
         Game.Tap(Menu().btnSetting);
         PanelGameSetting setting = Game.Panel<PanelGameSetting>(EnumUIType.PanelGameSetting);
+        SoundManager s = SoundManager.self;
         Game.Tap(setting.btnSound);
-        Assert.Equal(0f, SoundManager.self.bgAS.volume);
+        Assert.All(new[] { s.bgAS, s.effectAS, s.speakAS, s.loopAS, s.teachAs }, a => Assert.Equal(0f, a.volume));
         Game.Tap(setting.btnSound);
-        Assert.Equal(1f, SoundManager.self.bgAS.volume);
+        Assert.True(s.beAllSoundPlay);
+        Assert.All(new[] { s.bgAS, s.effectAS, s.speakAS, s.loopAS, s.teachAs }, a => Assert.Equal(1f, a.volume));
         Game.Tap(setting.btnSound);
         Game.Key(KeyCode.Escape);
         Assert.False(Game.IsOpen(EnumUIType.PanelGameSetting) || SoundManager.self.beAllSoundPlay || Host.QuitRequested);

@@ -29,7 +29,7 @@ namespace UnityEngine.EventSystems
             foreach (GameObject g in SceneGraph.All().Where(g => g.activeInHierarchy && g.comps.Exists(c => c is IEventSystemHandler && (!(c is Behaviour) || ((Behaviour)c).enabled)))
                 .Reverse().OrderBy(g => Mathf.Abs(g.transform.position.x - p.x) + Mathf.Abs(g.transform.position.y - p.y)))
             {
-                raycastResults.Add(new RaycastResult { gameObject = g, index = raycastResults.Count });
+                raycastResults.Add(new RaycastResult { gameObject = g });
             }
         }
     }

@@ -41,17 +41,5 @@ namespace UnityEngine.EventSystems
             }
             return null;
         }
-
-        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-        {
-            for (Transform t = root == null ? null : root.transform; t != null; t = t.parentT)
-            {
-                if (t.go.comps.Exists(Valid<T>))
-                {
-                    return t.go;
-                }
-            }
-            return null;
-        }
     }
 }

@@ -3,19 +3,8 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton
-        {
-            Left,
-            Right,
-            Middle
-        }
-
-        public int pointerId, clickCount;
-        public bool eligibleForClick;
-        public Vector2 position, pressPosition, delta;
-        public InputButton button;
-        public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
-        public GameObject pointerPress, pointerEnter;
+        public Vector2 position;
+        public RaycastResult pointerCurrentRaycast;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {

@@ -4,9 +4,5 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public BaseRaycaster module;
-        public float distance;
-        public int index;
-        public Vector2 screenPosition;
     }
 }

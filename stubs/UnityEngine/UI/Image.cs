@@ -9,8 +9,5 @@ namespace UnityEngine.UI
 
         public Sprite overrideSprite { get => overrideSpr != null ? overrideSpr : sprite; set => overrideSpr = value; }
 
-        public void SetNativeSize()
-        {
-        }
     }
 }
