@@ -154,10 +154,6 @@ public static class FirstScene
         var stage = Resources.Load<SelectManager>("SelectManager");
         stage.role = stage.role.Take(5).ToArray();
         stage.pet = stage.pet.Take(5).ToArray();
-        foreach (GameObject role in stage.role) // the heroes' controllers go back to Idle when ComeIn, Attack or ShowTime ends
-        {
-            role.GetComponent<UIRole>().myAnimator.exits = new Dictionary<string, string> { ["ComeIn"] = "Idle", ["Attack"] = "Idle", ["ShowTime"] = "Idle" };
-        }
         var canvas = Resources.Load<Canvas3DManager>("Canvas3DManager");
         canvas.cameras = canvas.cameras.Take(2).ToArray();
         var shop = Resources.Load<PanelShop>("UIPrefab/PanelShop");
@@ -175,11 +171,13 @@ public static class FirstScene
         var mode = Resources.Load<PanelChangeMode>("UIPrefab/PanelChangeMode");
         mode.togForward.group = mode.togCross.group = mode.gameObject.AddComponent<ToggleGroup>();
         Resources.Load<SoundManager>("SoundManager").beAllSoundPlay = true; // as the prefab holds it: the sound starts on, and the settings' first tap mutes it
-        // The select stage's heroes are players, the third with its entry shot; a pet's big form grows to twice its size in
-        // half a second.
+        // The select stage's heroes are players, whose controllers go back to Idle when ComeIn, Attack or ShowTime ends, the third
+        // with its entry shot; a pet's big form grows to twice its size in half a second.
         for (int i = 0; i < 5; i++)
         {
-            stage.role[i].GetComponent<UIRole>().isPlayer = true;
+            UIRole hero = stage.role[i].GetComponent<UIRole>();
+            hero.isPlayer = true;
+            hero.myAnimator.exits = new Dictionary<string, string> { ["ComeIn"] = "Idle", ["Attack"] = "Idle", ["ShowTime"] = "Idle" };
             UiPetSkill big = stage.pet[i].GetComponent<UIRole>().objPetBig.GetComponent<UiPetSkill>();
             big.moveTime = 0.5f;
             big.petAnimatorScale = new Vector3(2, 2, 2);
@@ -195,9 +193,8 @@ public static class FirstScene
             reward = new[] { new CostItemNum { itemType = ItemIdEnum.ZuanShi, num = 100 * n }, new CostItemNum { itemType = ItemIdEnum.JinBi, num = 5000 * n } }
         }).ToArray();
         // The control mode's tutorial steps hide by themselves (DataManager.SetStartTeach closes a step with isHideAuto after its hideTime).
-        var gamePanel = Resources.Load<GamePanel>("UIPrefab/GamePanel");
-        gamePanel.tutorialForward.isHideAuto = gamePanel.tutorialCorss.isHideAuto = true;
-        gamePanel.tutorialForward.hideTime = gamePanel.tutorialCorss.hideTime = 3;
+        game.gamePanel.tutorialForward.isHideAuto = game.gamePanel.tutorialCorss.isHideAuto = true;
+        game.gamePanel.tutorialForward.hideTime = game.gamePanel.tutorialCorss.hideTime = 3;
         // The level scene's story: the first level's chapter-start dialog, and the seconds of BeiLiYa's five portrait frames.
         Resources.Load<StoryDialogMgr>("StoryDialogMgr").storyDialog = new[] { new StroyDialog { chapterI = 0, dialogPath = DialogPath.Path_ChapterStart, dialogList = new[]
         {
