@@ -57,22 +57,29 @@ public static class FirstScene
         ("PanelSelectPet/points2_4/off", typeof(Image)), ("PanelSelectPet/points2_4/on", typeof(Image)),
     };
 
-    // Parts that the prefabs keep hidden until the code shows them: the hero and pet screens' upgrade views and their buttons,
-    // the chapter screens' tips, the chapter goal's power warning, the battle panel's hints (one per TriggerTeachEnum value).
+    // Parts that the prefabs keep hidden until the code shows them: the hero and pet screens' upgrade views,
+    // the chapter screens' tips, the chapter goal's power warning, the tutorial's light and tip, the battle panel's hints (one per TriggerTeachEnum value).
     static readonly string[] hidden =
     {
-        "PanelSelectAoteman/panelAotemanUpdate", "PanelSelectAoteman/btnLevelUp2", "PanelSelectAoteman/btnLevelMax",
-        "PanelSelectPet/panelPetUpdate", "PanelChapterGoal/levelMaxTf", "PanelSelectChapter/tips", "PanelChapterGoal/gObjTips",
-        "GamePanel/objTeach_0", "GamePanel/objTeach_1", "GamePanel/objTeach_2", "GamePanel/objTeach_3",
+        "PanelSelectAoteman/panelAotemanUpdate", "PanelSelectPet/panelPetUpdate", "PanelChapterGoal/levelMaxTf", "PanelSelectChapter/tips", "PanelChapterGoal/gObjTips",
+        "PanelTutorial/lightTf", "PanelTutorial/tipTF", "GamePanel/objTeach_0", "GamePanel/objTeach_1", "GamePanel/objTeach_2", "GamePanel/objTeach_3",
     };
 
     // Parts that sit inside a group of their prefab ("Prefab/group/part"), so that hiding the group hides them: the hero and pet
-    // screens' and PanelPetUpdate2's buy, level-up and max buttons in the groups shown by ownership and level; the shop's grids in their tabs;
+    // screens' and PanelPetUpdate2's buy, level-up and max buttons in the groups shown by ownership and level; the upgrade views'
+    // own buttons and tabs in their views; the chapter goal's star box, power warning and tip their parts;
+    // the chapter screen's tip its text; the shop's grids in their tabs;
     // the battle panel's pause, exit and revive buttons in its pause, exit and death views.
     static readonly string[] nested =
     {
         "PanelSelectAoteman/buyContent/btnBuy", "PanelSelectAoteman/buyContent/btnBuy2", "PanelSelectAoteman/upGradeContent/btnLevelUp",
         "PanelSelectAoteman/upGradeContent/btnLevel_Max", "PanelSelectAoteman/maxContent/btnIsMax",
+        "PanelSelectAoteman/panelAotemanUpdate/btnLevelUp2", "PanelSelectAoteman/panelAotemanUpdate/btnLevelMax", "PanelSelectAoteman/panelAotemanUpdate/btnBefore2",
+        "PanelSelectAoteman/panelAotemanUpdate/btnNext2", "PanelSelectAoteman/panelAotemanUpdate/togProseprity", "PanelSelectAoteman/panelAotemanUpdate/togTeam",
+        "PanelSelectPet/panelPetUpdate/btnBefore2", "PanelSelectPet/panelPetUpdate/btnNext2",
+        "PanelChapterGoal/panelBox/btnBoxReceive", "PanelChapterGoal/panelBox/btnBoxBack", "PanelChapterGoal/panelBox/textStarCount",
+        "PanelChapterGoal/levelMaxTf/btnGoGoGo", "PanelChapterGoal/levelMaxTf/btnlevelMax", "PanelChapterGoal/levelMaxTf/btnExit",
+        "PanelChapterGoal/gObjTips/textTips", "PanelSelectChapter/tips/textTips",
         "PanelSelectPet/panelPetUpdate/gObjNotMax/btnLevelUp2", "PanelSelectPet/panelPetUpdate/gObjNotMax/btnLevelMax",
         "PanelSelectPet/panelPetUpdate/gObjNotBuy/btnBuy2", "PanelSelectPet/panelPetUpdate/gObjNotBuy/btnPieceCompose2",
         "PanelPetUpdate2/gObjNotMax/btnLevelUp", "PanelPetUpdate2/gObjNotMax/btnLevelMax", "PanelPetUpdate2/gObjNotBuy/btnBuy", "PanelPetUpdate2/gObjNotBuy/btnCompuse",
@@ -164,6 +171,7 @@ public static class FirstScene
         foreach (ShopItem item in shop.GetComponentsInChildren<ShopItem>(true))
         {
             item.itemId = Enum.Parse<ItemIdEnum>(item.name);
+            item.btnBuy.name = "btnBuy_" + item.name;
         }
         var game = Resources.Load<BtnControlGame>("UIPrefab/GamePanel");
         game.btnSkill = game.btnSkill.Take(3).ToArray();
@@ -171,13 +179,14 @@ public static class FirstScene
         var mode = Resources.Load<PanelChangeMode>("UIPrefab/PanelChangeMode");
         mode.togForward.group = mode.togCross.group = mode.gameObject.AddComponent<ToggleGroup>();
         Resources.Load<SoundManager>("SoundManager").beAllSoundPlay = true; // as the prefab holds it: the sound starts on, and the settings' first tap mutes it
-        // The select stage's heroes are players, whose controllers go back to Idle when ComeIn, Attack or ShowTime ends, the third
-        // with its entry shot; a pet's big form grows to twice its size in half a second.
+        // The select stage's heroes are players, whose controllers go back to Idle when ComeIn, Attack, ShowTime or ShowWing ends
+        // and fly FlyUp, Flying, FlyDown, then Idle, the third with its entry shot; a pet's big form grows to twice its size in half a second.
         for (int i = 0; i < 5; i++)
         {
             UIRole hero = stage.role[i].GetComponent<UIRole>();
             hero.isPlayer = true;
-            hero.myAnimator.exits = new Dictionary<string, string> { ["ComeIn"] = "Idle", ["Attack"] = "Idle", ["ShowTime"] = "Idle" };
+            hero.myAnimator.exits = new Dictionary<string, string> { ["ComeIn"] = "Idle", ["Attack"] = "Idle", ["ShowTime"] = "Idle", ["ShowWing"] = "Idle",
+                ["FlyUp"] = "Flying", ["Flying"] = "FlyDown", ["FlyDown"] = "Idle" };
             UiPetSkill big = stage.pet[i].GetComponent<UIRole>().objPetBig.GetComponent<UiPetSkill>();
             big.moveTime = 0.5f;
             big.petAnimatorScale = new Vector3(2, 2, 2);
@@ -244,13 +253,14 @@ public static class FirstScene
     }
 
     // Queues for the coming frame the call of a listed binding on the object of that name, as the prefab's binding makes it
-    // (with the int given when the method takes one); false when none is listed or the object is missing.
+    // (with the int given when the method takes one); false when none is listed or the object is missing or hidden, as a hidden
+    // object takes no press.
     public static bool Send(string name, string method, int? arg)
     {
         var b = bindings.FirstOrDefault(x => x.obj == name && x.method == method);
         MethodInfo m = b.script?.GetMethod(method);
         GameObject go = Host.Find(name);
-        Component target = m == null || go == null ? null : go.GetComponentsInParent<Component>().FirstOrDefault(b.script.IsInstanceOfType);
+        Component target = m == null || go == null || !go.activeInHierarchy ? null : go.GetComponentsInParent<Component>().FirstOrDefault(b.script.IsInstanceOfType);
         if (target == null || m.GetParameters().Any(p => p.ParameterType == typeof(int)) != arg.HasValue)
         {
             return false;
@@ -302,6 +312,12 @@ public static class FirstScene
             {
                 sb.AppendLine("  buttons: " + string.Join(" ", taps));
             }
+        }
+        // The floating tips, under DataManager rather than UIRoot.
+        string[] tips = DataManager.Instance.panelShowTips.GetComponentsInChildren<ShowWordTips>(false).Select(w => w.wordTip.text).Where(t => t != "").ToArray();
+        if (tips.Length > 0)
+        {
+            sb.AppendLine("[tips] " + string.Join(" | ", tips));
         }
         if (Player.Instance)
         {
@@ -355,7 +371,7 @@ public static class Program
                 case "send":
                     if (!FirstScene.Send(arg, words.Length > 2 ? words[2] : "", words.Length > 3 ? int.Parse(words[3]) : (int?)null))
                     {
-                        Console.WriteLine("no binding " + string.Join(" ", words.Skip(1)));
+                        Console.WriteLine("no binding " + string.Join(" ", words.Skip(1)) + " on a shown object");
                         continue;
                     }
                     Host.Seconds(2);

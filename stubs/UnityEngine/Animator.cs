@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Animator, with no animation graph: it starts in "Idle" (the default state of the game's controllers) and keeps the state last played (one second long, its time advancing with scaled time), or moves on by an exit that the host gives it when the clip ends, and the parameters set.
+// Stand-in for the Unity engine (UnityEngine): Animator, with no animation graph: it starts in "Idle" (the default state of the game's controllers) and keeps the state last played (one second long, its time advancing with scaled time), or moves on by an exit that the host gives it when the clip ends, and the parameters set; deactivating its object returns it to Idle.
 using System;
 using System.Collections.Generic;
 
@@ -40,6 +40,14 @@ namespace UnityEngine
                 state = next;
             }
             return state;
+        }
+
+        // Back to the default state at time 0, as when its object is deactivated.
+        internal void Rewind()
+        {
+            state = "Idle";
+            baseTime = 0.0;
+            mark = Time.now;
         }
 
         public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);

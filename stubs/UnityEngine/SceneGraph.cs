@@ -43,6 +43,10 @@ namespace UnityEngine
             {
                 foreach (Component c in x.comps.ToArray())
                 {
+                    if (c is Animator && !x.activeInHierarchy)
+                    {
+                        ((Animator)c).Rewind();
+                    }
                     var m = c as MonoBehaviour;
                     if ((object)m == null || m.go != x || m.destroyed)
                     {

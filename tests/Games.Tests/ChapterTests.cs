@@ -166,6 +166,7 @@ public class ChapterTests
     public void PowerWarningCanBeClosedOrIgnored() // J68
     {
         BtnControlChapterGoal g = Goal(0);
+        Game.Tap(g.btnGoGoGo); // hidden with the warning
         Game.Tap(g.btnStart);
         Assert.True(g.panelChapterGoal.levelMaxTf.gameObject.activeSelf);
         Assert.Equal(20, Energy);
@@ -227,6 +228,8 @@ public class ChapterTests
         {
             Game.Data.chapterStars[i] = 3;
         }
+        Game.Tap(g.btnBoxReceive); // hidden with the closed box
+        Assert.False(Game.Data.receiveBox[0]);
         Game.Tap(g.btnBox);
         Game.Tap(g.btnBoxReceive);
         Assert.True(Game.Data.receiveBox[0] && Game.IsOpen(EnumUIType.PanelGetNew));

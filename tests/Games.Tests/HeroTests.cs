@@ -140,7 +140,7 @@ public class HeroTests
         var c = Hero();
         Game.Tap(c.btnBefore);
         Assert.Equal(4, D.curPlayerI);
-        Game.Tap(c.btnNext2);
+        Game.Tap(c.btnNext);
         Assert.Equal(0, D.curPlayerI);
         FirstScene.Swipe("slideEventTrigger", -60);
         Host.Frame();
@@ -166,6 +166,14 @@ public class HeroTests
         Sel.slideEventTrigger.PointClick(null);
         Host.Frame();
         Assert.Equal(UiPlayerState.OnlyIdle, Model.playerStateEnum);
+        Game.Tap(c.btnBack);
+        Game.Tap(c.btnBefore, 21); // hero 4 flies up, flies and lands, then stands in Idle again
+        UnityEngine.Random.InitState(1);
+        Sel.slideEventTrigger.PointClick(null);
+        Host.Frame();
+        Assert.Equal(UiPlayerState.FlyUp, Model.playerStateEnum);
+        Host.Seconds(3);
+        Assert.Equal("Idle", Model.myAnimator.StateName);
     }
 
     [Fact]
@@ -222,6 +230,11 @@ public class HeroTests
         Assert.Equal(3, Cur.level);
         Assert.Equal(200, Game.Count(ItemIdEnum.JinBi));
         Assert.True(D.isTeachLevelUp && !Game.IsOpen(EnumUIType.PanelTutorial));
+        Game.Tap(c.btnBack); // out of the view, on to a hero not owned: the view's buttons are hidden with it
+        Game.Tap(c.btnNext);
+        Game.Set(ItemIdEnum.JinBi, 1000);
+        Game.Tap(c.btnLevelUp2);
+        Assert.Equal((1, 1000), (Cur.level, Game.Count(ItemIdEnum.JinBi)));
     }
 
     [Fact]

@@ -346,7 +346,7 @@ public class MenuTests
     [Fact] // J118
     public void WordTipsShowOneByOneRiseAndAreRecycled()
     {
-        Game.NewScene();
+        Game.NewScene(start: true); // with the main menu, so that the screen prints
         PanelShowTips tips = Game.Data.panelShowTips;
         tips.ShowWordTips("a");
         tips.ShowWordTips("b");
@@ -354,6 +354,7 @@ public class MenuTests
         Assert.Equal(new[] { "a" }, Shown(tips));
         Host.Seconds(0.2f);
         Assert.Equal(new[] { "a", "b" }, Shown(tips));
+        Assert.Contains("[tips] a | b", FirstScene.Screen());
         Host.Seconds(3);
         Assert.False(tips.gameObject.activeSelf);
     }

@@ -60,7 +60,7 @@ public class PetTests
         Assert.True(Model(1).gameObject.activeSelf);
         Assert.False(Model(0).gameObject.activeSelf);
         Game.Tap(b.btnBefore, 20);
-        Game.Tap(b.btnBefore2, 20);
+        Game.Tap(b.btnBefore, 20);
         Assert.Equal(4, D.curPetI);
         Assert.True(Model(4).gameObject.activeSelf && !Model(0).gameObject.activeSelf);
     }
@@ -348,6 +348,10 @@ public class PetTests
         Assert.True(s.petBigAni.GetCurrentAnimatorStateInfo(0).IsName("Show"));
         Assert.True(s.ShowSkill.gameObject.activeSelf);
         Assert.True(s.petBigAni.transform.localScale.x > 1.9f);
+        Game.Key(KeyCode.Escape); // left during Show, the big form grows and shows again on the next visit
+        Game.Tap(Game.Panel<BtnControlSelectAoteman>(EnumUIType.PanelSelectAoteman).btnStart, 20);
+        Host.Seconds(2.5f);
+        Assert.True(s.petBigAni.GetCurrentAnimatorStateInfo(0).IsName("Show") && s.ShowSkill.gameObject.activeSelf);
         Host.Seconds(1.5f);
         Assert.False(big.activeSelf);
         Assert.True(Model(0).objPetQ.activeSelf);

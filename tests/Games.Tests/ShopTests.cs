@@ -239,11 +239,13 @@ public class ShopTests
         // J81
         Game.NewScene();
         ShopItem item = Item(ItemIdEnum.ZuanShi1500);
-        Game.Tap(item.btnBuy);
+        Game.Tap(Game.Panel<PanelShop>(EnumUIType.PanelShop).btnMenu[1]);
+        GameObject buy = Host.Find("btnBuy_ZuanShi1500"); // its own button, as the start's tap finds it
+        Game.Tap(buy);
         Assert.Equal(50, Game.Count(ItemIdEnum.ZuanShi));
         Assert.False(Game.IsOpen(EnumUIType.PanelGetNew));
         LPayCenter.SetAnswerForTest(PayResultCode.Success);
-        Game.Tap(item.btnBuy);
+        Game.Tap(buy);
         Assert.Equal(1550, Game.Count(ItemIdEnum.ZuanShi));
         Assert.True(Game.IsOpen(EnumUIType.PanelGetNew));
         Assert.True(item.objBuyEffect.activeSelf);

@@ -64,6 +64,7 @@ public class StoryTests
         Assert.True(Game.IsOpen(EnumUIType.PanelJuqing));
         Assert.Equal("怪兽出现了！", PanelDialog.self.textDialog.text);
         Assert.False(UIManager.Instance.panelGame.objAllUI.activeSelf); // the battle UI hides under the story
+        Assert.False(FirstScene.Send("btnAttack", "OnClickButtonEnter", null)); // and takes no press
         Host.Seconds(15);
         Assert.True(UIManager.Instance.panelGame.objAllUI.activeSelf && !Game.IsOpen(EnumUIType.PanelJuqing));
     }
@@ -194,6 +195,7 @@ public class StoryTests
         PanelTip tip = Game.Panel<PanelTip>(EnumUIType.PanelTutorial);
         Game.Tap(tip);
         Assert.True(Game.IsOpen(EnumUIType.PanelTutorial));
+        Assert.False(tip.lightTf.gameObject.activeSelf || tip.tipTF.gameObject.activeSelf); // a step with neither
         Assert.False(tip.bg.activeSelf);
         Assert.Equal(0f, tip.bg.GetComponent<Image>().color.a);
         Host.Seconds(2);
