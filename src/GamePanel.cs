@@ -167,6 +167,11 @@ public class GamePanel : MonoBehaviour
 
     public void OnClickPause()
     {
+        // The back key stands for the pause button, which hides with the battle UI under a story.
+        if (!objAllUI.activeSelf)
+        {
+            return;
+        }
         objPause.SetActive(true);
         TimeScale.SetPause(true);
     }
@@ -201,9 +206,11 @@ public class GamePanel : MonoBehaviour
         DataManager.Instance.UIPool.SetHideAll();
         yield return StartCoroutine(UIManager.Instance.GetUIObject(EnumUIType.PanelLoading).GetComponent<PanelLoading>().StartLoadScene("Clear"));
         UIManager.Instance.CloseUI(EnumUIType.PanelLoading);
+        // Closed before the hero screen opens, so that its OnDisable drops its own back action, not the hero screen's;
+        // the rest of this step still runs.
+        UIManager.Instance.CloseUI(EnumUIType.GamePanel);
         UIManager.Instance.OpenUI(EnumUIType.PanelSelectAoteman);
         SoundManager.self.SetPlayBgAC(SoundManager.self.bg_miracal);
-        UIManager.Instance.CloseUI(EnumUIType.GamePanel);
     }
 
     /// <summary>

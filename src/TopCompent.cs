@@ -74,6 +74,7 @@ public class TopCompent : MonoBehaviour {
         {
             updateTm = Time.time + updateCD;
             enargyTX.text = EnargyManager.self.getSubTime();
+            enargynum = 0; // the label shows no count now, so showTopData writes the next one
 
         }
     }

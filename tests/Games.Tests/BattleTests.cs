@@ -105,6 +105,8 @@ public class BattleTests
         Assert.False(Game.IsOpen(EnumUIType.GamePanel));
         Assert.True(Game.IsOpen(EnumUIType.PanelSelectAoteman));
         Assert.Equal(1f, Time.timeScale);
+        Game.Key(KeyCode.Escape); // the hero screen's back action, as its back button
+        Assert.True(Game.IsOpen(EnumUIType.PanelMain) && Time.timeScale == 1f);
     }
 
     [Fact] // J99

@@ -302,6 +302,7 @@ public class MenuTests
         Assert.Equal("1000", top.coinsTX.text);
         Assert.Equal("20/20", top.enargyTX.text);
         Game.Set(ItemIdEnum.JinBi, 7);
+        EnargyManager.self.CurEnargy = 1; // shown, then spent: the countdown takes the label
         EnargyManager.self.CurEnargy = 0;
         Host.Seconds(1.1f);
         Assert.Equal("7", top.coinsTX.text);

@@ -65,6 +65,8 @@ public class StoryTests
         Assert.Equal("怪兽出现了！", PanelDialog.self.textDialog.text);
         Assert.False(UIManager.Instance.panelGame.objAllUI.activeSelf); // the battle UI hides under the story
         Assert.False(FirstScene.Send("btnAttack", "OnClickButtonEnter", null)); // and takes no press
+        Game.Key(KeyCode.Escape); // nor the back key, which stands for its pause button
+        Assert.False(UIManager.Instance.panelGame.objPause.activeSelf);
         Host.Seconds(15);
         Assert.True(UIManager.Instance.panelGame.objAllUI.activeSelf && !Game.IsOpen(EnumUIType.PanelJuqing));
     }
