@@ -1,9 +1,8 @@
-// Stand-in for the Unity engine (UnityEngine): CanvasGroup, keeping its alpha and flags.
+// Stand-in for the Unity engine (UnityEngine): CanvasGroup, keeping its alpha.
 namespace UnityEngine
 {
     public sealed class CanvasGroup : Component
     {
         public float alpha = 1f;
-        public bool interactable = true, blocksRaycasts = true;
     }
 }

@@ -97,7 +97,6 @@ namespace UnityEngine
         {
             var d = new PointerEventData(EventSystem.current) { position = position, pointerCurrentRaycast = new RaycastResult { gameObject = g } };
             ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerUpHandler);
             ExecuteEvents.ExecuteHierarchy(g, d, ExecuteEvents.pointerClickHandler);
         }
 

@@ -21,7 +21,7 @@ namespace UnityEngine
             if (pointer.HasValue)
             {
                 mousePosition = pointer.Value;
-                touches = new[] { new Touch { position = pointer.Value, phase = TouchPhase.Began, tapCount = 1 } };
+                touches = new[] { new Touch { position = pointer.Value } };
             }
         }
 

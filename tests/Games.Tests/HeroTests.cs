@@ -13,9 +13,6 @@ public class HeroTests
     static UIRole Model => SelectManager.self.uiPlayers[D.curPlayerI];
     static string PopUp => Game.IsOpen(EnumUIType.PanelTanChu) ? Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).textTitle.text : null;
 
-    // A prefab's own values (the placeholder leaves them blank), set before the panel opens.
-    static T Prefab<T>(string name) where T : Component => Resources.Load<GameObject>("UIPrefab/" + name).GetComponent<T>();
-
     static string LastTip()
     {
         ShowWordTips[] tips = D.panelShowTips.GetComponentsInChildren<ShowWordTips>();
@@ -28,7 +25,6 @@ public class HeroTests
         Game.NewScene(start: true);
         Host.Seconds(3);
         ShowGiftBox.self = new ShowGiftBox(); // its once-a-session offer starts afresh
-        Prefab<PanelSelectAoteman>("PanelSelectAoteman").autoMaxTime = 100;
         if (setup != null)
         {
             setup();
@@ -153,9 +149,9 @@ public class HeroTests
     [Fact]
     public void TapOnHeroShowsOffFromIdleButNotInUpgradeView() // J28
     {
-        var c = Hero(() => Prefab<PanelSelectAoteman>("PanelSelectAoteman").autoMaxTime = 2);
+        var c = Hero();
         Assert.Equal(UiPlayerState.Idle, Model.playerStateEnum);
-        Host.Seconds(2);
+        Host.Seconds(10); // FirstScene's idle time
         Assert.NotEqual(UiPlayerState.Idle, Model.playerStateEnum);
         Game.Tap(c.btnNext);
         Game.Tap(c.btnBefore, 21); // the hero comes in again and then stands in Idle, where a tap shows it off

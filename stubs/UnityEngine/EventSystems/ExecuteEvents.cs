@@ -7,7 +7,6 @@ namespace UnityEngine.EventSystems
 
         public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick((PointerEventData)d);
         public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown((PointerEventData)d);
-        public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp((PointerEventData)d);
 
         // A handler counts when it is not a Behaviour, or an active and enabled one.
         static bool Valid<T>(Component c) => c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled);
