@@ -67,8 +67,8 @@ public static class FirstScene
 
     // Parts that sit inside a group of their prefab ("Prefab/group/part"), so that hiding the group hides them: the hero and pet
     // screens' and PanelPetUpdate2's buy, level-up and max buttons in the groups shown by ownership and level; the upgrade views'
-    // own buttons and tabs in their views; the chapter goal's star box, power warning and tip their parts;
-    // the chapter screen's tip its text; the shop's grids in their tabs;
+    // own buttons and tabs in their views; the chapter goal's buttons and texts in its star box, power warning and tip, and the
+    // chapter screen's tip text in its tip; the shop's grids in their tabs;
     // the battle panel's pause, exit and revive buttons in its pause, exit and death views.
     static readonly string[] nested =
     {
