@@ -66,9 +66,10 @@ public static class FirstScene
     };
 
     // Parts that sit inside a group of their prefab ("Prefab/group/part"), so that hiding the group hides them: the hero and pet
-    // screens' and PanelPetUpdate2's buy, level-up and max buttons in the groups shown by ownership and level; the upgrade views'
-    // own buttons and tabs in their views; the chapter goal's buttons and texts in its star box, power warning and tip, and the
-    // chapter screen's tip text in its tip; the shop's grids in their tabs;
+    // screens' and PanelPetUpdate2's buy, level-up and max buttons in the groups shown by ownership and level; their price labels
+    // in the groups shown by the kind of price (the hero screen's in its buy group); the upgrade views' own buttons and tabs in
+    // their views; the chapter goal's buttons and texts in its star box, power warning and tip, and the chapter screen's tip text
+    // in its tip; the shop's grids in their tabs;
     // the battle panel's pause, exit and revive buttons in its pause, exit and death views.
     static readonly string[] nested =
     {
@@ -85,6 +86,13 @@ public static class FirstScene
         "PanelPetUpdate2/gObjNotMax/btnLevelUp", "PanelPetUpdate2/gObjNotMax/btnLevelMax", "PanelPetUpdate2/gObjNotBuy/btnBuy", "PanelPetUpdate2/gObjNotBuy/btnCompuse",
         "PanelShop/SellKind_0/rectGrid_0", "PanelShop/SellKind_1/rectGrid_1", "PanelShop/SellKind_2/rectGrid_2",
         "GamePanel/objPause/btnPauseContinue", "GamePanel/objPause/btnPauseExit", "GamePanel/objPause/btnPauseClose", "GamePanel/objExit/btnExitSure",
+        "PanelSelectAoteman/buyContent/obj_RMBBuy_0", "PanelSelectAoteman/buyContent/obj_RMBBuy_1",
+        "PanelSelectAoteman/buyContent/obj_DiamondBuy_0", "PanelSelectAoteman/buyContent/obj_DiamondBuy_1",
+        "PanelSelectAoteman/obj_RMBBuy_0/textRMBBuy_0", "PanelSelectAoteman/obj_RMBBuy_1/textRMBBuy_1",
+        "PanelSelectAoteman/obj_DiamondBuy_0/textDiamondBuy_0", "PanelSelectAoteman/obj_DiamondBuy_1/textDiamondBuy_1",
+        "PanelSelectPet/rmbBuyTf/textRmb", "PanelSelectPet/diamondBuyTf/textDiamondBuy", "PanelSelectPet/ksObj/ksRMBText",
+        "PanelSelectPet/panelPetUpdate/rmbBuyTf/textRMB", "PanelSelectPet/panelPetUpdate/diamondBuyTf/textDiamondBuy", "PanelSelectPet/panelPetUpdate/ksObj/ksRMBText",
+        "PanelPetUpdate2/rmbBuyTf/textRMB", "PanelPetUpdate2/diamondBuyTf/textDiamondBuy",
         "GamePanel/tfRevive/btnRevive", "GamePanel/tfRevive/btnReviveVideo", "GamePanel/tfRevive/btnUpgrade", "GamePanel/tfRevive/btnExitGiveUp",
     };
 

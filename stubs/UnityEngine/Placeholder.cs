@@ -113,11 +113,12 @@ namespace UnityEngine
                     }
                 }
             }
+            // A part is looked for beside its group first, since a view inside a screen may have fields of the screen's names.
             foreach (string n in nested)
             {
                 int cut = n.LastIndexOf('/');
                 GameObject group = n.StartsWith(name + "/") && cut > name.Length ? Part(g.tf, n.Substring(name.Length + 1, cut - name.Length - 1)) : null;
-                GameObject part = group == null ? null : Part(g.tf, n.Substring(cut + 1));
+                GameObject part = group == null ? null : Existing(n.Substring(cut + 1), group.tf.parentT.go) ?? Part(g.tf, n.Substring(cut + 1));
                 if (part != null)
                 {
                     part.tf.Attach(group.tf);
@@ -134,14 +135,14 @@ namespace UnityEngine
             return prefabs[path] = g;
         }
 
-        // A part by name; "part/child" also makes that child under the part when the prefab has none (in the order listed).
+        // A part by name, a child before a deeper one; "part/child" also makes that child under the part when the prefab has none (in the order listed).
         static GameObject Part(Transform t, string path)
         {
             int cut = path.LastIndexOf('/');
             GameObject parent = cut < 0 ? null : Part(t, path.Substring(0, cut));
             if (cut < 0 || parent == null)
             {
-                return cut < 0 ? Descendant(t, path) : null;
+                return cut < 0 ? Existing(path, t.go) ?? Descendant(t, path) : null;
             }
             string name = path.Substring(cut + 1);
             return Existing(name, parent) ?? Child(name, parent, false);

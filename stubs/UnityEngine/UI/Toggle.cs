@@ -23,10 +23,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (interactable)
-            {
-                isOn = !isOn;
-            }
+            isOn = !isOn;
         }
     }
 }
