@@ -67,10 +67,14 @@ public static class FirstScene
 
     // Parts that sit inside a group of their prefab ("Prefab/group/part"), so that hiding the group hides them: the hero and pet
     // screens' and PanelPetUpdate2's buy, level-up and max buttons in the groups shown by ownership and level; their price labels
-    // in the groups shown by the kind of price (the hero screen's in its buy group); the upgrade views' own buttons and tabs in
-    // their views; the chapter goal's buttons and texts in its star box, power warning and tip, and the chapter screen's tip text
-    // in its tip; the shop's grids in their tabs;
-    // the battle panel's pause, exit and revive buttons in its pause, exit and death views.
+    // in the groups shown by the kind of price (the hero screen's in its buy group); their and the upgrade views' cost labels in
+    // the groups shown by the currency, those groups and the level-up label in the level-up button or group, the buy labels and
+    // price groups in the buy button or group; the weapon screen's prices in its buy button; the upgrade views' own buttons and
+    // tabs in their views; the chapter goal's buttons, texts and reward items in its star box, power warning and tip, its pet's
+    // diamond price in its icon, and the chapter screen's tip text in its tip; the pop-up's sweep result and buy texts in their
+    // pages; the gift pages' button labels in their pages; the shop's grids in their tabs;
+    // the battle panel's pause, exit and revive buttons in its pause, exit and death views. A label comes before its group, since
+    // a part is looked for beside its group.
     static readonly string[] nested =
     {
         "PanelSelectAoteman/buyContent/btnBuy", "PanelSelectAoteman/buyContent/btnBuy2", "PanelSelectAoteman/upGradeContent/btnLevelUp",
@@ -94,6 +98,35 @@ public static class FirstScene
         "PanelSelectPet/panelPetUpdate/rmbBuyTf/textRMB", "PanelSelectPet/panelPetUpdate/diamondBuyTf/textDiamondBuy", "PanelSelectPet/panelPetUpdate/ksObj/ksRMBText",
         "PanelPetUpdate2/rmbBuyTf/textRMB", "PanelPetUpdate2/diamondBuyTf/textDiamondBuy",
         "GamePanel/tfRevive/btnRevive", "GamePanel/tfRevive/btnReviveVideo", "GamePanel/tfRevive/btnUpgrade", "GamePanel/tfRevive/btnExitGiveUp",
+        "PanelSelectAoteman/gObjCoin/textCoin", "PanelSelectAoteman/gObjCrystal/textCryStal", "PanelSelectAoteman/gObjDiamond/textDiamond",
+        "PanelSelectAoteman/upGradeContent/gObjCoin", "PanelSelectAoteman/upGradeContent/gObjCrystal", "PanelSelectAoteman/upGradeContent/gObjDiamond",
+        "PanelSelectAoteman/upGradeContent/textLevelUp",
+        "PanelSelectAoteman/panelAotemanUpdate/gObjCoin/textCoin", "PanelSelectAoteman/panelAotemanUpdate/gObjCrystal/textCryStal",
+        "PanelSelectAoteman/panelAotemanUpdate/gObjDiamond/textDiamond", "PanelSelectAoteman/panelAotemanUpdate/btnLevelUp2/gObjCoin",
+        "PanelSelectAoteman/panelAotemanUpdate/btnLevelUp2/gObjCrystal", "PanelSelectAoteman/panelAotemanUpdate/btnLevelUp2/gObjDiamond",
+        "PanelSelectAoteman/panelAotemanUpdate/btnLevelUp2/textLevelUp",
+        "PanelSelectPet/gObjCoin/textCoin", "PanelSelectPet/gObjDiamond/textDiamond", "PanelSelectPet/gObjFragment/textFragment",
+        "PanelSelectPet/gObjFragment/textHaveFragment", "PanelSelectPet/btnLevelUp/gObjCoin", "PanelSelectPet/btnLevelUp/gObjDiamond",
+        "PanelSelectPet/btnLevelUp/gObjFragment", "PanelSelectPet/btnLevelUp/textLevelUp", "PanelSelectPet/btnBuy/textUnlock", "PanelSelectPet/btnBuy/ygObj",
+        "PanelSelectPet/btnBuy/ksObj", "PanelSelectPet/btnBuy/rmbBuyTf", "PanelSelectPet/btnBuy/diamondBuyTf",
+        "PanelSelectPet/panelPetUpdate/gObjCoin/textCoin", "PanelSelectPet/panelPetUpdate/gObjDiamond/textDiamond",
+        "PanelSelectPet/panelPetUpdate/gObjFragment/textFragment", "PanelSelectPet/panelPetUpdate/gObjFragment/textHaveFragment",
+        "PanelSelectPet/panelPetUpdate/gObjNotMax/gObjCoin", "PanelSelectPet/panelPetUpdate/gObjNotMax/gObjDiamond",
+        "PanelSelectPet/panelPetUpdate/gObjNotMax/gObjFragment", "PanelSelectPet/panelPetUpdate/gObjNotMax/textLevelUp",
+        "PanelSelectPet/panelPetUpdate/gObjNotBuy/ygObj", "PanelSelectPet/panelPetUpdate/gObjNotBuy/ksObj",
+        "PanelSelectPet/panelPetUpdate/gObjNotBuy/rmbBuyTf", "PanelSelectPet/panelPetUpdate/gObjNotBuy/diamondBuyTf",
+        "PanelPetUpdate2/gObjCoin/textCoin", "PanelPetUpdate2/gObjDiamond/textDiamond", "PanelPetUpdate2/gObjFragment/textFragment",
+        "PanelPetUpdate2/gObjFragment/textHaveFragment", "PanelPetUpdate2/gObjNotMax/gObjCoin", "PanelPetUpdate2/gObjNotMax/gObjDiamond",
+        "PanelPetUpdate2/gObjNotMax/gObjFragment", "PanelPetUpdate2/gObjNotMax/textLevelUp", "PanelPetUpdate2/gObjNotBuy/textNowFragment",
+        "PanelPetUpdate2/gObjNotBuy/textFragmentNum", "PanelPetUpdate2/gObjNotBuy/unlockConditon", "PanelPetUpdate2/gObjNotBuy/rmbBuyTf",
+        "PanelPetUpdate2/gObjNotBuy/diamondBuyTf",
+        "PanelAotemanUpdate2/gObjCoin/textCoin", "PanelAotemanUpdate2/gObjCrystal/textCryStal", "PanelAotemanUpdate2/gObjDiamond/textDiamond",
+        "PanelAotemanUpdate2/btnLevelUp/gObjCoin", "PanelAotemanUpdate2/btnLevelUp/gObjCrystal", "PanelAotemanUpdate2/btnLevelUp/gObjDiamond",
+        "PanelAotemanUpdate2/btnLevelUp/textLevelUp",
+        "PanelWeapon/gObJBuyGold/textBuyGold", "PanelWeapon/gObjBuyDiamond/textBuyDiamond", "PanelWeapon/btnBuy/gObJBuyGold", "PanelWeapon/btnBuy/gObjBuyDiamond",
+        "PanelChapterGoal/imaDiamond/textDiamond", "PanelChapterGoal/panelBox/item_0", "PanelChapterGoal/panelBox/item_1",
+        "PanelTanChu/gObjPopUp_0/sweepSuccess/firstGetText", "PanelTanChu/gObjPopUp_3/textTitle", "PanelTanChu/gObjPopUp_3/textContent",
+        "PanelGift/gObjGift_10/textButton_8", "PanelGift/gObjGift_12/textButton_9", "PanelGift/gObjGift_5/textButtonOblJS",
     };
 
     // Fields that hold another part of their prefab, one object under two names: the hero upgrade view's buttons are the routed
@@ -147,7 +180,13 @@ public static class FirstScene
         }
         // The battle panel's controls sit in the group that it hides under a story.
         string[] controls = { "btnAutomatic", "btnJump", "btnAttack", "btnKO", "btnPause", "btnSky", "controlPad_0", "controlPad_1" };
-        foreach (string part in nested.Concat(controls.Concat(Enumerable.Range(0, 15).SelectMany(i => new[] { "btnSkill_" + i, "btnSwitch_" + i, "btnBuff_" + i }))
+        // The arrays' elements: the hero screen's level labels in their names, the pet screen's fragment counts in its compose
+        // button, the sweep's ten rows of reward items in its result, the gift pages' button labels in their pages.
+        IEnumerable<string> elements = Enumerable.Range(0, 5).Select(i => "PanelSelectAoteman/imgName_" + i + "/textLevel_" + i)
+            .Concat(Enumerable.Range(0, 15).SelectMany(i => new[] { "PanelSelectPet/btnPieceCompose/textNowFragment_" + i, "PanelSelectPet/btnPieceCompose/textFragmentNum_" + i }))
+            .Concat(Enumerable.Range(0, 50).Select(i => "PanelTanChu/gObjPopUp_0/sweepSuccess/item" + (i / 10 + 1) + "_" + i % 10))
+            .Concat(Enumerable.Range(0, 7).Select(i => "PanelGift/gObjGift_" + i + "/textButton_" + i));
+        foreach (string part in nested.Concat(elements).Concat(controls.Concat(Enumerable.Range(0, 15).SelectMany(i => new[] { "btnSkill_" + i, "btnSwitch_" + i, "btnBuff_" + i }))
             .Select(c => "GamePanel/objAllUI/" + c)))
         {
             Host.NestInPrefab(part);
