@@ -360,11 +360,11 @@ public class PanelAotemanUpdate : MonoBehaviour
         {
             add = powerNum - powerNumNow > 0 ? 3 : -3;
         }
-        while (powerNumNow != powerNum)
+        while (powerNumNow != Mathf.Clamp(powerNum, 0, 999999))
         {
             // The product is negative when the next step would pass the target. The last step is
             // then cut to land exactly on powerNum, so the loop ends.
-            if ((powerNum - powerNumNow) * (powerNum - (add + powerNumNow)) < 0)
+            if ((long)(powerNum - powerNumNow) * (powerNum - (add + powerNumNow)) < 0)
             {
                 add = powerNum - powerNumNow;
             }

@@ -289,11 +289,11 @@ public class PanelChapterGoal : MonoBehaviour
         if (DataManager.Instance._savePets[0].petLevel < 20 && DataManager.Instance._savePets[0].isHave
             || (DataManager.Instance._savePets[1].petLevel < 20 || DataManager.Instance._savePets[2].petLevel < 20))
         {
-            // This loop picks the first pet under level 20 and does not check ownership. The range
-            // 0 to 2 comes from the length of _savePets.
+            // This loop picks the first owned pet under level 20. The range 0 to 2 comes from the
+            // length of _savePets.
             for (int i = 0; i < DataManager.Instance._savePets.Length; i++)
             {
-                if (DataManager.Instance._savePets[i].petLevel < 20)
+                if (DataManager.Instance._savePets[i].petLevel < 20 && DataManager.Instance._savePets[i].isHave)
                 {
                     Action actionPropelPet = delegate
                    {
@@ -774,7 +774,7 @@ public class PanelChapterGoal : MonoBehaviour
         string[] strs;
         // Stages already cleared use the produces drop list. The next stage and any later one use
         // produces2.
-        if (DataManager.Instance.savePassChapterI > DataManager.Instance.selectChapterI)
+        if (DataManager.Instance.savePassChapterI >= DataManager.Instance.selectChapterI)
         {
             strs = data.produces.Split(';');
         }
@@ -927,7 +927,7 @@ public class PanelChapterGoal : MonoBehaviour
         {
             for (int i = 0; i < DataManager.Instance._savePets.Length; i++)
             {
-                if (DataManager.Instance._savePets[i].petLevel < 20)
+                if (DataManager.Instance._savePets[i].petLevel < 20 && DataManager.Instance._savePets[i].isHave)
                 {
                     petI = i;
                     ChangePet();

@@ -215,16 +215,23 @@ public class PanelDialog : MonoBehaviour
             case DialogRole.BeiLiYa:
                 if (isLeft)
                 {
-                    // This side's sprite is driven by the BlyImg coroutine, not set here.
-                    isLeftBly = true;
-                    ChangeBlyTrue(true);
+                    // This side's sprite is driven by the BlyImg coroutine, not set here. A loop
+                    // already running on this side goes on, so only one drives the sprite.
+                    if (!isLeftBly)
+                    {
+                        isLeftBly = true;
+                        ChangeBlyTrue(true);
+                    }
                     textAtmName[0].text = LanguageManager.instance.GetString("贝利亚");
                     textAtmName[1].text = LanguageManager.instance.GetString("贝利亚");
                 }
                 else
                 {
-                    isRightBly = true;
-                    ChangeBlyTrue(false);
+                    if (!isRightBly)
+                    {
+                        isRightBly = true;
+                        ChangeBlyTrue(false);
+                    }
                     textAtmName[2].text = LanguageManager.instance.GetString("贝利亚");
                     textAtmName[3].text = LanguageManager.instance.GetString("贝利亚");
                 }

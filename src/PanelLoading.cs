@@ -97,7 +97,7 @@ public class PanelLoading : MonoBehaviour
 
         SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
 
-        while (SceneAsyncOperation.isDone)
+        while (!SceneAsyncOperation.isDone)
         {
             ToProgress = SceneAsyncOperation.progress;//程序异步加载的进度值
 
@@ -112,6 +112,7 @@ public class PanelLoading : MonoBehaviour
                 //在进度小于程序异步加载进度时业务自动累加进度，直到进度值大于程序异步加载进度！
                 yield return null;
             }//End of while (DisplayProgress < ToProgress).  
+            yield return null;
         }
         // Once the real load stops reporting, the target is forced to full.
         ToProgress = 1;
@@ -119,6 +120,9 @@ public class PanelLoading : MonoBehaviour
         while (DisplayProgress < ToProgress)
         {
             DisplayProgress += 0.02f;
+            progressImg.fillAmount = DisplayProgress;
+            updateParticleLoad();
+            progressNum.text = ((int)(progressImg.fillAmount * 100)).ToString() + "%";
             yield return null;
         }
 

@@ -154,7 +154,7 @@ public class PanelOfUpdate : MonoBehaviour
         if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < heroData.levelLimit)
         {
             // A row with a crystal cost goes through LevelUp0, which raises stageI as well as
-            // level. When crystals are enough, only crystals are spent.
+            // level. When crystals and coins are enough, both are spent.
             if (heroData.costCrystal > 0)
             {
                 if (Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count < heroData.costCrystal)//水晶不够
@@ -223,6 +223,7 @@ public class PanelOfUpdate : MonoBehaviour
 				else
 				{
 					Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing,heroData.costCrystal,forItemID);
+					Payment.Instance.UseItem(ItemIdEnum.JinBi,heroData.costCoin,forItemID);
 					LevelUp0(heroData,forItemID);
 				}
             }else if(Payment.Instance.GetItem(ItemIdEnum.JinBi).Count < heroData.costCoin)//金币不足

@@ -350,11 +350,11 @@ public class PanelPetUpdate : MonoBehaviour
         {
             add = (powerNum - powerNumNow) > 0 ? 3 : -3;
         }
-        while (powerNumNow != powerNum)
+        while (powerNumNow != Mathf.Clamp(powerNum, 0, 999999))
         {
             // The product is negative when the next step would pass the target. The step is then
             // cut to the exact remainder, so the loop ends on powerNum.
-            if ((powerNum - powerNumNow) * (powerNum - (add + powerNumNow)) < 0)
+            if ((long)(powerNum - powerNumNow) * (powerNum - (add + powerNumNow)) < 0)
             {
                 add = powerNum - powerNumNow;
             }

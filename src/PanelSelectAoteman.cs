@@ -120,7 +120,7 @@ public class PanelSelectAoteman : MonoBehaviour
 		if (isDisplayGrade)
         {
 
-            if (powerNumNow == powerNum)
+            if (Mathf.Clamp(powerNumNow, 0, 999999) == Mathf.Clamp(powerNum, 0, 999999))
             {
                 UpdatePower();
                 isDisplayGrade = false;
@@ -149,7 +149,7 @@ public class PanelSelectAoteman : MonoBehaviour
                 // The product is negative only when this step would jump past the target, so the
                 // last step is cut to land exactly on powerNum. Example: at 995 with target 1000
                 // and a step of 10, the step becomes 5.
-                if ((powerNum - powerNumNow) * (powerNum - (a + powerNumNow)) < 0)
+                if ((long)(powerNum - powerNumNow) * (powerNum - (a + powerNumNow)) < 0)
                 {
                     a = powerNum - powerNumNow;
                 }
@@ -850,6 +850,7 @@ public class PanelSelectAoteman : MonoBehaviour
                 else
                 {
                     Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, heroData.costCrystal, itemID);
+                    Payment.Instance.UseItem(ItemIdEnum.JinBi, heroData.costCoin, itemID);
                     LevelUp0(heroData, itemID);
                 }
             }

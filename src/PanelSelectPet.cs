@@ -648,10 +648,10 @@ public class PanelSelectPet : MonoBehaviour {
                 add = -3;
         }
 
-        while (powerNumNow != powerNum) {
+        while (powerNumNow != Mathf.Clamp(powerNum, 0, 999999)) {
             // The product is negative only when this step would carry past the target, so the last
             // step is cut to land exactly on powerNum and the loop can end.
-            if ((powerNum - powerNumNow) * (powerNum - (add + powerNumNow)) < 0) {
+            if ((long)(powerNum - powerNumNow) * (powerNum - (add + powerNumNow)) < 0) {
                 add = powerNum - powerNumNow;
             }
             powerNumNow += add;

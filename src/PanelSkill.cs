@@ -392,8 +392,8 @@ public class PanelSkill : MonoBehaviour {
                 continue;
             }
 
-            all["ratio"] += float.Parse(strValue.Split(',')[0]);
-            all["damage"] += float.Parse(strValue.Split(',')[1]);
+            all["ratio"] += float.Parse(strValue.Split(',')[0], System.Globalization.CultureInfo.InvariantCulture);
+            all["damage"] += float.Parse(strValue.Split(',')[1], System.Globalization.CultureInfo.InvariantCulture);
         }
         return all;
     }

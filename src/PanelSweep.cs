@@ -202,7 +202,7 @@ public class PanelSweep : MonoBehaviour {
 				ItemIdEnum itemIdEnum = (ItemIdEnum)int.Parse (str [0]);
 				int min = int.Parse (str [2]);
 				int max = int.Parse (str [3]);
-				float weight = float.Parse (str [4]);
+				float weight = float.Parse (str [4], System.Globalization.CultureInfo.InvariantCulture);
 				float r = Random.Range (0f, 1f);
 				// The chance is a probability: a weight of 0.3 grants the item about 30% of the
 				// time.

@@ -261,8 +261,9 @@ public class PanelTanChu : MonoBehaviour {
 	{
 		Init (4);
 		this.buyKind = buyKind;
-		// Cleared so a callback from a previous kind never fires.
+		// Cleared so a callback or an action from a previous kind never fires.
 		endAction = null;
+		this.action = null;
 		
 		FreeGold.SetActive(false);
 		FreeDiamond.SetActive(false);

@@ -280,7 +280,7 @@ public class SceneManager : MonoBehaviour
             nowPet = Player.Instance;
             Player.Instance = nowPlayer;
             Player.Instance.curTransform.position = nowPet.curTransform.position;
-            Player.Instance.ChangeRotation(nowPlayer.isLookRight);
+            Player.Instance.ChangeRotation(nowPet.isLookRight);
             nowPet.gameObject.SetActive(false);
             nowPet.ChangeAllEffect();
             Player.Instance.curTransform.gameObject.SetActive(true);

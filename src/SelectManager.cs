@@ -55,8 +55,9 @@ public class SelectManager : MonoBehaviour
 
     public void StartAoteman()
     {
-        // Only true when role is empty; otherwise ChangeRole plays no come-in.
-        if (uiPlayers.Length == 0)
+        // True only while the current hero has no model yet, so its come-in plays the first time
+        // ChangeRole spawns it.
+        if (uiPlayers[DataManager.Instance.curPlayerI] == null)
             isPlayCamera = true;
         cameraTf.gameObject.SetActive(true);
         bg.SetActive(true);

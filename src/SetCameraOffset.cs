@@ -12,8 +12,8 @@ public class SetCameraOffset : MonoBehaviour {
         // takes effect.
         oriSpeed = CameraManager.Instance.tempSpeed;
         CameraManager.Instance.SetStopCamera(true);
-        Tool.SetCoroutine(DDOLSingleton<CoroutineController>.mInstance, () => { CameraManager.Instance.SetStopCamera(false); CameraManager.Instance.SetSpeed(speed); }, delay);
-        Tool.SetCoroutine(DDOLSingleton<CoroutineController>.mInstance, () => { CameraManager.Instance.SetSpeed(oriSpeed); }, delay + 1f);
+        Tool.SetCoroutine(DDOLSingleton<CoroutineController>.mInstance, () => { if (CameraManager.Instance != null) { CameraManager.Instance.SetStopCamera(false); CameraManager.Instance.SetSpeed(speed); } }, delay);
+        Tool.SetCoroutine(DDOLSingleton<CoroutineController>.mInstance, () => { if (CameraManager.Instance != null) CameraManager.Instance.SetSpeed(oriSpeed); }, delay + 1f);
 
     }
 }

@@ -106,6 +106,10 @@ public class UIRole : MonoBehaviour
     {
         yield return new WaitForSeconds(SpecialAniDelay);
         SetShowSpecialAni();
+        if (appearAction != null)
+        {
+            appearAction();
+        }
     }
 
     public void SetShowSpecialAni()
@@ -412,20 +416,20 @@ public class UIRole : MonoBehaviour
     [VisibilityWithBool("isCameraMoveWithSelf", true)]
     public Vector3 GoalvRotate;
     /// <summary>
-    /// tm is accepted but not used; the ease step is moveSpeed times the frame time and rotation
-    /// blends from the fixed start, not the current value.
+    /// tm is accepted but not used; the ease step is moveSpeed times the frame time, from the
+    /// current position and rotation.
     /// </summary>
     private void SetCameraMoveWithSelf(bool isUp, float tm)
     {
         if (isUp)
         {
             SelectGroundCamera.Instance.myTF.localPosition = Vector3.Lerp(SelectGroundCamera.Instance.myTF.localPosition, Goalv3, moveSpeed * Time.deltaTime);
-            SelectGroundCamera.Instance.myTF.rotation = Quaternion.Lerp(Quaternion.Euler(OriRotate), Quaternion.Euler(GoalvRotate), moveSpeed * Time.deltaTime);
+            SelectGroundCamera.Instance.myTF.rotation = Quaternion.Lerp(SelectGroundCamera.Instance.myTF.rotation, Quaternion.Euler(GoalvRotate), moveSpeed * Time.deltaTime);
         }
         else
         {
             SelectGroundCamera.Instance.myTF.localPosition = Vector3.Lerp(SelectGroundCamera.Instance.myTF.localPosition, Oriv3, moveSpeed * Time.deltaTime);
-            SelectGroundCamera.Instance.myTF.rotation = Quaternion.Lerp(Quaternion.Euler(GoalvRotate), Quaternion.Euler(OriRotate), moveSpeed * Time.deltaTime);
+            SelectGroundCamera.Instance.myTF.rotation = Quaternion.Lerp(SelectGroundCamera.Instance.myTF.rotation, Quaternion.Euler(OriRotate), moveSpeed * Time.deltaTime);
         }
     }
     private void IsChangeAnim()

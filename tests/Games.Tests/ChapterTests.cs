@@ -290,11 +290,13 @@ public class ChapterTests
             pet.isHave = true;
             pet.petLevel = 20;
         }
-        Game.Data._savePets[0].petLevel = 1;
+        Game.Data._savePets[0].petLevel = Game.Data._savePets[1].petLevel = 1;
+        Game.Data._savePets[0].isHave = false; // so the owned pet 1 is the one maxed
         LPayCenter.SetAnswerForTest(PayResultCode.Success);
         BtnControlChapterGoal g = Game.Open<BtnControlChapterGoal>(EnumUIType.PanelChapterGoal);
         Game.Tap(g.btnLevelUp);
-        Assert.Equal(20, Game.Data._savePets[0].petLevel);
+        Assert.Equal(20, Game.Data._savePets[1].petLevel);
+        Assert.Equal(1, Game.Data._savePets[0].petLevel);
         CloseGetNew();
         Assert.Equal("20元 购买", g.panelChapterGoal.textLevelBtn.text);
         Game.Tap(g.btnLevelUp);

@@ -55,12 +55,17 @@ public class HeroTests
         Assert.False(first.gameObject.activeSelf);
         Assert.True(Model.gameObject.activeSelf);
         Assert.Equal(SelectManager.self.allRole, Model.transform.parent);
+        bool appeared = false;
+        Model.showRoleAppear(() => appeared = true);
+        Host.Frame();
+        Assert.True(appeared);
     }
 
     [Fact]
     public void ShowTimePlaysItsVoiceOnce() // J9
     {
         Hero();
+        Host.Seconds(1); // the first visit's entry
         UnityEngine.Random.InitState(0);
         Sel.slideEventTrigger.PointClick(null);
         Host.Frames(5);
@@ -150,9 +155,9 @@ public class HeroTests
     public void TapOnHeroShowsOffFromIdleButNotInUpgradeView() // J28
     {
         var c = Hero();
-        Assert.Equal(UiPlayerState.Idle, Model.playerStateEnum);
-        Host.Seconds(10); // FirstScene's idle time
-        Assert.NotEqual(UiPlayerState.Idle, Model.playerStateEnum);
+        Assert.Equal(UiPlayerState.ComeIn, Model.playerStateEnum); // the first visit's entry
+        Host.Seconds(11); // the entry, then FirstScene's idle time
+        Assert.NotEqual(UiPlayerState.ComeIn, Model.playerStateEnum);
         Game.Tap(c.btnNext);
         Game.Tap(c.btnBefore, 21); // the hero comes in again and then stands in Idle, where a tap shows it off
         Sel.slideEventTrigger.PointClick(null);
@@ -164,10 +169,15 @@ public class HeroTests
         Assert.Equal(UiPlayerState.OnlyIdle, Model.playerStateEnum);
         Game.Tap(c.btnBack);
         Game.Tap(c.btnBefore, 21); // hero 4 flies up, flies and lands, then stands in Idle again
+        Model.isCameraMoveWithSelf = true; // with the camera turning to follow
+        Model.GoalvRotate = new Vector3(0, 90, 0);
+        Model.moveSpeed = 1;
         UnityEngine.Random.InitState(1);
         Sel.slideEventTrigger.PointClick(null);
         Host.Frame();
         Assert.Equal(UiPlayerState.FlyUp, Model.playerStateEnum);
+        Host.Frames(10);
+        Assert.InRange(SelectGroundCamera.Instance.myTF.eulerAngles.y, 20f, 90f);
         Host.Seconds(3);
         Assert.Equal("Idle", Model.myAnimator.StateName);
     }
@@ -238,7 +248,11 @@ public class HeroTests
     {
         var c = Hero(() => D._savePlayers[0].level = 4);
         Game.Set(ItemIdEnum.AoTeShuiJing, 5);
+        Hero_Data advance = ConfigData.Instance().roleConfigData[0][4];
+        advance.costCoin = 100; // an advance that costs gold as well
         Game.Tap(c.btnLevelUp);
+        advance.costCoin = 0;
+        Assert.Equal(900, Game.Count(ItemIdEnum.JinBi));
         Assert.Equal(5, Cur.level);
         Assert.Equal(2, Cur.stageI);
         Assert.Equal(0, Game.Count(ItemIdEnum.AoTeShuiJing));
@@ -447,6 +461,29 @@ public class HeroTests
         D.curPlayerI = 1;
         Game.Tap(u.btnLevelMax);
         Assert.True(Game.IsOpen(EnumUIType.PanelIsBuy));
+    }
+
+    [Fact]
+    public void InGameAdvanceSpendsItsGoldAndAfterATopUpOnlyTheMissingCrystals() // J38
+    {
+        Game.NewScene();
+        Cur.level = 4;
+        Game.Set(ItemIdEnum.AoTeShuiJing, 5);
+        Hero_Data advance = ConfigData.Instance().roleConfigData[0][4];
+        advance.costCoin = 100; // an advance that costs gold as well
+        Game.Tap(Game.Open<PanelOfUpdate>(EnumUIType.PanelAotemanUpdate2).btnLevelUp);
+        advance.costCoin = 0;
+        Assert.Equal(900, Game.Count(ItemIdEnum.JinBi));
+        UIManager.Instance.CloseUI(EnumUIType.PanelAotemanUpdate2);
+        Cur.level = 9;
+        Game.Set(ItemIdEnum.ZuanShi, 100);
+        Game.Set(ItemIdEnum.AoTeShuiJing, 4);
+        Game.Tap(Game.Open<PanelOfUpdate>(EnumUIType.PanelAotemanUpdate2).btnLevelUp);
+        Game.Tap(Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).btnBuyCoin);
+        LPayCenter.SetAnswerForTest(PayResultCode.Success);
+        Game.Tap(Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).btnBuyCoin);
+        Assert.Equal(10, Cur.level);
+        Assert.Equal(100 + 715 - (10 - 4) * 50, Game.Count(ItemIdEnum.ZuanShi));
     }
 
     [Fact]

@@ -122,9 +122,11 @@ public class MenuTests
         loading.StartCoroutine(loading.StartLoadScene("Clear"));
         Host.Frames(25);
         Assert.Equal("52%", loading.progressNum.text);
+        Host.Frames(50);
+        Assert.Equal("23%", loading.progressNum.text); // the scene's own load, from its start
         Host.Seconds(6);
         Assert.Equal(GameState.ChooseRole, GameManager.Instance.gamestate);
-        Assert.True(loading.progressImg.fillAmount >= 0.98f);
+        Assert.Equal("100%", loading.progressNum.text);
     }
 
     [Fact] // J13

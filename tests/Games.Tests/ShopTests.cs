@@ -144,10 +144,12 @@ public class ShopTests
         // J76 J77
         Game.NewScene();
         bool openAtCall = true;
+        Buy(3, 10, null); // the pop-up offered diamonds first
         PanelTanChu t = Buy(4, 3, () => openAtCall = Game.IsOpen(EnumUIType.PanelTanChu));
         Assert.Contains(">150<", t.textContent.text);
         Game.Tap(t.btnBuyCoin);
         Assert.False(openAtCall);
+        Assert.Equal(50, Game.Count(ItemIdEnum.ZuanShi)); // no diamonds from the earlier offer
         Assert.False(Game.IsOpen(EnumUIType.PanelTanChu));
     }
 

@@ -55,6 +55,22 @@ public class StoryTests
     }
 
     [Fact]
+    public void PreviewedAnimatedPortraitRunsOnIntoItsLine() // J91
+    {
+        PanelDialog d = Story(new StroyDialog { chapterI = 0, dialogPath = DialogPath.Path_ChapterStart, dialogList = new[]
+        {
+            new DialogDetails { isLeft = true, roleType = DialogRole.DiJia, dialogTx = "a", delaytime = 5 },
+            new DialogDetails { isLeft = false, roleType = DialogRole.BeiLiYa, dialogTx = "b", delaytime = 5 },
+        } });
+        d.Init(0, DialogPath.Path_ChapterStart);
+        Host.Seconds(1.3f); // line a since 1 s, with line b's portrait animating on the right
+        d.NextWord();
+        Host.Frame();
+        Assert.Equal("b", d.textDialog.text);
+        Assert.Same(d.spProtrait[4], d.imgRight.sprite); // one frame loop goes on, no second from frame 3
+    }
+
+    [Fact]
     public void LevelStartShowsTheChapterStartDialog() // J91
     {
         Game.NewScene(true);
@@ -152,7 +168,7 @@ public class StoryTests
         info.tip = "点击开始";
         info.showLight = true;
         Host.Seconds(3);
-        Game.Tap(Host.Find("btnStart"), 20);
+        Game.Tap(Host.Find("btnStart"), 10); // during the first visit's entry
         PanelSelectAoteman panel = Game.Panel<PanelSelectAoteman>(EnumUIType.PanelSelectAoteman);
         Assert.True(panel.tipInfoStart.FingerParent.GetComponentInChildren<FingerTip>().teachLightTF.gameObject.activeSelf);
         Assert.Equal("点击开始", panel.tipInfoStart.TipParent.GetComponentInChildren<Text>().text);
@@ -165,7 +181,7 @@ public class StoryTests
         panel = Game.Panel<PanelSelectAoteman>(EnumUIType.PanelSelectAoteman);
         Assert.NotNull(panel.tipInfoStart.FingerParent.GetComponentInChildren<FingerTip>());
         Assert.Null(panel.tipInfoStart.TipParent.GetComponentInChildren<Text>());
-        Assert.False(SoundManager.self.speakAS.isPlaying);
+        Assert.Single(SoundManager.self.speakAS.played, info.audioClip); // the first visit's only
     }
 
     [Fact]
@@ -264,7 +280,7 @@ public class StoryTests
         Assert.False(Game.IsOpen(EnumUIType.PanelLoading));
         Game.Tap(pass.btnPassCG);
         Assert.False(cg.gameObject.activeSelf);
-        Host.Seconds(6);
+        Host.Seconds(8);
         Assert.False(Game.IsOpen(EnumUIType.PanelPassCG));
         Assert.True(Game.IsOpen(EnumUIType.PanelSelectAoteman));
         Assert.Equal(SoundManager.self.bg_miracal, SoundManager.self.bgAS.clip);
