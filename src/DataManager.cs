@@ -323,7 +323,7 @@ public class DataManager : MonoBehaviour
     public void ShowFinger(TipInfo tipInfo)
     {
         HideFinger();
-        GameObject go = Instantiate(fingerTip.gameObject, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(fingerTip.gameObject, Vector3.zero, Quaternion.identity);
         go.transform.SetParent(tipInfo.FingerParent);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;

@@ -40,7 +40,7 @@ public class FingerTip : MonoBehaviour
         {
             return;
         }
-        tipClone = Instantiate(tipObj, Vector3.zero, Quaternion.identity) as GameObject;
+        tipClone = Instantiate(tipObj, Vector3.zero, Quaternion.identity);
         tipClone.transform.SetParent(curTipInfo.TipParent);
         tipClone.transform.localPosition = curTipInfo.tipPos;
         tipClone.transform.localScale = Vector3.one;

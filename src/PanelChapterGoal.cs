@@ -344,10 +344,10 @@ public class PanelChapterGoal : MonoBehaviour
         }
         #endregion
         #region 英雄升级
-        if ((int)DataManager.Instance._savePlayers[0].level < ConfigData.Instance().roleConfigData[0][(int)DataManager.Instance._savePlayers[0].level].levelLimit
-            || (int)DataManager.Instance._savePlayers[2].level < ConfigData.Instance().roleConfigData[2][(int)DataManager.Instance._savePlayers[2].level].levelLimit
-            || (int)DataManager.Instance._savePlayers[3].level < ConfigData.Instance().roleConfigData[3][(int)DataManager.Instance._savePlayers[3].level].levelLimit
-            || (int)DataManager.Instance._savePlayers[4].level < ConfigData.Instance().roleConfigData[4][(int)DataManager.Instance._savePlayers[4].level].levelLimit)
+        if (DataManager.Instance._savePlayers[0].level < ConfigData.Instance().roleConfigData[0][DataManager.Instance._savePlayers[0].level].levelLimit
+            || DataManager.Instance._savePlayers[2].level < ConfigData.Instance().roleConfigData[2][DataManager.Instance._savePlayers[2].level].levelLimit
+            || DataManager.Instance._savePlayers[3].level < ConfigData.Instance().roleConfigData[3][DataManager.Instance._savePlayers[3].level].levelLimit
+            || DataManager.Instance._savePlayers[4].level < ConfigData.Instance().roleConfigData[4][DataManager.Instance._savePlayers[4].level].levelLimit)
         {
             // This skips hero 1 to match the condition above, then upgrades the first of the
             // remaining heroes that is below its limit.
@@ -359,7 +359,7 @@ public class PanelChapterGoal : MonoBehaviour
                 }
                 else
                 {
-                    if ((int)DataManager.Instance._savePlayers[i].level < ConfigData.Instance().roleConfigData[i][(int)DataManager.Instance._savePlayers[i].level].levelLimit)
+                    if (DataManager.Instance._savePlayers[i].level < ConfigData.Instance().roleConfigData[i][DataManager.Instance._savePlayers[i].level].levelLimit)
                     {
 
                         Action action = delegate
@@ -958,10 +958,10 @@ public class PanelChapterGoal : MonoBehaviour
         }
         #endregion
         #region 英雄升级
-        else if ((int)DataManager.Instance._savePlayers[0].level < ConfigData.Instance().roleConfigData[0][(int)DataManager.Instance._savePlayers[0].level].levelLimit
-            || (int)DataManager.Instance._savePlayers[2].level < ConfigData.Instance().roleConfigData[2][(int)DataManager.Instance._savePlayers[2].level].levelLimit
-            || (int)DataManager.Instance._savePlayers[3].level < ConfigData.Instance().roleConfigData[3][(int)DataManager.Instance._savePlayers[3].level].levelLimit
-            || (int)DataManager.Instance._savePlayers[4].level < ConfigData.Instance().roleConfigData[4][(int)DataManager.Instance._savePlayers[4].level].levelLimit)
+        else if (DataManager.Instance._savePlayers[0].level < ConfigData.Instance().roleConfigData[0][DataManager.Instance._savePlayers[0].level].levelLimit
+            || DataManager.Instance._savePlayers[2].level < ConfigData.Instance().roleConfigData[2][DataManager.Instance._savePlayers[2].level].levelLimit
+            || DataManager.Instance._savePlayers[3].level < ConfigData.Instance().roleConfigData[3][DataManager.Instance._savePlayers[3].level].levelLimit
+            || DataManager.Instance._savePlayers[4].level < ConfigData.Instance().roleConfigData[4][DataManager.Instance._savePlayers[4].level].levelLimit)
         {
             for (int i = 0; i < 5; i++)
             {
@@ -971,7 +971,7 @@ public class PanelChapterGoal : MonoBehaviour
                 }
                 else
                 {
-                    if ((int)DataManager.Instance._savePlayers[i].level < ConfigData.Instance().roleConfigData[i][(int)DataManager.Instance._savePlayers[i].level].levelLimit)
+                    if (DataManager.Instance._savePlayers[i].level < ConfigData.Instance().roleConfigData[i][DataManager.Instance._savePlayers[i].level].levelLimit)
                     {
                         playerI = i;
                         ChangeRole();

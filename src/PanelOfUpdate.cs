@@ -291,15 +291,15 @@ public class PanelOfUpdate : MonoBehaviour
                 if (payResult.code == PayResultCode.Success)
                 {
                     SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                    if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][(int)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
+                    if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
                     {
                         // The stage before maxing, handed to MaxStar as its starting point.
                         var desstage = DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI;
 
                         // Level must be set before the next line, so that stars are read from the
                         // row at levelLimit rather than from the starting level.
-                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][(int)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
-                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][(int)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].stars;
+                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
+                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].stars;
                         DataManager.Instance.SetSaveData();
                         DataManager.Instance.GetPower();
 
@@ -373,9 +373,9 @@ public class PanelOfUpdate : MonoBehaviour
 	{
 		 // roleConfigData is indexed by hero, then by level cast to int. Each hero's table
 		 // therefore needs a row for every level from 0 up to levelLimit.
-		 heroData = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][(int)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level] ;
+		 heroData = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level] ;
 
-		if(DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level ==  ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][(int)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
+		if(DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level ==  ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
 		{
 			btnLevelUp.gameObject.SetActive(false);
             btnLevelMax.gameObject.SetActive(false);

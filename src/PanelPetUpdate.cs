@@ -117,7 +117,7 @@ public class PanelPetUpdate : MonoBehaviour
             gObjNotBuy.SetActive(true);
             gObjNotMax.SetActive(false);
         }
-        if (DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel == ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][(int)DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit)
+        if (DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel == ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit)
         {
             gObjNotBuy.SetActive(false);
             gObjNotMax.SetActive(false);
@@ -151,7 +151,7 @@ public class PanelPetUpdate : MonoBehaviour
     public void OnClickLevelMax()
     {
         SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-        if (DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel < ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][(int)DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit)
+        if (DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel < ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit)
         {
             System.Action action = () =>
             {
@@ -163,10 +163,10 @@ public class PanelPetUpdate : MonoBehaviour
                         // The stage is captured before the level changes, so MaxPetStar can play
                         // the stars from the old stage up to the new one.
                         int beforeStageI = DataManager.Instance._savePets[DataManager.Instance.curPetI].petStageI;
-                        DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][(int)DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit;
+                        DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit;
                         // This runs after petLevel is set to the limit, so it reads stars from the
                         // config row at the limit level.
-                        DataManager.Instance._savePets[DataManager.Instance.curPetI].petStageI = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][(int)DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].stars;
+                        DataManager.Instance._savePets[DataManager.Instance.curPetI].petStageI = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].stars;
                         DataManager.Instance.SetSaveData();
                         DataManager.Instance.GetPower();
                         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);

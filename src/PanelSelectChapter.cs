@@ -341,7 +341,7 @@ public class PanelSelectChapter : MonoBehaviour
     {
         // Fires 0.05s before the last 0.5s tween ends. For example, 3 steps wait 1.45s, so the
         // name and effects for the new front planet appear as it settles.
-        yield return new WaitForSeconds(((float)times) * 0.5f - 0.05f);
+        yield return new WaitForSeconds(times * 0.5f - 0.05f);
         imgTextChapterName.sprite = spChapterName[firstIndex];
         if (unLockNum < firstIndex + 1)
             imgChapterName.color = Color.grey;

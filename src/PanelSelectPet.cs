@@ -79,7 +79,7 @@ public class PanelSelectPet : MonoBehaviour {
 
         // Pet 0 is granted at level 1 once the player has passed the first chapter, so it is owned
         // before any purchase path is offered.
-        if ((int)DataManager.Instance.savePassChapterI == 1 && !DataManager.Instance._savePets[0].isHave) {
+        if (DataManager.Instance.savePassChapterI == 1 && !DataManager.Instance._savePets[0].isHave) {
             DataManager.Instance._savePets[0].isHave = true;
             DataManager.Instance._savePets[0].petLevel = 1;
         }
@@ -110,7 +110,7 @@ public class PanelSelectPet : MonoBehaviour {
         DataManager.Instance.GetPower();
         // The three power counters start equal, so the first display is static and later changes
         // animate from this value.
-        powerNum = DataManager.fighterPower[(int)DataManager.Instance.curPlayerI];
+        powerNum = DataManager.fighterPower[DataManager.Instance.curPlayerI];
         powerNumNow = powerNum;
         powerBefore = powerNum;
         UpdatePower();
@@ -147,11 +147,11 @@ public class PanelSelectPet : MonoBehaviour {
 
         // The old dot is switched to its idle child before the index moves, then the new one to
         // its active child.
-        points[(int)DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
-        points[(int)DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
+        points[DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
+        points[DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
 
-        points2[(int)DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
-        points2[(int)DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
+        points2[DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
+        points2[DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
         
         // Moving back from pet 0 wraps to the last pet model.
         if (DataManager.Instance.curPetI > 0) {
@@ -164,11 +164,11 @@ public class PanelSelectPet : MonoBehaviour {
         {
             DataManager.Instance.curPetI--;
         }
-        points[(int)DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(false);
-        points[(int)DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(true);
+        points[DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(false);
+        points[DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(true);
 
-        points2[(int)DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(false);
-        points2[(int)DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(true);
+        points2[DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(false);
+        points2[DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(true);
 
         SelectManager.self.movePet(false, !SelectManager.self.isUpdate);
 
@@ -186,7 +186,7 @@ public class PanelSelectPet : MonoBehaviour {
             break;
         }
         UpdateDisplay();
-        SoundManager.self.SetPlaySpeakAC(SoundManager.self.ef_Pet[(int)DataManager.Instance.curPetI]);
+        SoundManager.self.SetPlaySpeakAC(SoundManager.self.ef_Pet[DataManager.Instance.curPetI]);
         SwitchPower();
         if (SelectManager.self.isUpdate) {
             panelPetUpdate.SwitchPower();
@@ -197,11 +197,11 @@ public class PanelSelectPet : MonoBehaviour {
             return;
         clickGapTime = Time.unscaledTime;
 
-        points[(int)DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
-        points[(int)DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
+        points[DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
+        points[DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
 
-        points2[(int)DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
-        points2[(int)DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
+        points2[DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
+        points2[DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
 
 
         // Moving forward past the last saved pet wraps to pet 0, and with IsApply2 set, pet 4 also
@@ -215,11 +215,11 @@ public class PanelSelectPet : MonoBehaviour {
         {
             DataManager.Instance.curPetI = 0;
         }
-        points[(int)DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(false);
-        points[(int)DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(true);
+        points[DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(false);
+        points[DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(true);
 
-        points2[(int)DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(false);
-        points2[(int)DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(true);
+        points2[DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(false);
+        points2[DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(true);
 
         SelectManager.self.movePet(true, !SelectManager.self.isUpdate);
 
@@ -237,7 +237,7 @@ public class PanelSelectPet : MonoBehaviour {
             break;
         }
         UpdateDisplay();
-        SoundManager.self.SetPlaySpeakAC(SoundManager.self.ef_Pet[(int)DataManager.Instance.curPetI]);
+        SoundManager.self.SetPlaySpeakAC(SoundManager.self.ef_Pet[DataManager.Instance.curPetI]);
         SwitchPower();
         if (SelectManager.self.isUpdate) {
             panelPetUpdate.SwitchPower();
@@ -493,7 +493,7 @@ public class PanelSelectPet : MonoBehaviour {
             Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
             PanelTanChu panelTanChu = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
             curTempUse.itemIdEnum = DataManager.Instance.GetFragmentId(DataManager.Instance.curPetI);
-            curTempUse.curSelect = (int)DataManager.Instance.curPetI;
+            curTempUse.curSelect = DataManager.Instance.curPetI;
             panelTanChu.InitBuy(5, (petData.creatCostFragment - Payment.Instance.GetItem(DataManager.Instance.GetFragmentId(DataManager.Instance.curPetI)).Count), sure,curTempUse);
         } else {
             // The pet is marked owned before fragments are spent and the save is written.
@@ -528,7 +528,7 @@ public class PanelSelectPet : MonoBehaviour {
 
                 //	GetNew
                 Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, null, 1, (int)DataManager.Instance.curPetI);
+                Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, null, 1, DataManager.Instance.curPetI);
             }) + sure;
             // When diamonds are short, the buy prompt gets the missing amount and runs the unlock
             // after the purchase.
@@ -558,7 +558,7 @@ public class PanelSelectPet : MonoBehaviour {
                     DataManager.Instance.SetSaveData();
 
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, null, 1, (int)DataManager.Instance.curPetI);
+                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, null, 1, DataManager.Instance.curPetI);
                 }) + sure;
                 if (cost > Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count)
                 {
@@ -613,13 +613,13 @@ public class PanelSelectPet : MonoBehaviour {
         powerBefore = powerNum;
         if (DataManager.Instance._savePets[DataManager.Instance.curPetI].isHave) {
             DataManager.Instance.GetPower();
-            powerNum = DataManager.fighterPower[(int)DataManager.Instance.curPlayerI];
+            powerNum = DataManager.fighterPower[DataManager.Instance.curPlayerI];
         } else {
             // A pet not yet owned is marked owned just long enough to compute the power it would
             // give, then restored, so the number shows the gain the player would get from it.
             DataManager.Instance._savePets[DataManager.Instance.curPetI].isHave = true;
             DataManager.Instance.GetPower();
-            powerNum = DataManager.fighterPower[(int)DataManager.Instance.curPlayerI];
+            powerNum = DataManager.fighterPower[DataManager.Instance.curPlayerI];
             DataManager.Instance._savePets[DataManager.Instance.curPetI].isHave = false;
         }
 
@@ -793,7 +793,7 @@ public class PanelSelectPet : MonoBehaviour {
         foreach (var i in imgName) {
             i.gameObject.SetActive(false);
         }
-        imgName[(int)DataManager.Instance.curPetI].gameObject.SetActive(true);
+        imgName[DataManager.Instance.curPetI].gameObject.SetActive(true);
 
         foreach (var i in textLevel) {
             i.text = string.Format(LanguageManager.instance.GetString("等级")+":{0}", DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel);
@@ -849,7 +849,7 @@ public class PanelSelectPet : MonoBehaviour {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
                     PanelTanChu panelTanChu = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
                     curTempUse.itemIdEnum = DataManager.Instance.GetFragmentId(DataManager.Instance.curPetI);
-                    curTempUse.curSelect = (int)DataManager.Instance.curPetI;
+                    curTempUse.curSelect = DataManager.Instance.curPetI;
                     panelTanChu.InitBuy(5, (petData.costFragment - Payment.Instance.GetItem(DataManager.Instance.GetFragmentId(DataManager.Instance.curPetI)).Count), sure,curTempUse);
                 }
             }

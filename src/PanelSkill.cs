@@ -163,7 +163,7 @@ public class PanelSkill : MonoBehaviour {
         }
         // The second skill unlocks at hero level 3, the same rule that shows objLock in
         // UpdateShow.
-        if (i == 1 && (int)DataManager.Instance._savePlayers[curAoteman].level < 3)
+        if (i == 1 && DataManager.Instance._savePlayers[curAoteman].level < 3)
         {
             objTips.SetActive(true);
             Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelAotemanUpdate2);
@@ -171,7 +171,7 @@ public class PanelSkill : MonoBehaviour {
         }
         // The level limit is always read from row 1 of the skill's damage table. At the limit
         // nothing happens, not even the sound.
-        if ((int)DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel < ConfigData.Instance().skillDamageConfigData[DataManager.Instance.GetSkillDamageId(curAoteman, i)][1].levelLimit)
+        if (DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel < ConfigData.Instance().skillDamageConfigData[DataManager.Instance.GetSkillDamageId(curAoteman, i)][1].levelLimit)
         {
             SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
             // When short on stardust, the player is offered the upgrade for costDiamond alone.
@@ -307,16 +307,16 @@ public class PanelSkill : MonoBehaviour {
         SkillDamdge[] skill = new SkillDamdge[2];
         for (int i=0;i<2;i++)
         {
-            skill[i] = ConfigData.Instance().skillDamageConfigData[DataManager.Instance.GetSkillDamageId(curAoteman, i)][(int)DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel];
+            skill[i] = ConfigData.Instance().skillDamageConfigData[DataManager.Instance.GetSkillDamageId(curAoteman, i)][DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel];
             // skillUpConfigData has three rows per hero, of which only the first two are used
             // here. Both tables are indexed by the current skill level.
-            upConsume[i] = ConfigData.Instance().skillUpConfigData[3 * curAoteman + i][(int)DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel];
+            upConsume[i] = ConfigData.Instance().skillUpConfigData[3 * curAoteman + i][DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel];
             textDust[i].text = string.Format("/{0}", upConsume[i].costStarDust);
             textGold[i].text = upConsume[i].costCoin.ToString();
             textHaveDust[i].text = Payment.Instance.GetItem(ItemIdEnum.XingZhiChen).Count.ToString();
             // gObjTextUpdate holds two entries per skill: [i*2] shows at the level limit, [i*2+1]
             // below it.
-            if ((int)DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel == ConfigData.Instance().skillDamageConfigData[DataManager.Instance.GetSkillDamageId(curAoteman, i)][1].levelLimit)
+            if (DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel == ConfigData.Instance().skillDamageConfigData[DataManager.Instance.GetSkillDamageId(curAoteman, i)][1].levelLimit)
             {
                 gObjCost[i].SetActive(false);
                 gObjTextUpdate[i * 2].SetActive(true);
@@ -331,7 +331,7 @@ public class PanelSkill : MonoBehaviour {
         }
         // This strips the name string both as written and in its localized form, whichever the
         // config holds.
-        textHeroName.text = string.Format("{0}", ConfigData.Instance().roleConfigData[curAoteman][(int)DataManager.Instance._savePlayers[curAoteman].level].name.Replace("奥特曼", string.Empty).Replace(LanguageManager.instance.GetString("奥特曼"), string.Empty));
+        textHeroName.text = string.Format("{0}", ConfigData.Instance().roleConfigData[curAoteman][DataManager.Instance._savePlayers[curAoteman].level].name.Replace("奥特曼", string.Empty).Replace(LanguageManager.instance.GetString("奥特曼"), string.Empty));
         textHeroLevel.text = string.Format(LanguageManager.instance.GetString("等级") + ":{0}", DataManager.Instance._savePlayers[curAoteman].level);
         foreach (GameObject go in hero)
         {
@@ -345,7 +345,7 @@ public class PanelSkill : MonoBehaviour {
             textDescribe[i].text = string.Format("{0}", stringSkillDescribe[curAoteman * 2 + i]);
             // The cast truncates, so a ratio of 0.755 shows as 75%.
             textHurt[i].text = string.Format(LanguageManager.instance.GetString("伤害:攻击力{0}%+{1}点"), (int)(all["ratio"] * 100), (int)all["damage"]);
-            textSkillName[i].text = ConfigData.Instance().skillUpConfigData[curAoteman * 3 + i][(int)DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel].name;
+            textSkillName[i].text = ConfigData.Instance().skillUpConfigData[curAoteman * 3 + i][DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel].name;
             textSkillLevel[i].text = string.Format(LanguageManager.instance.GetString("等级") + ":{0}/{1}", DataManager.Instance._savePlayers[curAoteman].saveSkills[i].skillLevel, ConfigData.Instance().skillDamageConfigData[DataManager.Instance.GetSkillDamageId(curAoteman, i)][1].levelLimit);
             imgSkill[i].sprite=DataManager.Instance.playerSkillSprite[curAoteman].normalSkillSprites[i];
         }
@@ -353,7 +353,7 @@ public class PanelSkill : MonoBehaviour {
 
         // This is the same level-3 rule as LevelUp. Below it, the second skill's level and damage
         // are hidden and the lock shows.
-        if ((int)DataManager.Instance._savePlayers[curAoteman].level < 3)
+        if (DataManager.Instance._savePlayers[curAoteman].level < 3)
         {
             textSkillLevel[1].gameObject.SetActive(false);
             textHurt[1].gameObject.SetActive(false);

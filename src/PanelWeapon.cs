@@ -68,9 +68,9 @@ public class PanelWeapon : MonoBehaviour
         // hasInitIndex stops Start from overriding a weapon already chosen through
         // OnClickChangeWeapon before Start ran. Otherwise it opens on the equipped weapon if
         // owned, else weapon 0.
-        if (!hasInitIndex && (bool)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[(int)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].isHave)
+        if (!hasInitIndex && DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].isHave)
         {
-            curWeapon = (int)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI;
+            curWeapon = DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI;
         }
         else if (!hasInitIndex)
         {
@@ -457,7 +457,7 @@ public class PanelWeapon : MonoBehaviour
                 {
                     textUpdate.text = LanguageManager.instance.GetString("升 级");
                 }
-                switch ((int)DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponStageI)
+                switch (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponStageI)
                 {
                     case 2:
                         // Two stage lights per character for weapon 0: stage 2 lights the first,

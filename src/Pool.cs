@@ -25,7 +25,7 @@ public class Pool : MonoBehaviour
         }
         else
         {
-            go = (GameObject)Instantiate(prefab, pos, rot);
+            go = Instantiate(prefab, pos, rot);
             prefabOf[go] = prefab;
             owners[go] = this;
         }

@@ -234,7 +234,7 @@ public class SceneManager : MonoBehaviour
             nowPlayer.InitSpecialAttack();
             // The hidden companion is reused only if its type still matches the selected pet;
             // otherwise a new one is instantiated.
-            if (nowPet != null && (int)nowPet.petType == DataManager.Instance.curPetI)
+            if (nowPet != null && nowPet.petType == DataManager.Instance.curPetI)
             {
                 Player.Instance = nowPet;
             }
