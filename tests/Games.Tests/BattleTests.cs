@@ -41,7 +41,7 @@ public class BattleTests
         return Make<Player>("Heroes/Player");
     }
 
-    [Fact] // J99
+    [Fact]
     public void PauseSwitchPadJumpSkillBuffAndSkyButtonsAct()
     {
         Player hero = Hero();
@@ -66,7 +66,7 @@ public class BattleTests
         Assert.True(hero.animator.GetCurrentAnimatorStateInfo(0).IsName("Sky"));
     }
 
-    [Fact] // J99
+    [Fact]
     public void NewPlayerInPracticeSeesNoLockedSkillsNorPause()
     {
         Game.NewScene(true);
@@ -79,7 +79,7 @@ public class BattleTests
         Assert.True(b.btnSwitch[1].gameObject.activeSelf);
     }
 
-    [Fact] // J99
+    [Fact]
     public void UnlockedSkillsShowInNormalLevel()
     {
         Game.NewScene(true);
@@ -92,7 +92,7 @@ public class BattleTests
         Assert.True(b.btnPause.gameObject.activeSelf && b.btnSwitch[2].gameObject.activeSelf);
     }
 
-    [Fact] // J99
+    [Fact]
     public void ExitSureGoesBackToHeroScreen()
     {
         Game.NewScene(true);
@@ -109,7 +109,7 @@ public class BattleTests
         Assert.True(Game.IsOpen(EnumUIType.PanelMain) && Time.timeScale == 1f);
     }
 
-    [Fact] // J99
+    [Fact]
     public void ReviveCostsDiamondsOrOpensShortage()
     {
         Player hero = Hero();
@@ -127,7 +127,7 @@ public class BattleTests
         Assert.Equal(10, Game.Count(ItemIdEnum.ZuanShi));
     }
 
-    [Fact] // J99
+    [Fact]
     public void DeathViewRevivesByVideoOrOpensUpgradeOrFailure()
     {
         Player hero = Hero();
@@ -150,7 +150,7 @@ public class BattleTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    [Fact] // J100
+    [Fact]
     public void AttackTapPlaysOnceAndHoldRepeats()
     {
         Player hero = Hero();
@@ -169,7 +169,7 @@ public class BattleTests
         Assert.True(hero.animator.GetCurrentAnimatorStateInfo(0).IsName("Idle"));
     }
 
-    [Fact] // J100
+    [Fact]
     public void FirstAttackEndsStartTutorialAndBittenOne()
     {
         Player hero = Hero();
@@ -189,7 +189,7 @@ public class BattleTests
         Assert.Contains("\"isBeBite\":true", PlayerPrefs.GetString("SaveData"));
     }
 
-    [Fact] // J100
+    [Fact]
     public void EnlargeScalesOneButtonUntilAllReturn()
     {
         Game.NewScene(true);
@@ -200,7 +200,7 @@ public class BattleTests
         Assert.Equal(Vector3.one, b.btnEnlarge[1].transform.localScale);
     }
 
-    [Fact] // J101
+    [Fact]
     public void LevelSceneShowsOnlyItsBuildingAndOpeningCinemaOnce()
     {
         Game.NewScene(true);
@@ -224,7 +224,7 @@ public class BattleTests
         Assert.True(sm.sceneBuildings[4].building.activeSelf && !sm.sceneBuildings[2].building.activeSelf);
     }
 
-    [Fact] // J102
+    [Fact]
     public void LevelSpawnsChosenHeroWithOwnedPetOnly()
     {
         Game.NewScene(true);
@@ -238,7 +238,7 @@ public class BattleTests
         Assert.Equal(new Vector3(2, 0, 0), Pet.Instance.transform.position);
     }
 
-    [Fact] // J102
+    [Fact]
     public void PracticeSpawnsHeroZeroAndFollower()
     {
         Game.NewScene(true);
@@ -249,7 +249,7 @@ public class BattleTests
         Assert.True(Pet.Instance);
     }
 
-    [Fact] // J102
+    [Fact]
     public void RideLevelSpawnsPetOnlyAndRacingLevelDrivesIn()
     {
         Game.NewScene(true);
@@ -264,7 +264,7 @@ public class BattleTests
         Assert.True(Vehicle.Instance.animator.GetCurrentAnimatorStateInfo(0).IsName("ComeIn"));
     }
 
-    [Fact] // J102
+    [Fact]
     public void HeroFourTrialIsOfferedOnceOnChapterFour()
     {
         Game.NewScene(true);
@@ -283,7 +283,7 @@ public class BattleTests
         Assert.False(Play(3).isShiYongX);
     }
 
-    [Fact] // J103
+    [Fact]
     public void SwitchButtonSwapsHeroAndPet()
     {
         Game.NewScene(true);
@@ -309,7 +309,7 @@ public class BattleTests
         Assert.Same(pet, Player.Instance);
     }
 
-    [Fact] // J103
+    [Fact]
     public void NoSwapWithoutPetOrWhenHeldOrPetDead()
     {
         Game.NewScene(true);
@@ -327,7 +327,7 @@ public class BattleTests
         Assert.StartsWith("Hero0", Player.Instance.name);
     }
 
-    [Fact] // J104
+    [Fact]
     public void KoAndQteBringHeroBackFromPet()
     {
         Game.NewScene(true);
@@ -346,7 +346,7 @@ public class BattleTests
         Assert.True(sm.isMustRecoverToPet);
     }
 
-    [Fact] // J105
+    [Fact]
     public void AppointedHeroReplacesHero()
     {
         Game.NewScene(true);
@@ -376,7 +376,7 @@ public class BattleTests
         return c;
     }
 
-    [Fact] // J106
+    [Fact]
     public void AttackSpawnsPooledHitBoxesAndReusesOwn()
     {
         Player hero = Hero();
@@ -397,7 +397,7 @@ public class BattleTests
         Assert.Same(Game.Data.hitAcs[1], a.damagePoint.hitAC);
     }
 
-    [Fact] // J107
+    [Fact]
     public void CatchGrabsNearestLiveGrabbableEnemyInFront()
     {
         Player hero = Hero();
@@ -420,7 +420,7 @@ public class BattleTests
         Assert.Null(hero.catchEnemy);
     }
 
-    [Fact] // J108
+    [Fact]
     public void ClimbMovesHeroUpOrAlongWall()
     {
         Player hero = Hero();
@@ -434,7 +434,7 @@ public class BattleTests
         Near(new Vector3(0, 2, 3), hero.transform.position);
     }
 
-    [Fact] // J109
+    [Fact]
     public void HealEffectAddsShareOfMaxHpUpToMax()
     {
         Player hero = Hero();
@@ -446,7 +446,7 @@ public class BattleTests
         Assert.Equal(100f, hero.HP);
     }
 
-    [Fact] // J110
+    [Fact]
     public void CgEffectFliesThenHidesWithDestroyEffect()
     {
         Player hero = Hero();
@@ -465,7 +465,7 @@ public class BattleTests
         Assert.Equal(go.transform.position, Host.Find("Explosion(Clone)").transform.position);
     }
 
-    [Fact] // J111
+    [Fact]
     public void BulletFollowsFlyingCamera()
     {
         Game.NewScene(true);
@@ -476,7 +476,7 @@ public class BattleTests
         Near(new Vector3(0, 0, 4), bullet.transform.position);
     }
 
-    [Fact] // J112
+    [Fact]
     public void CameraLooksAtTargetNowOrLaterThenFollowsHero()
     {
         Player hero = Hero();
@@ -496,7 +496,7 @@ public class BattleTests
         Near(new Vector3(10, 1, 0), cam.transform.position);
     }
 
-    [Fact] // J112
+    [Fact]
     public void CameraOffsetStopsThenChangesSpeedForASecond()
     {
         Player hero = Hero();
@@ -511,7 +511,7 @@ public class BattleTests
         Assert.Equal(5f, cam.tempSpeed);
     }
 
-    [Fact] // J112
+    [Fact]
     public void SpecialAttackCameraStaysOnAttacker()
     {
         Player hero = Hero();
@@ -523,7 +523,7 @@ public class BattleTests
         Near(new Vector3(6, 1, -3), cam.transform.position);
     }
 
-    [Fact] // J113
+    [Fact]
     public void TrapZoneHidesOrgansOnFirstEntryOnly()
     {
         Game.NewScene(true);
@@ -536,7 +536,7 @@ public class BattleTests
         Assert.True(zone.OrganTfs[0].gameObject.activeSelf);
     }
 
-    [Fact] // J113
+    [Fact]
     public void TrapSoundRepeatsAndParticlesRunWhilePaused()
     {
         Game.NewScene(true);
@@ -560,7 +560,7 @@ public class BattleTests
         Host.Frame();
     }
 
-    [Fact] // J120
+    [Fact]
     public void SwipesOfFiftyPixelsAndClickCallTheirActions()
     {
         Game.NewScene();
@@ -578,7 +578,7 @@ public class BattleTests
         Assert.Equal("LRCR", got);
     }
 
-    [Fact] // J122
+    [Fact]
     public void UiRolePlaysStateAndFlyingExitResetsSelectCamera()
     {
         Game.NewScene();

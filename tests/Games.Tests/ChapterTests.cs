@@ -34,7 +34,7 @@ public class ChapterTests
     static void CloseGetNew() => Game.Tap(Game.Panel<PanelGetNew>(EnumUIType.PanelGetNew).btnClose);
 
     [Fact]
-    public void CarouselTurnsPerTapAndIgnoresTapsWhileTurning() // J60
+    public void CarouselTurnsPerTapAndIgnoresTapsWhileTurning()
     {
         BtnControlSelectChapter c = Chapters();
         Game.Tap(c.btnNext);
@@ -49,7 +49,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void FrontPlanetOpensItsLevelsUnlessLocked() // J61
+    public void FrontPlanetOpensItsLevelsUnlessLocked()
     {
         BtnControlSelectChapter c = Chapters(4, 2);
         Assert.False(c.panelSelectChapter.tips.activeSelf);
@@ -66,7 +66,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void ChapterScreenShowsSavedPlanetAndLocks() // J62
+    public void ChapterScreenShowsSavedPlanetAndLocks()
     {
         PanelSelectChapter p = Chapters(9, 3).panelSelectChapter;
         Assert.Same(p.spChapterName[3], p.imgTextChapterName.sprite);
@@ -78,7 +78,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void BackGoesToHeroScreenBeforeTwoPassesElsePetScreen() // J63
+    public void BackGoesToHeroScreenBeforeTwoPassesElsePetScreen()
     {
         Game.Tap(Chapters(0).btnBack);
         Assert.True(Game.IsOpen(EnumUIType.PanelSelectAoteman));
@@ -89,7 +89,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void SideButtonsOpenTheirScreens() // J64
+    public void SideButtonsOpenTheirScreens()
     {
         BtnControlSelectChapter c = Chapters();
         Game.Tap(c.btnDraw);
@@ -104,7 +104,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void LevelListOpensOnNextLevelWithGoalsStarsAndLocks() // J65
+    public void LevelListOpensOnNextLevelWithGoalsStarsAndLocks()
     {
         PanelChapterGoal p = Goal(7, 1, 2).panelChapterGoal;
         Assert.Equal(8, Game.Data.selectChapterI);
@@ -120,7 +120,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void OpenLevelCanBeSelectedLockedOneCannot() // J66
+    public void OpenLevelCanBeSelectedLockedOneCannot()
     {
         BtnControlChapterGoal g = Goal(7, 1);
         Game.Tap(g.btnChapter[1]);
@@ -132,7 +132,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void StartSpendsOneEnergyAndLoadsTheLevel() // J67
+    public void StartSpendsOneEnergyAndLoadsTheLevel()
     {
         BtnControlChapterGoal g = Goal();
         Application.LoadLevelAsync("Data"); // loaded on the way from the hero screen
@@ -147,7 +147,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void StartWithoutEnergyOffersEnergyForDiamonds() // J67
+    public void StartWithoutEnergyOffersEnergyForDiamonds()
     {
         BtnControlChapterGoal g = Goal();
         EnargyManager.self.CurEnargy = 0;
@@ -163,7 +163,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void PowerWarningCanBeClosedOrIgnored() // J68
+    public void PowerWarningCanBeClosedOrIgnored()
     {
         BtnControlChapterGoal g = Goal(0);
         Game.Tap(g.btnGoGoGo); // hidden with the warning
@@ -180,7 +180,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void PowerWarningMaxesTheHeroOnlyWhenPaid() // J68
+    public void PowerWarningMaxesTheHeroOnlyWhenPaid()
     {
         BtnControlChapterGoal g = Goal(0);
         Game.Tap(g.btnStart);
@@ -196,7 +196,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void SweepNeedsThreeStarsAndVipThenOpensSweepOrEnergyPage() // J69
+    public void SweepNeedsThreeStarsAndVipThenOpensSweepOrEnergyPage()
     {
         BtnControlChapterGoal g = Goal(4, 0, 2);
         Game.Tap(g.btnSweep);
@@ -215,7 +215,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void StarBoxGivesItsRewardOnceAtFifteenStars() // J70
+    public void StarBoxGivesItsRewardOnceAtFifteenStars()
     {
         BtnControlChapterGoal g = Goal(4, 0, 2);
         PanelChapterGoal p = g.panelChapterGoal;
@@ -245,7 +245,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void GetStrongerMaxesTheCurrentHeroOnlyWhenPaid() // J71
+    public void GetStrongerMaxesTheCurrentHeroOnlyWhenPaid()
     {
         BtnControlChapterGoal g = Goal();
         Assert.True(g.panelChapterGoal.yjmjObj.activeSelf);
@@ -257,7 +257,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void GetStrongerBuysTheMissingPetForDiamondsThenMaxesIt() // J71
+    public void GetStrongerBuysTheMissingPetForDiamondsThenMaxesIt()
     {
         Game.NewScene(true);
         Game.Data._savePlayers[0].level = 20;
@@ -281,7 +281,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void GetStrongerThenMaxesPetsSellsHeroesAndMaxesThem() // J71
+    public void GetStrongerThenMaxesPetsSellsHeroesAndMaxesThem()
     {
         Game.NewScene(true);
         Game.Data._savePlayers[0].level = 20;
@@ -313,7 +313,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void BackReturnsToChapterScreenOnThatPlanet() // J72
+    public void BackReturnsToChapterScreenOnThatPlanet()
     {
         Game.Tap(Goal(9, 1).btnBack);
         Assert.Equal(1, Game.Data.curSelectPlane);
@@ -322,7 +322,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void SweepOnceTenTimesAgainAndGiveUp() // J73
+    public void SweepOnceTenTimesAgainAndGiveUp()
     {
         BtnControlChapterGoal g = Goal(4, 0, 3);
         Game.Data.isVipzz = true;
@@ -347,7 +347,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void EnergyComesBackOnePointEveryFiveMinutes() // J73, energy over time
+    public void EnergyComesBackOnePointEveryFiveMinutes()
     {
         BtnControlChapterGoal g = Goal(4, 0, 3);
         Game.Data.isVipby = true;
@@ -361,7 +361,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void BossChallengeShowsWalletAndLoadsLevelWithoutEnergy() // J115
+    public void BossChallengeShowsWalletAndLoadsLevelWithoutEnergy()
     {
         Game.Tap(Chapters().btnBossChallenge);
         Application.LoadLevelAsync("Data");
@@ -380,7 +380,7 @@ public class ChapterTests
     }
 
     [Fact]
-    public void PetCardsTurnToTheTappedCardAndBackReturns() // J116
+    public void PetCardsTurnToTheTappedCardAndBackReturns()
     {
         Game.Tap(Chapters().btnParadiseLost);
         BtnControlParadiseLost c = Game.Panel<BtnControlParadiseLost>(EnumUIType.PanelParadiseLost);

@@ -3,7 +3,7 @@ using LSDK;
 using UnityEngine;
 using Xunit;
 
-// The hero side: select stage, hero screen, in-game hero upgrade, weapons and skills (J7-J59).
+// The hero side: select stage, hero screen, in-game hero upgrade, weapons and skills.
 public class HeroTests
 {
     static DataManager D => Game.Data;
@@ -46,7 +46,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void HeroModelStandsOnStageAndSwapsWhenBrowsing() // J7
+    public void HeroModelStandsOnStageAndSwapsWhenBrowsing()
     {
         var c = Hero();
         UIRole first = Model;
@@ -62,7 +62,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void ShowTimePlaysItsVoiceOnce() // J9
+    public void ShowTimePlaysItsVoiceOnce()
     {
         Hero();
         Host.Seconds(1); // the first visit's entry
@@ -80,7 +80,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void EntryCinematicBlocksButtonsUntilItsCameraEnds() // J10
+    public void EntryCinematicBlocksButtonsUntilItsCameraEnds()
     {
         var c = Hero();
         Game.Tap(c.btnNext);
@@ -95,7 +95,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void PetTurnsBigOnceAndSmallAgainOnLeave() // J11
+    public void PetTurnsBigOnceAndSmallAgainOnLeave()
     {
         Game.Tap(Hero().btnStart);
         PanelGift gift = Game.Panel<PanelGift>(EnumUIType.PanelGift);
@@ -112,7 +112,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void FirstVisitShowsStartFingerTutorialOrGiftBox() // J25
+    public void FirstVisitShowsStartFingerTutorialOrGiftBox()
     {
         Hero();
         Assert.NotNull(Sel.tipInfoStart.FingerParent.GetComponentInChildren<FingerTip>());
@@ -124,7 +124,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void OpensOnLastHeroOrFirstUnownedInTwoRoleMode() // J26
+    public void OpensOnLastHeroOrFirstUnownedInTwoRoleMode()
     {
         var c = Hero(() => D.lastSelectRole = 2);
         Assert.Equal(2, D.curPlayerI);
@@ -136,7 +136,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void BrowsingWrapsAroundFiveHeroesUnlessReviewBuild() // J27
+    public void BrowsingWrapsAroundFiveHeroesUnlessReviewBuild()
     {
         var c = Hero();
         Game.Tap(c.btnBefore);
@@ -152,7 +152,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void TapOnHeroShowsOffFromIdleButNotInUpgradeView() // J28
+    public void TapOnHeroShowsOffFromIdleButNotInUpgradeView()
     {
         var c = Hero();
         Assert.Equal(UiPlayerState.ComeIn, Model.playerStateEnum); // the first visit's entry
@@ -183,7 +183,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void StartOpensPetScreenOnlyWithOwnedHero() // J29
+    public void StartOpensPetScreenOnlyWithOwnedHero()
     {
         var c = Hero();
         Game.Tap(c.btnNext);
@@ -202,7 +202,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void HeroForMoneyIsGrantedOnlyWhenPaid() // J30
+    public void HeroForMoneyIsGrantedOnlyWhenPaid()
     {
         var c = Hero();
         Game.Tap(c.btnNext);
@@ -219,7 +219,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void LevelUpSpendsGoldOpensUpgradeViewAndEndsTutorialAtThree() // J31
+    public void LevelUpSpendsGoldOpensUpgradeViewAndEndsTutorialAtThree()
     {
         var c = Hero(() => D.savePassChapterI = 2);
         TopCompent top = Game.Panel<TopCompent>(EnumUIType.Top);
@@ -244,7 +244,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void AdvanceSpendsCrystalsOrFiftyDiamondsEachWhenShort() // J31
+    public void AdvanceSpendsCrystalsOrFiftyDiamondsEachWhenShort()
     {
         var c = Hero(() => D._savePlayers[0].level = 4);
         Game.Set(ItemIdEnum.AoTeShuiJing, 5);
@@ -276,7 +276,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void ShortGoldOrDiamondsOpensPopUpAndPaidTopUpLevelsUp() // J31
+    public void ShortGoldOrDiamondsOpensPopUpAndPaidTopUpLevelsUp()
     {
         var c = Hero(() => D._savePlayers[0].level = 18);
         Game.Tap(c.btnLevelUp);
@@ -294,7 +294,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void LevelUpAtCapChangesNothing() // J31
+    public void LevelUpAtCapChangesNothing()
     {
         var c = Hero(() => D._savePlayers[0].level = 20);
         Assert.True(Sel.maxContent.gameObject.activeSelf);
@@ -305,7 +305,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void OneTapMaxGrantsTheCapOnlyWhenPaid() // J32
+    public void OneTapMaxGrantsTheCapOnlyWhenPaid()
     {
         var c = Hero();
         Game.Tap(c.btnLevel_Max);
@@ -319,7 +319,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void OneTapMaxInUpgradeViewLightsTheStars() // J32
+    public void OneTapMaxInUpgradeViewLightsTheStars()
     {
         var c = Hero();
         Game.Tap(c.btnLevelUp, 10);
@@ -334,7 +334,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void SubTabsSwitchBetweenStarsAndTeam() // J33
+    public void SubTabsSwitchBetweenStarsAndTeam()
     {
         var c = Hero();
         Game.Tap(c.btnLevelUp, 10);
@@ -346,7 +346,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void DisplayShowsCostPriceAndLevel() // J34
+    public void DisplayShowsCostPriceAndLevel()
     {
         var c = Hero(() => D._savePlayers[0].level = 4);
         Assert.Equal("等级:4", Sel.textLevel[0].text);
@@ -366,7 +366,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void BackLeavesUpgradeViewThenTheScreen() // J35
+    public void BackLeavesUpgradeViewThenTheScreen()
     {
         var c = Hero();
         Game.Tap(c.btnLevelUp, 10);
@@ -380,7 +380,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void BackKeyClosesDrawAndLeavesHeroScreen() // J36
+    public void BackKeyClosesDrawAndLeavesHeroScreen()
     {
         Game.Tap(Hero().btnDraw);
         Game.Key(KeyCode.Escape);
@@ -389,7 +389,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void ButtonsOpenTheOtherHeroScreens() // J36
+    public void ButtonsOpenTheOtherHeroScreens()
     {
         var c = Hero();
         var opens = new (Component, EnumUIType)[]
@@ -413,7 +413,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void AppointVideoRewardsDiamondsUpToTheDailyLimit() // J37
+    public void AppointVideoRewardsDiamondsUpToTheDailyLimit()
     {
         var c = Hero();
         Game.Tap(c.btnAppointVideo);
@@ -426,7 +426,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void InGameUpgradeLevelsUpAndMaxesOnlyWhenPaid() // J38
+    public void InGameUpgradeLevelsUpAndMaxesOnlyWhenPaid()
     {
         Game.NewScene();
         var u = Game.Open<PanelOfUpdate>(EnumUIType.PanelAotemanUpdate2);
@@ -442,7 +442,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void InGameUpgradeBuysShortCrystalsOpensGoldPopUpAndOffersUnownedHero() // J38
+    public void InGameUpgradeBuysShortCrystalsOpensGoldPopUpAndOffersUnownedHero()
     {
         Game.NewScene();
         Game.Set(ItemIdEnum.JinBi, 0);
@@ -464,7 +464,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void InGameAdvanceSpendsItsGoldAndAfterATopUpOnlyTheMissingCrystals() // J38
+    public void InGameAdvanceSpendsItsGoldAndAfterATopUpOnlyTheMissingCrystals()
     {
         Game.NewScene();
         Cur.level = 4;
@@ -487,7 +487,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void LeavingInGameUpgradeReturnsToDeathFreeReviveOrFailure() // J39
+    public void LeavingInGameUpgradeReturnsToDeathFreeReviveOrFailure()
     {
         Game.NewScene(true);
         GamePanel game = Game.Open<GamePanel>(EnumUIType.GamePanel);
@@ -509,7 +509,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void ViewingAnOwnedWeaponEquipsIt() // J52
+    public void ViewingAnOwnedWeaponEquipsIt()
     {
         PanelWeapon w = Weapons(() => D._savePlayers[0].saveWeapons[2].isHave = true);
         Game.Tap(w.btnWeapon[1]);
@@ -521,7 +521,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void WeaponIsBoughtWithGoldOrDiamondsOrPopUpWhenShort() // J53
+    public void WeaponIsBoughtWithGoldOrDiamondsOrPopUpWhenShort()
     {
         PanelWeapon w = Weapons();
         Game.Tap(w.btnWeapon[1]);
@@ -536,7 +536,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void WeaponOfUnownedHeroOffersTheHero() // J53
+    public void WeaponOfUnownedHeroOffersTheHero()
     {
         var c = Hero();
         Game.Tap(c.btnNext);
@@ -547,7 +547,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void WeaponUpgradesWithGoldAdvancesAtTenOrPopUpWhenShort() // J54
+    public void WeaponUpgradesWithGoldAdvancesAtTenOrPopUpWhenShort()
     {
         PanelWeapon w = Weapons();
         Game.Tap(w.btnLevelUp);
@@ -565,7 +565,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void WeaponOneTapMaxOnlyWhenPaid() // J55
+    public void WeaponOneTapMaxOnlyWhenPaid()
     {
         PanelWeapon w = Weapons();
         Game.Tap(w.btnLevelUpMax);
@@ -578,7 +578,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void ClosingWeaponsReturnsToHeroScreenOrFailure() // J56
+    public void ClosingWeaponsReturnsToHeroScreenOrFailure()
     {
         Game.Tap(Weapons().btnClose);
         Assert.False(Game.IsOpen(EnumUIType.PanelWeapon));
@@ -591,7 +591,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void SkillsBrowseHeroesWithLockBelowLevelThree() // J57
+    public void SkillsBrowseHeroesWithLockBelowLevelThree()
     {
         PanelSkill s = Skills();
         Game.Tap(s.btnLeft);
@@ -605,7 +605,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void SkillUpgradeSpendsGoldAndStardust() // J58
+    public void SkillUpgradeSpendsGoldAndStardust()
     {
         PanelSkill s = Skills();
         Game.Set(ItemIdEnum.XingZhiChen, 10);
@@ -616,7 +616,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void SkillShortagesOpenPopUpsAndStardustCanBeDiamonds() // J58
+    public void SkillShortagesOpenPopUpsAndStardustCanBeDiamonds()
     {
         PanelSkill s = Skills();
         Game.Tap(s.btnLevelUp1, 15);
@@ -631,7 +631,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void SkillUpgradeGuardsLockCapAndUnownedHero() // J58
+    public void SkillUpgradeGuardsLockCapAndUnownedHero()
     {
         PanelSkill s = Skills();
         Game.Tap(s.btnLevelUp2, 15);
@@ -647,7 +647,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void LeavingSkillsRestoresHeroAndReturns() // J59
+    public void LeavingSkillsRestoresHeroAndReturns()
     {
         PanelSkill s = Skills();
         Game.Tap(s.benRight);

@@ -36,7 +36,7 @@ public class MenuTests
         return Game.Panel<PanelSevenLogin>(EnumUIType.PanelSevenLogin);
     }
 
-    [Fact] // J1
+    [Fact]
     public void ButtonSoundAndVoicePlayOnTheirSources()
     {
         BtnControlMain m = Menu();
@@ -49,7 +49,7 @@ public class MenuTests
         Assert.True(s.speakAS.isPlaying);
     }
 
-    [Fact] // J3
+    [Fact]
     public void LevelMusicFallsBackToFightMusicAndPetMusicIsRestored()
     {
         Game.NewScene();
@@ -67,14 +67,14 @@ public class MenuTests
         Assert.Equal(s.bg_boss, s.bgAS.clip);
     }
 
-    [Fact] // J4 (the back key: FrameworkTests)
+    [Fact] // the back key is tested in FrameworkTests
     public void HomeKeyShowsScreenAdvert()
     {
         Menu();
         Assert.Contains("screen ad 0", Log(() => Game.Key(KeyCode.Home)));
     }
 
-    [Fact] // J5, J119
+    [Fact]
     public void LevelUpTipSitsOverItsAnchorAndExpires()
     {
         Game.NewScene();
@@ -89,7 +89,7 @@ public class MenuTests
         Assert.False(tip.gameObject.activeSelf);
     }
 
-    [Fact] // J6
+    [Fact]
     public void PanelsGetCanvasAndRendererOrdersByPosition()
     {
         Game.NewScene();
@@ -113,7 +113,7 @@ public class MenuTests
         Assert.Equal(1, late.sortingOrder);
     }
 
-    [Fact] // J12
+    [Fact]
     public void LoadingBarFillsThenLoadsTheMenuScene()
     {
         Game.NewScene(start: true);
@@ -129,7 +129,7 @@ public class MenuTests
         Assert.Equal("100%", loading.progressNum.text);
     }
 
-    [Fact] // J13
+    [Fact]
     public void PoolLoadHoldsTheBarThenOpensTheChapterPage()
     {
         Game.NewScene();
@@ -142,7 +142,7 @@ public class MenuTests
         Assert.True(Game.IsOpen(EnumUIType.PanelChapterGoal));
     }
 
-    [Fact] // J14
+    [Fact]
     public void MenuPlaysIntroThenShowsButtonsOfflineNoticeAndNoMailBadge()
     {
         Game.NewScene();
@@ -157,7 +157,7 @@ public class MenuTests
         Assert.True(main.allButton[0].activeSelf && main.obj_Others.activeSelf && main.panelOnline.gameObject.activeSelf);
     }
 
-    [Fact] // J15
+    [Fact]
     public void StartOpensHeroScreenAndSavesThatTheIntroWasSeen()
     {
         Game.Tap(Menu().btnStart, 2);
@@ -168,7 +168,7 @@ public class MenuTests
         Assert.True(Version.Instance.hadPassMain);
     }
 
-    [Fact] // J16
+    [Fact]
     public void ExitButtonAndBackKeyQuitTheGame()
     {
         Game.Tap(Menu().btnExit);
@@ -178,7 +178,7 @@ public class MenuTests
         Assert.True(Host.QuitRequested);
     }
 
-    [Fact] // J17, J2
+    [Fact]
     public void SettingsFromMenuMutesAndUnmutesAndBackKeyClosesOnlySettings()
     {
         Game.Tap(Menu().btnSetting);
@@ -195,7 +195,7 @@ public class MenuTests
         Assert.True(Game.IsOpen(EnumUIType.PanelMain));
     }
 
-    [Fact] // J18
+    [Fact]
     public void ServiceMailAndActivityButtonsReachThePlatform()
     {
         BtnControlMain m = Menu();
@@ -209,7 +209,7 @@ public class MenuTests
         Assert.Equal("活动暂未开启，敬请期待", m.panelMain.activityText.text);
     }
 
-    [Fact] // J19
+    [Fact]
     public void ConvertButtonShowsTheCodePanel()
     {
         BtnControlMain m = Menu();
@@ -217,7 +217,7 @@ public class MenuTests
         Assert.True(m.panelMain.panelCode.gameObject.activeSelf);
     }
 
-    [Fact] // J20
+    [Fact]
     public void LoginButtonSwapsMenuForSevenDayLoginAndItsCamera()
     {
         BtnControlMain m = Menu();
@@ -229,7 +229,7 @@ public class MenuTests
         Assert.False(Game.IsOpen(EnumUIType.PanelMain) || cams[0].gameObject.activeSelf);
     }
 
-    [Fact] // J21
+    [Fact]
     public void ShowAndHideButtonsToggleTheExtraButton()
     {
         BtnControlMain m = Menu();
@@ -239,7 +239,7 @@ public class MenuTests
         Assert.True(m.btnShowButton.gameObject.activeSelf);
     }
 
-    [Fact] // J22
+    [Fact]
     public void ClaimGrantsTheDaysRewardSavesAndReturnsToMenu()
     {
         PanelSevenLogin login = Login();
@@ -256,7 +256,7 @@ public class MenuTests
         Assert.True(Host.QuitRequested);
     }
 
-    [Fact] // J22
+    [Fact]
     public void SecondClaimOnTheSameDayOnlyLeaves()
     {
         PanelSevenLogin login = Login();
@@ -269,7 +269,7 @@ public class MenuTests
         Assert.True(Game.IsOpen(EnumUIType.PanelMain));
     }
 
-    [Fact] // J23
+    [Fact]
     public void CalendarGreysClaimedDaysAndLightsTheDayToClaim()
     {
         Menu();
@@ -283,7 +283,7 @@ public class MenuTests
         Assert.Equal("领取", login.btnReceiveText.text);
     }
 
-    [Fact] // J24
+    [Fact]
     public void BackButtonAndBackKeyLeaveLoginForMenu()
     {
         Game.Tap(Login().GetComponent<PanelSevenDayBack>().btnBack);
@@ -295,7 +295,7 @@ public class MenuTests
         Assert.False(Game.IsOpen(EnumUIType.PanelSevenLogin) || Host.QuitRequested);
     }
 
-    [Fact] // J89
+    [Fact]
     public void TopBarShowsBalancesAndRewritesThemWhenChanged()
     {
         Game.NewScene();
@@ -314,7 +314,7 @@ public class MenuTests
         Assert.Equal("1/20", top.enargyTX.text);
     }
 
-    [Fact] // J90
+    [Fact]
     public void TopBarButtonsOpenShopTabsAndEnergyPopUp()
     {
         Game.NewScene();
@@ -326,7 +326,7 @@ public class MenuTests
         Assert.True(Game.IsOpen(EnumUIType.PanelTanChu));
     }
 
-    [Fact] // J90
+    [Fact]
     public void EnergyButtonAtFullStoreShowsTipInstead()
     {
         Game.NewScene();
@@ -338,7 +338,7 @@ public class MenuTests
         Assert.False(Game.IsOpen(EnumUIType.PanelTanChu));
     }
 
-    [Fact] // J117
+    [Fact]
     public void NoticeClosesFromItsButton()
     {
         Game.NewScene();
@@ -346,7 +346,7 @@ public class MenuTests
         Assert.False(Game.IsOpen(EnumUIType.PanelGongGao));
     }
 
-    [Fact] // J118
+    [Fact]
     public void WordTipsShowOneByOneRiseAndAreRecycled()
     {
         Game.NewScene(start: true); // with the main menu, so that the screen prints

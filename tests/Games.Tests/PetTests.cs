@@ -27,7 +27,7 @@ public class PetTests
 
     static string PopUp() => Game.Panel<PanelTanChu>(EnumUIType.PanelTanChu).textTitle.text;
 
-    [Fact] // J40 J8
+    [Fact]
     public void HeroStartOpensPetScreenOnLastPetWithItsModel()
     {
         Open(pet: 2);
@@ -37,7 +37,7 @@ public class PetTests
         Assert.Equal(Vector3.one, Model(2).transform.localScale);
     }
 
-    [Fact] // J40
+    [Fact]
     public void OpeningGrantsPetZeroAfterFirstChapterAndThreePetModeShowsPetOne()
     {
         Game.NewScene(start: true);
@@ -50,7 +50,7 @@ public class PetTests
         Assert.Equal(1, Pet(0).petLevel);
     }
 
-    [Fact] // J41 J8
+    [Fact]
     public void NextAndBeforeBrowsePetsWrappingAndIgnoringQuickTaps()
     {
         BtnControlSelectPet b = Open();
@@ -65,7 +65,7 @@ public class PetTests
         Assert.True(Model(4).gameObject.activeSelf && !Model(0).gameObject.activeSelf);
     }
 
-    [Fact] // J42
+    [Fact]
     public void StartWithOwnedPetLoadsDataAndOpensChapterSelection()
     {
         BtnControlSelectPet b = Open(owned: true);
@@ -76,7 +76,7 @@ public class PetTests
         Assert.Equal(0, D.selectChapterI);
     }
 
-    [Fact] // J42
+    [Fact]
     public void StartWithUnownedPetFallsBackToPetZeroOrOffersItInThreePetMode()
     {
         BtnControlSelectPet b = Open();
@@ -91,7 +91,7 @@ public class PetTests
         Assert.True(Game.IsOpen(EnumUIType.PanelSelectChapter));
     }
 
-    [Fact] // J43
+    [Fact]
     public void BuyPetWithDiamondsOrShowDiamondShortage()
     {
         BtnControlSelectPet b = Open();
@@ -106,7 +106,7 @@ public class PetTests
         Assert.True(Game.IsOpen(EnumUIType.PanelGetNew));
     }
 
-    [Fact] // J43
+    [Fact]
     public void PetOneUnlocksForItsDiamondsOnceItsChapterIsReached()
     {
         BtnControlSelectPet b = Open(chapter: 4, pet: 1);
@@ -116,7 +116,7 @@ public class PetTests
         Assert.Equal(0, Game.Count(ItemIdEnum.ZuanShi));
     }
 
-    [Fact] // J43
+    [Fact]
     public void MoneyPetIsGrantedOnlyWhenPaid()
     {
         BtnControlSelectPet b = Open(pet: 3);
@@ -130,7 +130,7 @@ public class PetTests
         Assert.Equal(1, Pet(3).petLevel);
     }
 
-    [Fact] // J44
+    [Fact]
     public void ComposeFromFragmentsOrShowFragmentShortage()
     {
         BtnControlSelectPet b = Open(pet: 4);
@@ -145,7 +145,7 @@ public class PetTests
         Assert.Equal(0, Game.Count(ItemIdEnum.DianZiGeMoLaSuiPian + 4));
     }
 
-    [Fact] // J45
+    [Fact]
     public void LevelUpSpendsGoldAndOpensUpgradeView()
     {
         BtnControlSelectPet b = Open(owned: true);
@@ -171,7 +171,7 @@ public class PetTests
         Assert.Equal(0, Pet(1).petLevel);
     }
 
-    [Fact] // J45
+    [Fact]
     public void FragmentLevelAdvancesStageAndCapStopsLevelUp()
     {
         BtnControlSelectPet b = Open(owned: true, level: 4);
@@ -189,7 +189,7 @@ public class PetTests
         Assert.Equal(1000, Game.Count(ItemIdEnum.JinBi));
     }
 
-    [Fact] // J46
+    [Fact]
     public void OneTapMaxIsGrantedOnlyWhenPaid()
     {
         BtnControlSelectPet b = Open(owned: true);
@@ -202,7 +202,7 @@ public class PetTests
         Assert.True(Game.IsOpen(EnumUIType.PanelGetNew));
     }
 
-    [Fact] // J46
+    [Fact]
     public void UpgradeViewOneTapMaxIsGrantedOnlyWhenPaid()
     {
         BtnControlSelectPet b = Open(owned: true);
@@ -214,7 +214,7 @@ public class PetTests
         Assert.Equal(20, Cur.petLevel);
     }
 
-    [Fact] // J47
+    [Fact]
     public void BackLeavesUpgradeViewThenReturnsToHeroScreen()
     {
         BtnControlSelectPet b = Open(owned: true);
@@ -229,7 +229,7 @@ public class PetTests
         Assert.False(Model(0).gameObject.activeSelf);
     }
 
-    [Fact] // J47
+    [Fact]
     public void BackFromUpgradeViewRestoresOpenFailureScreen()
     {
         BtnControlSelectPet b = Open(owned: true);
@@ -240,7 +240,7 @@ public class PetTests
         Assert.Equal(Vector3.one, Game.Panel<PanelFailure>(EnumUIType.PanelFailure).transform.localScale);
     }
 
-    [Fact] // J48
+    [Fact]
     public void PetScreenButtonsOpenTheirScreens()
     {
         BtnControlSelectPet b = Open();
@@ -255,7 +255,7 @@ public class PetTests
         Assert.Equal((int)DataManager.NowPage.Skill, SelectManager.self.nowPage);
     }
 
-    [Fact] // J49
+    [Fact]
     public void AppointVideoGivesDiamondsUntilDailyLimit()
     {
         BtnControlSelectPet b = Open();
@@ -266,7 +266,7 @@ public class PetTests
         Assert.Equal(65, Game.Count(ItemIdEnum.ZuanShi));
     }
 
-    [Fact] // J50
+    [Fact]
     public void LockedPetShowsItsUnlockChapterAndPowerWithIt()
     {
         BtnControlSelectPet b = Open();
@@ -287,7 +287,7 @@ public class PetTests
         return Game.Panel<BtnControlPetUpdate2>(EnumUIType.PanelPetUpdate2);
     }
 
-    [Fact] // J51
+    [Fact]
     public void FailurePetUpgradeLevelsUpBrowsesAndReturns()
     {
         BtnControlPetUpdate2 b = Update2();
@@ -305,7 +305,7 @@ public class PetTests
         Assert.Equal(Vector3.one, Game.Panel<PanelFailure>(EnumUIType.PanelFailure).transform.localScale);
     }
 
-    [Fact] // J51
+    [Fact]
     public void FailurePetUpgradeOneTapMaxOnlyWhenPaidAndShortageOpensPopUp()
     {
         BtnControlPetUpdate2 b = Update2();
@@ -320,7 +320,7 @@ public class PetTests
         Assert.Equal(5, Pet(0).petStageI);
     }
 
-    [Fact] // J51
+    [Fact]
     public void FailurePetUpgradeBuysWithDiamondsAndComposesFromFragments()
     {
         BtnControlPetUpdate2 b = Update2(owned: false);
@@ -337,7 +337,7 @@ public class PetTests
         Assert.Equal(1, Pet(1).petLevel);
     }
 
-    [Fact] // J121
+    [Fact]
     public void PetSkillShowGrowsShowsSkillThenTurnsBackToSmallForm()
     {
         Open();

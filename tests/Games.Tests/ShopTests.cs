@@ -48,7 +48,6 @@ public class ShopTests
     [Fact]
     public void EnergyPageShowsPausedAndBackCloses()
     {
-        // J74 J79
         Game.NewScene();
         PanelTanChu t = Page(3);
         Assert.True(t.gObjPopUp[2].activeSelf);
@@ -62,7 +61,6 @@ public class ShopTests
     [Fact]
     public void BuyEnergySpendsHundredDiamondsAndCloses()
     {
-        // J75
         Game.NewScene();
         Game.Set(ItemIdEnum.ZuanShi, 150);
         EnargyManager.self.CurEnargy = 5;
@@ -75,7 +73,6 @@ public class ShopTests
     [Fact]
     public void EnergyShortOfDiamondsOffersPackThatOnlyPaidBuysEnergy()
     {
-        // J75 J77
         Game.NewScene();
         Game.Set(ItemIdEnum.ZuanShi, 40);
         EnargyManager.self.CurEnargy = 5;
@@ -97,7 +94,6 @@ public class ShopTests
     [Fact]
     public void GoldShortageGrantsGoldAndRunsCallbackOnlyWhenPaid()
     {
-        // J76 J77
         Game.NewScene();
         int done = 0;
         PanelTanChu t = Buy(2, 500, () => done++);
@@ -114,7 +110,6 @@ public class ShopTests
     [Fact]
     public void DiamondShortageOffersPackBySizeOfShortfall()
     {
-        // J76
         Game.NewScene();
         Assert.Contains("165钻石", Buy(3, 165, null).textContent.text);
         LPayCenter.SetAnswerForTest(PayResultCode.Success);
@@ -127,7 +122,6 @@ public class ShopTests
     [Fact]
     public void WithoutSecondPopupShortageGoesStraightToPurchase()
     {
-        // J76
         Game.NewScene();
         Game.Data.isShowSecondPopup = false;
         Buy(3, 10, null);
@@ -141,7 +135,6 @@ public class ShopTests
     [Fact]
     public void CrystalShortageConfirmRunsCallerAfterClosing()
     {
-        // J76 J77
         Game.NewScene();
         bool openAtCall = true;
         Buy(3, 10, null); // the pop-up offered diamonds first
@@ -156,7 +149,6 @@ public class ShopTests
     [Fact]
     public void FragmentShortageExchangesCrystalsOrInformsOrOffersMax()
     {
-        // J76
         Game.NewScene(start: true);
         TempUse use = new TempUse { itemIdEnum = ItemIdEnum.ShengShouXiePaDunSuiPian, curSelect = 1 };
         Game.Set(ItemIdEnum.AoTeShuiJing, 5);
@@ -180,7 +172,6 @@ public class ShopTests
     [Fact]
     public void CarrierChannelSendsShortageToShopTab()
     {
-        // J77
         Game.NewScene();
         LChannelID.IsCU = true;
         Game.Tap(Buy(3, 10, null).btnBuyCoin);
@@ -195,7 +186,6 @@ public class ShopTests
     [Fact]
     public void VideoGrantsGoldUntilDailyCap()
     {
-        // J78
         Game.NewScene();
         Game.Tap(Buy(2, 500, null).btnWatchVideo);
         Assert.Equal(3000, Game.Count(ItemIdEnum.JinBi));
@@ -213,7 +203,6 @@ public class ShopTests
     [Fact]
     public void VideoGrantsFragmentsOfTheShortPet()
     {
-        // J78
         Game.NewScene();
         Game.Set(ItemIdEnum.AoTeShuiJing, 9);
         TempUse use = new TempUse { itemIdEnum = ItemIdEnum.JiFengBaLaiLuSuiPian, curSelect = 2 };
@@ -225,7 +214,6 @@ public class ShopTests
     [Fact]
     public void ShopTabsSwitchAndCloseCloses()
     {
-        // J80
         Game.NewScene();
         PanelShop shop = Game.Open<PanelShop>(EnumUIType.PanelShop);
         Game.Tap(shop.btnMenu[2]);
@@ -238,7 +226,6 @@ public class ShopTests
     [Fact]
     public void PaidPackGrantsOnlyWhenPaid()
     {
-        // J81
         Game.NewScene();
         ShopItem item = Item(ItemIdEnum.ZuanShi1500);
         Game.Tap(Game.Panel<PanelShop>(EnumUIType.PanelShop).btnMenu[1]);
@@ -256,7 +243,6 @@ public class ShopTests
     [Fact]
     public void OneCentPackInShopGrantsAndHidesWhenPaid()
     {
-        // J81 J82
         Game.NewScene();
         LPayCenter.SetAnswerForTest(PayResultCode.Success);
         ShopItem item = Item(ItemIdEnum.OnePercentLiBao);
@@ -269,7 +255,6 @@ public class ShopTests
     [Fact]
     public void BundleOpensGiftPageWhosePurchaseHidesTheOffer()
     {
-        // J81 J84
         Game.NewScene();
         LPayCenter.SetAnswerForTest(PayResultCode.Success);
         ShopItem item = Item(ItemIdEnum.HuangJinVIP);
@@ -286,7 +271,6 @@ public class ShopTests
     [Fact]
     public void ShopVideoGrantsDiamondsUntilDailyCap()
     {
-        // J81
         Game.NewScene();
         ShopItem item = Item(ItemIdEnum.ShopVideoDiamond);
         Game.Tap(Game.Panel<PanelShop>(EnumUIType.PanelShop).btnMenu[1]);
@@ -302,7 +286,6 @@ public class ShopTests
     [Fact]
     public void SoldOutOffersAreHidden()
     {
-        // J82
         Game.NewScene();
         Game.Data.hasCharge = true;
         foreach (int i in new[] { 2, 3, 4 })
@@ -320,7 +303,6 @@ public class ShopTests
     [Fact]
     public void TutorialGiftStepOneShowsAndClaimReturnsToHeroes()
     {
-        // J83 J84 J85
         Game.NewScene(start: true);
         Host.Seconds(3);
         PanelGift gift = Gift(0, 1);
@@ -338,7 +320,6 @@ public class ShopTests
     [Fact]
     public void TutorialGiftStepTwoGivesPetOrFragments()
     {
-        // J84
         Game.NewScene();
         PanelGift gift = Gift(0, 2);
         Game.Tap(gift.btnReceive[0]);
@@ -353,7 +334,6 @@ public class ShopTests
     [Fact]
     public void FirstChargeBundleGrantsOnlyWhenPaidAndOnce()
     {
-        // J84 J85
         Game.NewScene();
         PanelGift gift = Gift(1);
         Game.Tap(gift.btnReceive[1], 12);
@@ -371,7 +351,6 @@ public class ShopTests
     [Fact]
     public void GiftPageWithCallbackAnswersInsteadOfBuying()
     {
-        // J84 J85
         Game.NewScene();
         LPayCenter.SetAnswerForTest(PayResultCode.Success);
         UIManager.Instance.OpenUI(EnumUIType.PanelGift);
@@ -389,7 +368,6 @@ public class ShopTests
     [Fact]
     public void OneCentPopupBuysOnlyWhenPaid()
     {
-        // J86
         Game.NewScene();
         PanelXiaoTanChuang p = Game.Open<PanelXiaoTanChuang>(EnumUIType.PanelXiaoTanChuang);
         Assert.Equal("确认", p.btnText.text);
@@ -408,7 +386,6 @@ public class ShopTests
     [Fact]
     public void RolePackDialogAnswersBuyAndCancel()
     {
-        // J87
         Game.NewScene();
         PanelNewRoleBuyPanel p = Game.Open<PanelNewRoleBuyPanel>(EnumUIType.PanelNewRoleBuyPanel);
         string answers = "";
@@ -424,7 +401,6 @@ public class ShopTests
     [Fact]
     public void SecondGiftDialogShowsMonthOfferAndItsDescription()
     {
-        // J87
         Game.NewScene();
         PanelNewSecondGiftPanel p = Game.Open<PanelNewSecondGiftPanel>(EnumUIType.PanelNewSecondGiftPanel);
         p.Init(new MonthGiftCallbackParam { title = "月卡" });
@@ -443,7 +419,6 @@ public class ShopTests
     [Fact]
     public void PriceUiVariantFollowsFlags()
     {
-        // J88
         Game.NewScene();
         ShowBtUIControl c = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ShowBtUIControl")).GetComponent<ShowBtUIControl>();
         Assert.True(c.StrictUITfs[0].gameObject.activeSelf);

@@ -31,7 +31,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void ChapterStartDialogPausesAndShowsLinesAdvancedByTap() // J91
+    public void ChapterStartDialogPausesAndShowsLinesAdvancedByTap()
     {
         PanelDialog d = Story();
         d.Init(0, DialogPath.Path_ChapterStart);
@@ -55,7 +55,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void PreviewedAnimatedPortraitRunsOnIntoItsLine() // J91
+    public void PreviewedAnimatedPortraitRunsOnIntoItsLine()
     {
         PanelDialog d = Story(new StroyDialog { chapterI = 0, dialogPath = DialogPath.Path_ChapterStart, dialogList = new[]
         {
@@ -71,7 +71,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void LevelStartShowsTheChapterStartDialog() // J91
+    public void LevelStartShowsTheChapterStartDialog()
     {
         Game.NewScene(true);
         Application.LoadLevelAsync("Data");
@@ -88,7 +88,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void ChapterStartDialogEndResumesAndOffersControlModeOnce() // J92
+    public void ChapterStartDialogEndResumesAndOffersControlModeOnce()
     {
         PanelDialog d = Story();
         UIManager.Instance.panelGame.HideAllUI(true);
@@ -106,7 +106,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void ChapterEndDialogSwapsGamePanelForSuccess() // J92
+    public void ChapterEndDialogSwapsGamePanelForSuccess()
     {
         PanelDialog d = Story(Lines(0, DialogPath.Path_ChapterEnd, "胜利"));
         SoundManager.self.SetPlayBgAC(SoundManager.self.bg_fight);
@@ -119,7 +119,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void DialogShownOncePerSessionAndRememberedOnceChapterPassed() // J93
+    public void DialogShownOncePerSessionAndRememberedOnceChapterPassed()
     {
         Story(Lines(1, DialogPath.Path_ChapterStart, "甲"), Lines(1, DialogPath.Path_ChapterStart, "乙"));
         StoryDialogMgr m = StoryDialogMgr.self;
@@ -136,7 +136,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void TypewriterShowsTextStepByStepAlsoWhilePaused() // J94
+    public void TypewriterShowsTextStepByStepAlsoWhilePaused()
     {
         Game.NewScene();
         DoDialogAni ani = Object.Instantiate(Resources.Load<GameObject>("DoDialogAni")).GetComponent<DoDialogAni>();
@@ -161,7 +161,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void FirstRunHeroScreenShowsFingerTipAndVoiceUntilLeft() // J95
+    public void FirstRunHeroScreenShowsFingerTipAndVoiceUntilLeft()
     {
         Game.NewScene(start: true);
         TipInfo info = Resources.Load<GameObject>("UIPrefab/PanelSelectAoteman").GetComponent<PanelSelectAoteman>().tipInfoStart;
@@ -185,7 +185,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void FirstRunChapterMaskShowsStepLightAndTipAndPassesTapToPlanetWhichEndsTutorial() // J96
+    public void FirstRunChapterMaskShowsStepLightAndTipAndPassesTapToPlanetWhichEndsTutorial()
     {
         Game.NewScene();
         BtnControlSelectChapter prefab = Resources.Load<BtnControlSelectChapter>("UIPrefab/PanelSelectChapter");
@@ -205,7 +205,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void AutoHideStepIgnoresTapsAndClosesAfterItsTime() // J96
+    public void AutoHideStepIgnoresTapsAndClosesAfterItsTime()
     {
         Game.NewScene();
         Game.Open<PanelSelectChapter>(EnumUIType.PanelSelectChapter);
@@ -221,7 +221,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void PlayerEnteringZoneShowsItsBattleHintOnce() // J97
+    public void PlayerEnteringZoneShowsItsBattleHintOnce()
     {
         Game.NewScene();
         GamePanel game = Game.Open<GamePanel>(EnumUIType.GamePanel);
@@ -240,7 +240,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void CrossModeChosenShowsCrossPadSavesAndStartsTutorial() // J98
+    public void CrossModeChosenShowsCrossPadSavesAndStartsTutorial()
     {
         Game.NewScene();
         GamePanel game = Game.Open<GamePanel>(EnumUIType.GamePanel);
@@ -259,7 +259,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void ModeClosedAfterFirstChapterStartsNoTutorial() // J98
+    public void ModeClosedAfterFirstChapterStartsNoTutorial()
     {
         Game.NewScene();
         Game.Open<GamePanel>(EnumUIType.GamePanel);
@@ -270,7 +270,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void SkippingOpeningCGLeadsToHeroSelection() // J114
+    public void SkippingOpeningCGLeadsToHeroSelection()
     {
         Game.NewScene(start: true);
         Host.Seconds(1);
