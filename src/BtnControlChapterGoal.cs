@@ -61,8 +61,8 @@ public class BtnControlChapterGoal : MonoBehaviour {
 
     void OnButtonClick(GameObject go, object _args, params object[] _params)
     {
-        // Buttons registered without an index arrive with an empty _params, so i falls back to 0.
-        int i = _params.Length == 0 ? 0 : (int)_params[0];
+        // Buttons registered without an index arrive with an empty _params, so chapterIndex falls back to 0.
+        int chapterIndex = _params.Length == 0 ? 0 : (int)_params[0];
 
         if (go == btnBack.gameObject)
         {
@@ -88,9 +88,9 @@ public class BtnControlChapterGoal : MonoBehaviour {
         {
             panelChapterGoal.OnClickLevelUp();
         }
-        else if (go == btnChapter[i].gameObject)
+        else if (go == btnChapter[chapterIndex].gameObject)
         {
-            panelChapterGoal.OnClickSetChapter(i);
+            panelChapterGoal.OnClickSetChapter(chapterIndex);
         }
         else if (go == btnBoxBack.gameObject)
         {

@@ -29,7 +29,7 @@ public class BtnControlGame : MonoBehaviour {
     public Button btnUpgrade;
     public Button btnReviveVideo;
 
-    float time;
+    float attackDownTime;
     bool isEnterAttack;
 
     // Use this for initialization
@@ -160,7 +160,7 @@ public class BtnControlGame : MonoBehaviour {
     }
     
     /// <summary>
-    /// Attack press: the time is recorded so Update and OnClickButtonUp can tell a tap from a hold.
+    /// Attack press: the press time is recorded so Update and OnClickButtonUp can tell a tap from a hold.
     /// </summary>
     public void OnClickButtonEnter()
     {
@@ -168,7 +168,7 @@ public class BtnControlGame : MonoBehaviour {
         // Only QuickClick is guarded against a missing Player; the calls after it are not.
         if(Player.Instance)
         Player.Instance.QuickClick();        
-        time = Time.unscaledTime;
+        attackDownTime = Time.unscaledTime;
         Player.Instance.SetAttack();
 
         if (!DataManager.Instance.isPassStartCG)
@@ -197,7 +197,7 @@ public class BtnControlGame : MonoBehaviour {
     public void OnClickButtonUp()
     {
         isEnterAttack = false;
-        if (Time.unscaledTime - time > 0.2f)
+        if (Time.unscaledTime - attackDownTime > 0.2f)
         {
             Player.Instance.willAttack = false;
         }
@@ -209,7 +209,7 @@ public class BtnControlGame : MonoBehaviour {
         {
             // After 0.2 s of holding, SetAttack is called every frame until release; unscaled time
             // keeps this working when timeScale changes.
-            if(Time.unscaledTime - time > 0.2f)
+            if(Time.unscaledTime - attackDownTime > 0.2f)
             {
                 if (Player.Instance)
                 Player.Instance.SetAttack();

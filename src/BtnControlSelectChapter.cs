@@ -58,7 +58,7 @@ public class BtnControlSelectChapter : MonoBehaviour
     {
         // Buttons without an extra parameter fall back to index 0. If btnStar is empty, the star
         // check below throws for any button that matches none of the earlier cases.
-        int _index = _params.Length == 0 ? 0 : (int)_params[0];
+        int starIndex = _params.Length == 0 ? 0 : (int)_params[0];
         if (go == btnStart.gameObject)
         {
             panelSelectChapter.OnClickStart(DataManager.Instance.curSelectPlane);
@@ -95,9 +95,9 @@ public class BtnControlSelectChapter : MonoBehaviour
         {
             panelSelectChapter.OnClickAchievement();
         }
-        else if (go == btnStar[_index].gameObject)
+        else if (go == btnStar[starIndex].gameObject)
         {
-            panelSelectChapter.OnClickStar(_index);
+            panelSelectChapter.OnClickStar(starIndex);
         }
     }
 

@@ -10,7 +10,7 @@ public class CGEffectCollider : RoleSpawn
     [VisibilityWithBool("isAutoDestroy")]
     public float autoDestroyDelayTime = 0f;//自动销毁延迟时间
 
-    float curAutoDestroyDelayTime = 0f;//当前的销毁时间
+    float autoDestroyTime = 0f;//当前的销毁时间
 
     public float speed = 0f;//自己飞行速度 为0则不会自动飞行
     float curSpeed = 0f;
@@ -27,7 +27,7 @@ public class CGEffectCollider : RoleSpawn
     /// </summary>
     protected override void SubInit()
     {
-        curAutoDestroyDelayTime = autoDestroyDelayTime + Time.time;//设置子弹存在时间
+        autoDestroyTime = autoDestroyDelayTime + Time.time;//设置子弹存在时间
         curSpeed = speed;
     }
 
@@ -37,7 +37,7 @@ public class CGEffectCollider : RoleSpawn
         // A speed of 0 means the effect does not fly.
         if (curSpeed != 0)
             CurTransform.Translate(Vector3.forward * curSpeed * Time.deltaTime, Space.Self);
-        if (isAutoDestroy && curAutoDestroyDelayTime <= Time.time)
+        if (isAutoDestroy && autoDestroyTime <= Time.time)
         {
             #region 添加销毁的粒子
             if (destroyEffectObj != null)

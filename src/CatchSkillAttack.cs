@@ -31,39 +31,39 @@ public class CatchSkillAttack : MonoBehaviour
     {
         if (Player.Instance.IsCanJumpAttack())
             return false;
-        Enemy tempEnemy = null;
-        float tempDis = 0;//保存之前最近的敌人的距离
+        Enemy nearestEnemy = null;
+        float nearestDis = 0;//保存之前最近的敌人的距离
         for (int i = 0; i < LevelManger.Instance.LevelEnemys.Count; i++)
         {
-            float tempV3 = Vector3.Distance(Player.Instance.curTransform.position, LevelManger.Instance.LevelEnemys[i].curTransform.position);
+            float distance = Vector3.Distance(Player.Instance.curTransform.position, LevelManger.Instance.LevelEnemys[i].curTransform.position);
             // Vector3.Distance is never negative, so the Abs calls change nothing.
-            if (Mathf.Abs(tempV3) < catchRadius && Vector3.Angle(Player.Instance.curTransform.forward, LevelManger.Instance.LevelEnemys[i].curTransform.position - Player.Instance.curTransform.position) < 90 && LevelManger.Instance.LevelEnemys[i].GetIsCanBeGrab() && LevelManger.Instance.LevelEnemys[i].HP>0)//抓取到该敌人
+            if (Mathf.Abs(distance) < catchRadius && Vector3.Angle(Player.Instance.curTransform.forward, LevelManger.Instance.LevelEnemys[i].curTransform.position - Player.Instance.curTransform.position) < 90 && LevelManger.Instance.LevelEnemys[i].GetIsCanBeGrab() && LevelManger.Instance.LevelEnemys[i].HP>0)//抓取到该敌人
             {
-                if (tempEnemy == null)//还未抓取到任何敌人
+                if (nearestEnemy == null)//还未抓取到任何敌人
                 {
-                    tempEnemy = LevelManger.Instance.LevelEnemys[i];
-                    tempDis = tempV3;
+                    nearestEnemy = LevelManger.Instance.LevelEnemys[i];
+                    nearestDis = distance;
                 }
                 else//替换上一个攻击敌人
                 {
-                    if (Mathf.Abs(tempDis) > Mathf.Abs(tempV3))
+                    if (Mathf.Abs(nearestDis) > Mathf.Abs(distance))
                     {
-                        tempEnemy = LevelManger.Instance.LevelEnemys[i];
-                        tempDis = tempV3;
+                        nearestEnemy = LevelManger.Instance.LevelEnemys[i];
+                        nearestDis = distance;
                     }
-                    else if (Mathf.Abs(tempDis) == Mathf.Abs(tempV3)) //有多个距离相等
+                    else if (Mathf.Abs(nearestDis) == Mathf.Abs(distance)) //有多个距离相等
                     {
-                        if (LevelManger.Instance.LevelEnemys[i].Priority >= tempEnemy.Priority)//比较优先度
+                        if (LevelManger.Instance.LevelEnemys[i].Priority >= nearestEnemy.Priority)//比较优先度
                         {
-                            tempEnemy = LevelManger.Instance.LevelEnemys[i];
-                            tempDis = tempV3;
+                            nearestEnemy = LevelManger.Instance.LevelEnemys[i];
+                            nearestDis = distance;
                         }
                     }
                 }
             }
         }
-        if (tempEnemy != null)
-            Player.Instance.catchEnemy = tempEnemy;
+        if (nearestEnemy != null)
+            Player.Instance.catchEnemy = nearestEnemy;
         if (Player.Instance.catchEnemy)
         {
             Player.Instance.catchEnemy.isGround = false;

@@ -8,12 +8,12 @@ public class ClimbWall : MonoBehaviour
     private void Awake()
     {
         // Uses the first active RoleBase among the parents.
-        RoleBase[] rb = GetComponentsInParent<RoleBase>();
-        for (int i = 0; i < rb.Length; i++)
+        RoleBase[] roles = GetComponentsInParent<RoleBase>();
+        for (int i = 0; i < roles.Length; i++)
         {
-            if (rb[i].isActiveAndEnabled)
+            if (roles[i].isActiveAndEnabled)
             {
-                roleBase = rb[i];
+                roleBase = roles[i];
                 break;//获取到父物体中挂载RoleBase脚本的物体，跳出循环
             }
         }

@@ -25,9 +25,9 @@ public class ColliderAttack : MonoBehaviour
     void OnEnable()
     {
         // Only enemy owners pass a target; other owners pass null.
-        Enemy enemyTarget = GetComponentInParent<Enemy>();
-        if (enemyTarget != null)
-            target = enemyTarget.target;
+        Enemy owner = GetComponentInParent<Enemy>();
+        if (owner != null)
+            target = owner.target;
         else target = null;
         ColliderCreat();
     }
@@ -39,8 +39,8 @@ public class ColliderAttack : MonoBehaviour
         // Pooled colliders spawn at the role's position with no rotation.
         for (int i = 0; i < attackCollidersIns.Length; i++)
         {
-            GameObject temp = ResourcePool.Instance.Spawn(attackCollidersIns[i], roleBase.curTransform.position, Quaternion.identity).gameObject;
-            temp.GetComponent<RoleSpawn>().SetInit(roleBase, target, damagePoint, specialAttack);
+            GameObject spawned = ResourcePool.Instance.Spawn(attackCollidersIns[i], roleBase.curTransform.position, Quaternion.identity).gameObject;
+            spawned.GetComponent<RoleSpawn>().SetInit(roleBase, target, damagePoint, specialAttack);
         }
 
         for (int i = 0; i < attackColliders.Length; i++)

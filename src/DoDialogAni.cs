@@ -31,7 +31,7 @@ public class DoDialogAni : MonoBehaviour
     /// <summary>
     /// 对话文本逐字显示时 防止多次执行while过程
     /// </summary>
-    private bool dialogani;
+    private bool isDialogStarted;
     private int showWordIndex;
 
     /// <summary>
@@ -40,14 +40,14 @@ public class DoDialogAni : MonoBehaviour
     void OnEnable()
     {
         dialogTX.text = string.Empty;
-        dialogani = false;
+        isDialogStarted = false;
     }
 
     void Update()
     {
-        if (!dialogani)
+        if (!isDialogStarted)
         {
-            dialogani = true;
+            isDialogStarted = true;
             this.ShowDialog();
         }
     }

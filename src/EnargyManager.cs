@@ -42,11 +42,11 @@ public class EnargyManager
             PlayerPrefs.SetInt(TimeKey, Now());
             return;
         }
-        int n = (Now() - PlayerPrefs.GetInt(TimeKey)) / RecoverSeconds;
-        if (n > 0)
+        int recovered = (Now() - PlayerPrefs.GetInt(TimeKey)) / RecoverSeconds;
+        if (recovered > 0)
         {
-            PlayerPrefs.SetInt(LackKey, Math.Max(0, lack - n));
-            PlayerPrefs.SetInt(TimeKey, PlayerPrefs.GetInt(TimeKey) + n * RecoverSeconds);
+            PlayerPrefs.SetInt(LackKey, Math.Max(0, lack - recovered));
+            PlayerPrefs.SetInt(TimeKey, PlayerPrefs.GetInt(TimeKey) + recovered * RecoverSeconds);
             UIManager.Instance.ShowTopData();
         }
     }

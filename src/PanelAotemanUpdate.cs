@@ -146,9 +146,9 @@ public class PanelAotemanUpdate : MonoBehaviour
         LevelUp(1);
     }
 
-    private void LevelUp(int i)
+    private void LevelUp(int popupsLeft)
     {
-        panelSelectAoteman.RoleLevelUp(i);
+        panelSelectAoteman.RoleLevelUp(popupsLeft);
     }
 
 

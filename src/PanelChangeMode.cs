@@ -97,18 +97,18 @@ public class PanelChangeMode : MonoBehaviour {
         // get the forward tutorial, 2 gets the cross one.
         if (DataManager.Instance.savePassChapterI <= 0)
         {
-            GameObject uiGameMode = UIManager.Instance.GetUIObject(EnumUIType.GamePanel);
+            GameObject gamePanelObject = UIManager.Instance.GetUIObject(EnumUIType.GamePanel);
             // GamePanel may not be open; then no tutorial starts.
-            if (uiGameMode != null)
+            if (gamePanelObject != null)
             {
-                GamePanel objGameMode = uiGameMode.GetComponent<GamePanel>();
+                GamePanel gamePanel = gamePanelObject.GetComponent<GamePanel>();
                 if (DataManager.Instance.controlKind == 0 || DataManager.Instance.controlKind == 1)
                 {
-                    DataManager.Instance.SetStartTeach(objGameMode.tutorialForward);
+                    DataManager.Instance.SetStartTeach(gamePanel.tutorialForward);
                 }
                 else if (DataManager.Instance.controlKind == 2)
                 {
-                    DataManager.Instance.SetStartTeach(objGameMode.tutorialCorss);
+                    DataManager.Instance.SetStartTeach(gamePanel.tutorialCorss);
                 }
             }
         }

@@ -591,13 +591,13 @@ public class PanelChapterGoal : MonoBehaviour
     }
     private int CountStar()
     {
-        int i = 0;
-        for (int j = 0; j < 5; j++)
+        int stars = 0;
+        for (int i = 0; i < 5; i++)
         {
             // This assumes chapterStars covers every index up to selectPlanetI * 5 + 4.
-            i += DataManager.Instance.chapterStars[DataManager.Instance.selectPlanetI * 5 + j];
+            stars += DataManager.Instance.chapterStars[DataManager.Instance.selectPlanetI * 5 + i];
         }
-        return i;
+        return stars;
     }
 
     private void ChangeRole()
@@ -794,12 +794,12 @@ public class PanelChapterGoal : MonoBehaviour
         // comma-separated fields is skipped and leaves its slot hidden.
         for (int i = 0; i < Mathf.Min(strs.Length, 5); i++) //1个必出 4个随机掉出
         {
-            string[] driceItems = strs[i].Split(',');
-            if (driceItems.Length != 5)
+            string[] fields = strs[i].Split(',');
+            if (fields.Length != 5)
             {
                 continue;
             }
-            ItemIdEnum itemId = (ItemIdEnum)int.Parse(driceItems[0]);
+            ItemIdEnum itemId = (ItemIdEnum)int.Parse(fields[0]);
 
             int itemMin = -1;
 

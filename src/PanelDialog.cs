@@ -220,7 +220,7 @@ public class PanelDialog : MonoBehaviour
                     if (!isLeftBly)
                     {
                         isLeftBly = true;
-                        ChangeBlyTrue(true);
+                        StartBlyLoop(true);
                     }
                     textAtmName[0].text = LanguageManager.instance.GetString("贝利亚");
                     textAtmName[1].text = LanguageManager.instance.GetString("贝利亚");
@@ -230,7 +230,7 @@ public class PanelDialog : MonoBehaviour
                     if (!isRightBly)
                     {
                         isRightBly = true;
-                        ChangeBlyTrue(false);
+                        StartBlyLoop(false);
                     }
                     textAtmName[2].text = LanguageManager.instance.GetString("贝利亚");
                     textAtmName[3].text = LanguageManager.instance.GetString("贝利亚");
@@ -301,7 +301,7 @@ public class PanelDialog : MonoBehaviour
     }
 
     //判断那个进行贝利说话
-    private void ChangeBlyTrue(bool isLeft)
+    private void StartBlyLoop(bool isLeft)
     {
         if (isLeft)
         {

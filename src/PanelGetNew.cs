@@ -56,19 +56,19 @@ public class PanelGetNew : MonoBehaviour
         DataManager dm = DataManager.Instance;
         if (sort == 1)
         {
-            int i = index < 0 ? dm.curPlayerI : index;
-            textName.text = string.Format("{0}", ConfigData.Instance().roleConfigData[i][dm._savePlayers[i].level].name);
+            int playerI = index < 0 ? dm.curPlayerI : index;
+            textName.text = string.Format("{0}", ConfigData.Instance().roleConfigData[playerI][dm._savePlayers[playerI].level].name);
         }
         else if (sort == 2)
         {
-            int i = index < 0 ? dm.curPetI : index;
-            textName.text = string.Format("{0}", ConfigData.Instance().petConfigData[i][dm._savePets[i].petLevel].name);
+            int petI = index < 0 ? dm.curPetI : index;
+            textName.text = string.Format("{0}", ConfigData.Instance().petConfigData[petI][dm._savePets[petI].petLevel].name);
         }
         else
         {
-            int w = index < 0 ? dm._savePlayers[dm.curPlayerI].weaponI : index;
-            var weapon = dm._savePlayers[dm.curPlayerI].saveWeapons[w];
-            textName.text = string.Format("{0}", ConfigData.Instance().equipConfigData[dm.curPlayerI * 3 + w][weapon.weaponStageI][weapon.weaponLevel].name);
+            int weaponI = index < 0 ? dm._savePlayers[dm.curPlayerI].weaponI : index;
+            var weapon = dm._savePlayers[dm.curPlayerI].saveWeapons[weaponI];
+            textName.text = string.Format("{0}", ConfigData.Instance().equipConfigData[dm.curPlayerI * 3 + weaponI][weapon.weaponStageI][weapon.weaponLevel].name);
         }
     }
 

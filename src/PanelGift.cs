@@ -43,7 +43,7 @@ public class PanelGift : MonoBehaviour
     /// Tutorial step for the kind 0 page, taken from the first Init parameter. It is 0 when no
     /// parameter is given, and OnClickReceive treats 0 as a bad call.
     /// </summary>
-    int index = 0;
+    int tutorialStep = 0;
 
     private Action action;
 
@@ -64,10 +64,7 @@ public class PanelGift : MonoBehaviour
             var btn = btnClose[bt];
             if (btn != null)
             {
-                int i = bt;
-                // The loop index is copied per iteration so each handler gets its own button slot
-                // rather than the final loop value.
-                EventTriggerListener.Get(btn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick, i);
+                EventTriggerListener.Get(btn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick, bt);
             }
         }
 
@@ -76,8 +73,7 @@ public class PanelGift : MonoBehaviour
             var btn = btnReceive[bt];
             if (btn != null)
             {
-                int i = bt;
-                EventTriggerListener.Get(btn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick, i);
+                EventTriggerListener.Get(btn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick, bt);
             }
         }
 
@@ -122,7 +118,7 @@ public class PanelGift : MonoBehaviour
         // Tutorial steps 1 and 3 on the kind 0 page lead back to the chapter scene after 0.5 s.
         // The panel is scaled to 0 at once with unscaled time, so it is hidden while the load
         // coroutine, which runs on this object, keeps going.
-        if (kind == 0 && (index == 3 || index == 1))
+        if (kind == 0 && (tutorialStep == 3 || tutorialStep == 1))
         {
             Tool.SetCoroutine(this, () =>
             {
@@ -210,12 +206,12 @@ public class PanelGift : MonoBehaviour
                 case 0:
                     // Step 0 means Init got no step parameter. The click is only logged, and the
                     // page stays as it is.
-                    if (index == 0)
+                    if (tutorialStep == 0)
                     {
                         Debug.Log("礼包参数错误");
                         return;
                     }
-                    else if (index == 1)
+                    else if (tutorialStep == 1)
                     {
                         // Step 1 claim: fixed amounts and the end of the tutorial. Afterwards the
                         // panel either closes or moves straight to step 3 when isCGGift is set.
@@ -233,7 +229,7 @@ public class PanelGift : MonoBehaviour
                             Init(0, 3);
                         }
                     }
-                    else if (index == 2)
+                    else if (tutorialStep == 2)
                     {
                         // Step 2 claim shows the fourth highlight and gives pet 0. If the player
                         // already has it, 20 fragments are given instead. The page then moves to
@@ -253,18 +249,18 @@ public class PanelGift : MonoBehaviour
                         }
                         Init(0,4);
                     }
-                    else if (index == 3)
+                    else if (tutorialStep == 3)
                     {
-                        bool allBuyThree = false;
+                        bool ownsAllHeroes = false;
 
                         // The bundle counts as owned when role slots 0, 2, 3 and 4 are all owned.
                         // Slot 1 is not checked.
                         if (DataManager.Instance._savePlayers[0].isHave && DataManager.Instance._savePlayers[2].isHave && DataManager.Instance._savePlayers[3].isHave && DataManager.Instance._savePlayers[4].isHave)
                         {
-                            allBuyThree = true;
+                            ownsAllHeroes = true;
                         }
 
-                        if (allBuyThree)
+                        if (ownsAllHeroes)
                         {
                             return;
                         }
@@ -288,7 +284,7 @@ public class PanelGift : MonoBehaviour
                             }
                         }, true);
                     }
-                    else if(index == 4)
+                    else if(tutorialStep == 4)
                     {
 
                         // Skip the purchase when every pet is already owned.
@@ -749,11 +745,11 @@ public class PanelGift : MonoBehaviour
         }
         gObjGift[kind].SetActive(true);
 
-        index = _params.Length == 0 ? 0 : (int)_params[0];
+        tutorialStep = _params.Length == 0 ? 0 : (int)_params[0];
 
         if (kind == 0)
         {
-            if (index == 1)
+            if (tutorialStep == 1)
             {
                 foreach (GameObject tan in gObjTan)
                 {
@@ -771,7 +767,7 @@ public class PanelGift : MonoBehaviour
                     DataManager.Instance.SetSaveData();
                 }
             }
-            else if (index == 2)
+            else if (tutorialStep == 2)
             {
                 foreach (GameObject tan in gObjTan)
                 {
@@ -779,7 +775,7 @@ public class PanelGift : MonoBehaviour
                 }
                 gObjTan[1].SetActive(true);
             }
-            else if (index == 3)
+            else if (tutorialStep == 3)
             {
                 foreach (GameObject tan in gObjTan)
                 {
@@ -787,7 +783,7 @@ public class PanelGift : MonoBehaviour
                 }
                 gObjTan[2].SetActive(true);
             }
-            else if(index == 4)
+            else if(tutorialStep == 4)
             {
                 foreach (GameObject tan in gObjTan)
                 {
@@ -796,7 +792,7 @@ public class PanelGift : MonoBehaviour
                 gObjTan[3].SetActive(true);
             }
         }
-        // Labels are set last because they depend on both kind and index.
+        // Labels are set last because they depend on both kind and tutorialStep.
         UpdateDisplay();
     }
 
@@ -841,17 +837,17 @@ public class PanelGift : MonoBehaviour
         {
             case 0:
                 {
-                    if (index == 1 || index == 2)
+                    if (tutorialStep == 1 || tutorialStep == 2)
                     {
                         textButton[0].text = LanguageManager.instance.GetString("领 取");
                         btnClose[6].gameObject.SetActive(false);
                     }
-                    else if (index == 3)
+                    else if (tutorialStep == 3)
                     {
                         textButton[0].text = LanguageManager.instance.GetString("30元购买");
                         btnClose[6].gameObject.SetActive(true);
                     }
-                    else if(index == 4)
+                    else if(tutorialStep == 4)
                     {
                         textButton[0].text = LanguageManager.instance.GetString("20元购买");
                         btnClose[6].gameObject.SetActive(true);
@@ -861,7 +857,7 @@ public class PanelGift : MonoBehaviour
                     for (int i = 0; i < objTextPass.Length; i++)
                     {
                         objTextPass[i].SetActive(false);
-                        if (i == index)
+                        if (i == tutorialStep)
                         {
                             objTextPass[i].SetActive(true);
                         }
@@ -943,8 +939,8 @@ public class PanelGift : MonoBehaviour
                     {
                         // This label takes its price from the pay config. The other pages use
                         // fixed text.
-                        LPayItem temp = Payment.Instance.GetPayConfigItem(ItemIdEnum.BaiYinVIP, 1, DealPayReason.BuyItem, false);
-                        textButton[6].text = string.Format(LanguageManager.instance.GetString("{0}元购买"), temp.priceInRMB);
+                        LPayItem payItem = Payment.Instance.GetPayConfigItem(ItemIdEnum.BaiYinVIP, 1, DealPayReason.BuyItem, false);
+                        textButton[6].text = string.Format(LanguageManager.instance.GetString("{0}元购买"), payItem.priceInRMB);
                     }
                     break;
                 }

@@ -84,7 +84,7 @@ public class PanelLoading : MonoBehaviour
         ProgressShow = 0;
         while (!isStartLoad)
         {
-            ShowDisprogressGress();
+            ShowLeadInProgress();
             yield return null;
         }
 
@@ -135,7 +135,7 @@ public class PanelLoading : MonoBehaviour
 
 
     }
-    void ShowDisprogressGress()
+    void ShowLeadInProgress()
     {
         if (!isStartLoad)
         {
@@ -203,8 +203,8 @@ public class PanelLoading : MonoBehaviour
     {
         // Example: with fillAmount 0.5 and disPoint.x 200, the light sits 100 units right of
         // particle_load.
-        float disX = particle_load.localPosition.x + disPoint.x * progressImg.fillAmount;
-        lightTf.SetLocalPositionX(disX);
+        float lightX = particle_load.localPosition.x + disPoint.x * progressImg.fillAmount;
+        lightTf.SetLocalPositionX(lightX);
     }
 
     public void SetLoadGamePool()

@@ -136,36 +136,36 @@ public class PanelOfUpdate : MonoBehaviour
     }
 
     /// <summary>
-    /// i counts how many top-up prompts may still open. OnClickLevelUp passes 1, and oneMoreCoin
+    /// popupsLeft counts how many top-up prompts may still open. OnClickLevelUp passes 1, and retryLevelUp
     /// retries with 0, so after one top-up the costs are checked again but a second shortfall shows
     /// no prompt. Saving, power and the display refresh run whenever the hero is below levelLimit,
     /// even in branches that spend nothing.
     /// </summary>
-    private void LevelUp(int i)
+    private void LevelUp(int popupsLeft)
     {
-        System.Action oneMoreCoin = delegate ()
+        System.Action retryLevelUp = delegate ()
         {
-            i--;
-            LevelUp(i);
+            popupsLeft--;
+            LevelUp(popupsLeft);
         };
 
         var forItemID = DataManager.Instance.GetPlayerItemId(DataManager.Instance.curPlayerI);
         // At levelLimit nothing is spent and only the display refreshes.
         if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < heroData.levelLimit)
         {
-            // A row with a crystal cost goes through LevelUp0, which raises stageI as well as
+            // A row with a crystal cost goes through StageUp, which raises stageI as well as
             // level. When crystals and coins are enough, both are spent.
             if (heroData.costCrystal > 0)
             {
                 if (Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count < heroData.costCrystal)//水晶不够
                 {
                     //进阶时的水晶不足
-                    if (i != 0)
+                    if (popupsLeft != 0)
                     {
 
                         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
                         var tanChu1 = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
-                        System.Action buy1 = delegate()
+                        System.Action buyCrystals = delegate()
                         {
                             // Each missing crystal is covered at 50 ZuanShi. Example: costCrystal
                             // 10 with 4 held needs (10 - 4) * 50 = 300.
@@ -175,10 +175,10 @@ public class PanelOfUpdate : MonoBehaviour
                                 // Every crystal held is spent, because the ZuanShi payment covers
                                 // the rest.
                                 Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing,Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count,forItemID);
-                                LevelUp0(heroData,forItemID);
+                                StageUp(heroData,forItemID);
                             }else
                             {
-                                System.Action buy0 = delegate()
+                                System.Action retryBuyCrystals = delegate()
                                 {
                                     // Checked again after the top-up prompt, because buying may
                                     // not raise the balance enough.
@@ -186,7 +186,7 @@ public class PanelOfUpdate : MonoBehaviour
                                     {
                                         Payment.Instance.UseItem(ItemIdEnum.ZuanShi,(heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50,forItemID);
                                         Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing,Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count,forItemID);
-                                        LevelUp0(heroData,forItemID);
+                                        StageUp(heroData,forItemID);
                                     }
                                 };
 
@@ -194,25 +194,25 @@ public class PanelOfUpdate : MonoBehaviour
 	                            var tanChu2 = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
                                 // Offers only the ZuanShi still missing. With 300 needed and 120
                                 // held, it asks for 180.
-                                tanChu2.InitBuy(3,(heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50 - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count,buy0);
+                                tanChu2.InitBuy(3,(heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50 - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count,retryBuyCrystals);
 
                             }
 
                         };
-                        tanChu1.InitBuy(4,heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count,buy1);
+                        tanChu1.InitBuy(4,heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count,buyCrystals);
                     }
                 }
                 else if(Payment.Instance.GetItem(ItemIdEnum.JinBi).Count < heroData.costCoin)//水晶够，金币不够
                 {
                     // When crystals suffice but coins do not, the callback spends both directly
                     // once the top-up completes, instead of rechecking through LevelUp.
-                    if (i != 0)
+                    if (popupsLeft != 0)
                     {
                         System.Action buyMoney = delegate ()
                         {
                             Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing,heroData.costCrystal,forItemID);
                             Payment.Instance.UseItem(ItemIdEnum.JinBi,heroData.costCoin,forItemID);
-                            LevelUp0(heroData,forItemID);
+                            StageUp(heroData,forItemID);
                         };
 
 	                    Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
@@ -224,25 +224,25 @@ public class PanelOfUpdate : MonoBehaviour
 				{
 					Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing,heroData.costCrystal,forItemID);
 					Payment.Instance.UseItem(ItemIdEnum.JinBi,heroData.costCoin,forItemID);
-					LevelUp0(heroData,forItemID);
+					StageUp(heroData,forItemID);
 				}
             }else if(Payment.Instance.GetItem(ItemIdEnum.JinBi).Count < heroData.costCoin)//金币不足
             {
-                if (i != 0)
+                if (popupsLeft != 0)
                 {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
                     var tanChu = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
-                    // oneMoreCoin reruns the whole check with i at 0 after the top-up.
-                    tanChu.InitBuy(2, heroData.costCoin - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, oneMoreCoin);
+                    // retryLevelUp reruns the whole check with popupsLeft at 0 after the top-up.
+                    tanChu.InitBuy(2, heroData.costCoin - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, retryLevelUp);
                 }
             }
             else if(Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count < heroData.costDaimond)//钻石不足
             {
-                if (i != 0)
+                if (popupsLeft != 0)
                 {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
                     var tanChu = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
-                    tanChu.InitBuy(3, heroData.costDaimond - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count, oneMoreCoin);
+                    tanChu.InitBuy(3, heroData.costDaimond - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count, retryLevelUp);
                 }
             }else//可以升级
             {
@@ -294,7 +294,7 @@ public class PanelOfUpdate : MonoBehaviour
                     if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
                     {
                         // The stage before maxing, handed to MaxStar as its starting point.
-                        var desstage = DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI;
+                        var startStage = DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI;
 
                         // Level must be set before the next line, so that stars are read from the
                         // row at levelLimit rather than from the starting level.
@@ -310,7 +310,7 @@ public class PanelOfUpdate : MonoBehaviour
                         objMax.SetActive(true);
 
                         PanelAotemanUpdate.beforeAtmI = DataManager.Instance.curPlayerI;
-                        StartCoroutine(prosperity.MaxStar(desstage, () =>
+                        StartCoroutine(prosperity.MaxStar(startStage, () =>
                         {
                             UpdateDisplay();
                         }));
@@ -371,7 +371,7 @@ public class PanelOfUpdate : MonoBehaviour
 
 	private  void UpdateDisplay()
 	{
-		 // roleConfigData is indexed by hero, then by level cast to int. Each hero's table
+		 // roleConfigData is indexed by hero, then by level. Each hero's table
 		 // therefore needs a row for every level from 0 up to levelLimit.
 		 heroData = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level] ;
 
@@ -445,7 +445,7 @@ public class PanelOfUpdate : MonoBehaviour
     /// Used for crystal rows: stage and level both rise by one. Data is saved before PanelGetNew
     /// opens, and the display refresh waits for that popup's callback.
     /// </summary>
-    private void LevelUp0(Hero_Data hero_Data,ItemIdEnum forItemID)
+    private void StageUp(Hero_Data hero_Data,ItemIdEnum forItemID)
     {
         DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI++;
 

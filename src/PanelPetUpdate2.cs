@@ -57,14 +57,14 @@ public class PanelPetUpdate2 : MonoBehaviour
     public void UpdateDisplay()
     {
         DataManager dm = DataManager.Instance;
-        int p = dm.curPetI;
-        petData = ConfigData.Instance().petConfigData[p][dm._savePets[p].petLevel];
-        bool isHave = dm._savePets[p].isHave;
-        bool isMax = dm._savePets[p].petLevel == petData.levelLimit;
+        int petI = dm.curPetI;
+        petData = ConfigData.Instance().petConfigData[petI][dm._savePets[petI].petLevel];
+        bool isHave = dm._savePets[petI].isHave;
+        bool isMax = dm._savePets[petI].petLevel == petData.levelLimit;
         gObjNotBuy.SetActive(!isHave);
         gObjNotMax.SetActive(isHave && !isMax);
         objMax.SetActive(isHave && isMax);
-        int fragments = Payment.Instance.GetItem(dm.GetFragmentId(p)).Count;
+        int fragments = Payment.Instance.GetItem(dm.GetFragmentId(petI)).Count;
         if (isHave && !isMax)
         {
             // Fragments, then diamonds, then coins, as on the pet screen.
@@ -81,14 +81,14 @@ public class PanelPetUpdate2 : MonoBehaviour
         {
             textNowFragment.text = fragments.ToString();
             textFragmentNum.text = string.Format("/{0}", petData.creatCostFragment);
-            var unlock = dm.GetPetConditionUnlock(p);
+            var unlock = dm.GetPetConditionUnlock(petI);
             bool isUnlocked = unlock != null && unlock.unlockLevel <= dm.savePassChapterI + 1;
             unlockConditon.gameObject.SetActive(unlock != null && !isUnlocked);
             if (unlock != null && !isUnlocked)
             {
                 unlockConditon.text = string.Format(LanguageManager.instance.GetString("通过第{0}关,即可解锁"), unlock.unlockLevel);
             }
-            LPayItem payItem = Payment.Instance.GetPayConfigItem(dm.GetPetItemId(p), 1, DealPayReason.Purchase, false);
+            LPayItem payItem = Payment.Instance.GetPayConfigItem(dm.GetPetItemId(petI), 1, DealPayReason.Purchase, false);
             bool isRmb = !isUnlocked && payItem.priceInRMB > 0;
             rmbBuyTf.gameObject.SetActive(isRmb);
             diamondBuyTf.gameObject.SetActive(!isRmb);
@@ -96,15 +96,15 @@ public class PanelPetUpdate2 : MonoBehaviour
             textDiamondBuy.text = string.Format("{0}", isUnlocked ? unlock.unlockDiamondNum : payItem.priceInDiamond);
         }
         textName.text = string.Format("{0}", petData.name);
-        textLevel.text = string.Format(LanguageManager.instance.GetString("等级") + ":{0}", dm._savePets[p].petLevel);
-        prosperity.UpdataPetProsperity(p);
+        textLevel.text = string.Format(LanguageManager.instance.GetString("等级") + ":{0}", dm._savePets[petI].petLevel);
+        prosperity.UpdataPetProsperity(petI);
     }
 
     public void ChangePet(bool isLeft)
     {
         DataManager dm = DataManager.Instance;
-        int n = dm._savePets.Length;
-        dm.curPetI = (dm.curPetI + (isLeft ? n - 1 : 1)) % n;
+        int petCount = dm._savePets.Length;
+        dm.curPetI = (dm.curPetI + (isLeft ? petCount - 1 : 1)) % petCount;
         if (Singleton<Version>.mInstance.IsApply2 && dm.curPetI == 4)
         {
             dm.curPetI = isLeft ? 3 : 0;
@@ -129,41 +129,41 @@ public class PanelPetUpdate2 : MonoBehaviour
     }
 
     /// <summary>
-    /// i: shortage pop-ups still allowed; the pop-up's retry runs with one fewer. Coins, then
+    /// popupsLeft: shortage pop-ups still allowed; the pop-up's retry runs with one fewer. Coins, then
     /// diamonds, then fragments are checked; a fragment row also raises the stage.
     /// </summary>
-    void LevelUp(int i)
+    void LevelUp(int popupsLeft)
     {
         DataManager dm = DataManager.Instance;
-        int p = dm.curPetI;
-        if (dm._savePets[p].petLevel >= petData.levelLimit)
+        int petI = dm.curPetI;
+        if (dm._savePets[petI].petLevel >= petData.levelLimit)
         {
             return;
         }
-        ItemIdEnum fragmentId = dm.GetFragmentId(p);
-        ItemIdEnum forItem = dm.GetPetItemId(p);
-        Action retry = () => { LevelUp(i - 1); };
+        ItemIdEnum fragmentId = dm.GetFragmentId(petI);
+        ItemIdEnum forItem = dm.GetPetItemId(petI);
+        Action retry = () => { LevelUp(popupsLeft - 1); };
         if (petData.costCoin > Payment.Instance.GetItem(ItemIdEnum.JinBi).Count)
         {
-            ShortOf(i, 2, petData.costCoin - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, retry);
+            ShortOf(popupsLeft, 2, petData.costCoin - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, retry);
         }
         else if (petData.costDiamond > Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count)
         {
-            ShortOf(i, 3, petData.costDiamond - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count, retry);
+            ShortOf(popupsLeft, 3, petData.costDiamond - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count, retry);
         }
         else if (petData.costFragment > Payment.Instance.GetItem(fragmentId).Count)
         {
-            ShortOf(i, 5, petData.costFragment - Payment.Instance.GetItem(fragmentId).Count, retry);
+            ShortOf(popupsLeft, 5, petData.costFragment - Payment.Instance.GetItem(fragmentId).Count, retry);
         }
         else
         {
             Payment.Instance.UseItem(ItemIdEnum.JinBi, petData.costCoin, forItem);
             Payment.Instance.UseItem(ItemIdEnum.ZuanShi, petData.costDiamond, forItem);
             Payment.Instance.UseItem(fragmentId, petData.costFragment, forItem);
-            dm._savePets[p].petLevel++;
+            dm._savePets[petI].petLevel++;
             if (petData.costFragment > 0)
             {
-                dm._savePets[p].petStageI++;
+                dm._savePets[petI].petStageI++;
                 UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
                 UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, UpdateDisplay);
             }
@@ -176,9 +176,9 @@ public class PanelPetUpdate2 : MonoBehaviour
         dm.SetSaveData();
     }
 
-    void ShortOf(int i, int buyKind, int num, Action retry)
+    void ShortOf(int popupsLeft, int buyKind, int num, Action retry)
     {
-        if (i == 0)
+        if (popupsLeft == 0)
         {
             return;
         }
@@ -205,10 +205,10 @@ public class PanelPetUpdate2 : MonoBehaviour
             {
                 return;
             }
-            int p = dm.curPetI;
-            int beforeStageI = dm._savePets[p].petStageI;
-            dm._savePets[p].petLevel = ConfigData.Instance().petConfigData[p][dm._savePets[p].petLevel].levelLimit;
-            dm._savePets[p].petStageI = ConfigData.Instance().petConfigData[p][dm._savePets[p].petLevel].stars;
+            int petI = dm.curPetI;
+            int beforeStageI = dm._savePets[petI].petStageI;
+            dm._savePets[petI].petLevel = ConfigData.Instance().petConfigData[petI][dm._savePets[petI].petLevel].levelLimit;
+            dm._savePets[petI].petStageI = ConfigData.Instance().petConfigData[petI][dm._savePets[petI].petLevel].stars;
             dm.SetSaveData();
             dm.GetPower();
             UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
@@ -227,14 +227,14 @@ public class PanelPetUpdate2 : MonoBehaviour
     {
         SoundManager.self.SetEffectAC(SoundManager.self.exit);
         DataManager dm = DataManager.Instance;
-        int p = dm.curPetI;
-        var unlock = dm.GetPetConditionUnlock(p);
+        int petI = dm.curPetI;
+        var unlock = dm.GetPetConditionUnlock(petI);
         bool isUnlocked = unlock != null && unlock.unlockLevel <= dm.savePassChapterI + 1;
-        LPayItem payItem = Payment.Instance.GetPayConfigItem(dm.GetPetItemId(p), 1, DealPayReason.Purchase, false);
+        LPayItem payItem = Payment.Instance.GetPayConfigItem(dm.GetPetItemId(petI), 1, DealPayReason.Purchase, false);
         if (!isUnlocked && payItem.priceInRMB > 0)
         {
             UIManager.Instance.OpenUI(EnumUIType.PanelIsBuy);
-            UIManager.Instance.GetUIObject(EnumUIType.PanelIsBuy).GetComponent<PanelIsBuy>().SetBuy(2, p, UpdateDisplay, false, PanelType.PanelSelectPet);
+            UIManager.Instance.GetUIObject(EnumUIType.PanelIsBuy).GetComponent<PanelIsBuy>().SetBuy(2, petI, UpdateDisplay, false, PanelType.PanelSelectPet);
             return;
         }
         int cost = isUnlocked ? unlock.unlockDiamondNum : payItem.priceInDiamond;
@@ -244,12 +244,12 @@ public class PanelPetUpdate2 : MonoBehaviour
         }
         Action haveDiamond = () =>
         {
-            Payment.Instance.UseItem(ItemIdEnum.ZuanShi, cost, dm.GetPetItemId(p));
-            dm._savePets[p].isHave = true;
-            dm._savePets[p].petLevel = 1;
+            Payment.Instance.UseItem(ItemIdEnum.ZuanShi, cost, dm.GetPetItemId(petI));
+            dm._savePets[petI].isHave = true;
+            dm._savePets[petI].petLevel = 1;
             dm.SetSaveData();
             UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
-            UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, null, 1, p);
+            UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, null, 1, petI);
             UpdateDisplay();
         };
         if (cost > Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count)
@@ -267,20 +267,20 @@ public class PanelPetUpdate2 : MonoBehaviour
         Compose(1);
     }
 
-    void Compose(int i)
+    void Compose(int popupsLeft)
     {
         SoundManager.self.SetEffectAC(SoundManager.self.exit);
         DataManager dm = DataManager.Instance;
-        int p = dm.curPetI;
-        ItemIdEnum fragmentId = dm.GetFragmentId(p);
+        int petI = dm.curPetI;
+        ItemIdEnum fragmentId = dm.GetFragmentId(petI);
         if (Payment.Instance.GetItem(fragmentId).Count < petData.creatCostFragment)
         {
-            ShortOf(i, 5, petData.creatCostFragment - Payment.Instance.GetItem(fragmentId).Count, () => { Compose(i - 1); });
+            ShortOf(popupsLeft, 5, petData.creatCostFragment - Payment.Instance.GetItem(fragmentId).Count, () => { Compose(popupsLeft - 1); });
             return;
         }
-        dm._savePets[p].isHave = true;
-        dm._savePets[p].petLevel = 1;
-        Payment.Instance.UseItem(fragmentId, petData.creatCostFragment, dm.GetPetItemId(p));
+        dm._savePets[petI].isHave = true;
+        dm._savePets[petI].petLevel = 1;
+        Payment.Instance.UseItem(fragmentId, petData.creatCostFragment, dm.GetPetItemId(petI));
         dm.SetSaveData();
         UpdateDisplay();
     }

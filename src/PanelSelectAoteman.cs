@@ -133,27 +133,27 @@ public class PanelSelectAoteman : MonoBehaviour
                 // Step is the total change scaled by frame time, so the counter covers the gap in
                 // about one second whatever the frame rate. Example: 1200 gained over a 0.02 s
                 // frame gives a step of 24, then rounded to 20.
-                int a = (int)((powerNum - powerBefore) * Time.deltaTime);
+                int add = (int)((powerNum - powerBefore) * Time.deltaTime);
                 // Steps with more than one digit are rounded down to a multiple of ten, so the low
                 // digits stay steady while the counter runs.
-                if (a * 0.1 > 1 || a * 0.1 < -1)
+                if (add * 0.1 > 1 || add * 0.1 < -1)
                 {
-                    a = (a / 10) * 10;
+                    add = (add / 10) * 10;
                 }
                 // A change too small to show up after scaling still has to move by one point per
                 // frame, or the counter would never reach its target.
-                if (a == 0)
+                if (add == 0)
                 {
-                    a = (powerNum - powerBefore) > 0 ? 1 : -1;
+                    add = (powerNum - powerBefore) > 0 ? 1 : -1;
                 }
                 // The product is negative only when this step would jump past the target, so the
                 // last step is cut to land exactly on powerNum. Example: at 995 with target 1000
                 // and a step of 10, the step becomes 5.
-                if ((long)(powerNum - powerNumNow) * (powerNum - (a + powerNumNow)) < 0)
+                if ((long)(powerNum - powerNumNow) * (powerNum - (add + powerNumNow)) < 0)
                 {
-                    a = powerNum - powerNumNow;
+                    add = powerNum - powerNumNow;
                 }
-                powerNumNow += a;
+                powerNumNow += add;
             }
 
 
@@ -270,7 +270,7 @@ public class PanelSelectAoteman : MonoBehaviour
             SelectManager.self.UpdateCamera(Oriv3MoveCamera, false);
 			isUpdate = false;
             panelAotemanUpdate.gameObject.SetActive(false);
-            BackSelfCoutine();
+            BackSelf();
             textTitle.text = LanguageManager.instance.GetString("选择奥特曼");
 			UpdateDisplay ();
             return;
@@ -301,8 +301,8 @@ public class PanelSelectAoteman : MonoBehaviour
             return;
         }
 
-        AllTrue(weapon, false);
-        AllTrue(holy, false);
+        SetAllActive(weapon, false);
+        SetAllActive(holy, false);
 
         Singleton<UIManager>.mInstance.CloseUI(EnumUIType.PanelSelectAoteman);
         if(!Singleton<Version>.mInstance.Jump(1))
@@ -369,7 +369,7 @@ public class PanelSelectAoteman : MonoBehaviour
         }
     }
 
-    void BackSelfCoutine()
+    void BackSelf()
     {
         self.gameObject.SetActive(true);
         AnimatorShow.gameObject.SetActive(true);
@@ -510,8 +510,8 @@ public class PanelSelectAoteman : MonoBehaviour
 
     public void InitWeaponHoly(int kind, int index)
     {
-        AllTrue(weapon, false);
-        AllTrue(holy, false);
+        SetAllActive(weapon, false);
+        SetAllActive(holy, false);
         switch (kind)
         {
             case 1:
@@ -535,11 +535,11 @@ public class PanelSelectAoteman : MonoBehaviour
         holy[index].SetActive(true);
     }
 
-    void AllTrue(GameObject[] obj, bool isAllTrue)
+    void SetAllActive(GameObject[] obj, bool isActive)
     {
         for (int i = 0; i < obj.Length; i++)
         {
-            obj[i].SetActive(isAllTrue);
+            obj[i].SetActive(isActive);
         }
     }
 
@@ -780,13 +780,13 @@ public class PanelSelectAoteman : MonoBehaviour
         }
     }
 
-    public void RoleLevelUp(int i)
+    public void RoleLevelUp(int popupsLeft)
     {
         ItemIdEnum itemID = DataManager.Instance.GetPlayerItemId(DataManager.Instance.curPlayerI);
         Hero_Data heroData = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level];
-        // Runs again with i reduced by one, so a retry after a buy dialog cannot open another
-        // dialog. A zero i only spends resources when there is enough.
-        System.Action reLevelUp = () => { --i; RoleLevelUp(i); };
+        // Runs again with popupsLeft reduced by one, so a retry after a buy dialog cannot open another
+        // dialog. With popupsLeft at zero, it only spends resources when there is enough.
+        System.Action reLevelUp = () => { --popupsLeft; RoleLevelUp(popupsLeft); };
         // Each level has its own row in the per-hero config, and levelLimit in that row is the
         // cap. Nothing is spent or saved once the level reaches the cap.
         if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < heroData.levelLimit)
@@ -795,7 +795,7 @@ public class PanelSelectAoteman : MonoBehaviour
             {
                 if (Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count < heroData.costCrystal)
                 {
-                    if (i != 0)
+                    if (popupsLeft != 0)
                     {
                         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
                         PanelTanChu panelTanChu = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
@@ -808,7 +808,7 @@ public class PanelSelectAoteman : MonoBehaviour
                                 // used up.
                                 Payment.Instance.UseItem(ItemIdEnum.ZuanShi, (heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50, itemID);
                                 Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count, itemID);
-                                LevelUp0(heroData, itemID);
+                                StageUp(heroData, itemID);
                             }
                             else
                             {
@@ -817,7 +817,7 @@ public class PanelSelectAoteman : MonoBehaviour
                                     {
                                         Payment.Instance.UseItem(ItemIdEnum.ZuanShi, (heroData.costCrystal - Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count) * 50, itemID);
                                         Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, Payment.Instance.GetItem(ItemIdEnum.AoTeShuiJing).Count, itemID);
-                                        LevelUp0(heroData, itemID);
+                                        StageUp(heroData, itemID);
                                     }
                                 };
                                 Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
@@ -834,12 +834,12 @@ public class PanelSelectAoteman : MonoBehaviour
                 }
                 else if (Payment.Instance.GetItem(ItemIdEnum.JinBi).Count < heroData.costCoin)
                 {
-                    if (i != 0)
+                    if (popupsLeft != 0)
                     {
                         System.Action reBuy = () => {
                             Payment.Instance.UseItem(ItemIdEnum.JinBi, heroData.costCoin, itemID);
                             Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, heroData.costCrystal, itemID);
-                            LevelUp0(heroData, itemID);
+                            StageUp(heroData, itemID);
                         };
                         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
                         PanelTanChu panelTanChu = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
@@ -851,12 +851,12 @@ public class PanelSelectAoteman : MonoBehaviour
                 {
                     Payment.Instance.UseItem(ItemIdEnum.AoTeShuiJing, heroData.costCrystal, itemID);
                     Payment.Instance.UseItem(ItemIdEnum.JinBi, heroData.costCoin, itemID);
-                    LevelUp0(heroData, itemID);
+                    StageUp(heroData, itemID);
                 }
             }
             else if (Payment.Instance.GetItem(ItemIdEnum.JinBi).Count < heroData.costCoin)
             {
-                if (i != 0)
+                if (popupsLeft != 0)
                 {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
                     PanelTanChu panelTanChu = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
@@ -866,7 +866,7 @@ public class PanelSelectAoteman : MonoBehaviour
             }
             else if (Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count < heroData.costDaimond)
             {
-                if (i != 0)
+                if (popupsLeft != 0)
                 {
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
                     PanelTanChu panelTanChu = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
@@ -906,7 +906,7 @@ public class PanelSelectAoteman : MonoBehaviour
         }
     }
 
-    void LevelUp0(Hero_Data heroData, ItemIdEnum itemID)
+    void StageUp(Hero_Data heroData, ItemIdEnum itemID)
     {
         // A promotion paid in crystals also raises stageI, which counts star stages separately
         // from level.

@@ -33,7 +33,7 @@ public class PanelSelectPet : MonoBehaviour {
     public Text unlockConditon;
     public Text textUnlock;
 
-    float clickGapTime;
+    float lastClickTime;
 
     private int petNum;
 
@@ -141,9 +141,9 @@ public class PanelSelectPet : MonoBehaviour {
     public void OnClickBefore() {
         // Clicks within 0.7 s of the last accepted one are ignored, in unscaled time so a paused
         // game still throttles; this matches the pet move and power count duration.
-        if (Time.unscaledTime < clickGapTime + 0.7f)
+        if (Time.unscaledTime < lastClickTime + 0.7f)
             return;
-        clickGapTime = Time.unscaledTime;
+        lastClickTime = Time.unscaledTime;
 
         // The old dot is switched to its idle child before the index moves, then the new one to
         // its active child.
@@ -193,9 +193,9 @@ public class PanelSelectPet : MonoBehaviour {
         }
     }
     public void OnClickNext() {
-        if (Time.unscaledTime < clickGapTime + 0.7f)
+        if (Time.unscaledTime < lastClickTime + 0.7f)
             return;
-        clickGapTime = Time.unscaledTime;
+        lastClickTime = Time.unscaledTime;
 
         points[DataManager.Instance.curPetI].transform.GetChild(0).gameObject.SetActive(true);
         points[DataManager.Instance.curPetI].transform.GetChild(1).gameObject.SetActive(false);
@@ -260,7 +260,7 @@ public class PanelSelectPet : MonoBehaviour {
                 panelPetUpdate.gameObject.SetActive(false);
                 // The main pet page reappears after a 0.5 s delay, letting the camera return
                 // first.
-                StartCoroutine(StartCoutine2());
+                StartCoroutine(BackSelfCoutine());
                 textTitle.text = LanguageManager.instance.GetString("选择宠物");
                 SelectManager.self.PetUpdateCamera(Oriv3MoveCamera, false);
                 SelectManager.self.retunPet();
@@ -327,8 +327,8 @@ public class PanelSelectPet : MonoBehaviour {
             Singleton<UIManager>.mInstance.CloseUI(EnumUIType.PanelLoading);
     }
     public void InitWeaponHoly(int kind, int index) {
-        AllTrue(weapon, false);
-        AllTrue(holy, false);
+        SetAllActive(weapon, false);
+        SetAllActive(holy, false);
         switch (kind) {
         case 1:
             DisplayWeapon(index);
@@ -351,9 +351,9 @@ public class PanelSelectPet : MonoBehaviour {
         }
         obj[index].SetActive(isOneTrue);
     }
-    void AllTrue(GameObject[] obj, bool isAllTrue) {
+    void SetAllActive(GameObject[] obj, bool isActive) {
         foreach (var i in obj) {
-            i.SetActive(isAllTrue);
+            i.SetActive(isActive);
         }
     }
     private void DisplayWeaponHoly() {
@@ -419,7 +419,7 @@ public class PanelSelectPet : MonoBehaviour {
             SelectManager.self.PetUpdateCamera(Goalv3MoveCamera, true);
             self.SetActive(false);
             textTitle.text = LanguageManager.instance.GetString("宠物升级");
-            StartCoroutine(StartCoutine());
+            StartCoroutine(LevelUpCoutine());
         }
         SelectManager.self.CloseRole();
         Logment.Instance.SetPageLog(false, "宠物界面", "升级按钮", Singleton<UIManager>.mInstance.beforePanelName);
@@ -455,7 +455,7 @@ public class PanelSelectPet : MonoBehaviour {
         }
         Logment.Instance.SetPageLog(false, "宠物界面", "一键满级", Singleton<UIManager>.mInstance.beforePanelName);
     }
-    IEnumerator StartCoutine() {
+    IEnumerator LevelUpCoutine() {
         btnLevelUp2.gameObject.SetActive(false);
         btnLevelMax.gameObject.SetActive(false);
         panelPetUpdate.gameObject.SetActive(true);
@@ -468,7 +468,7 @@ public class PanelSelectPet : MonoBehaviour {
             btnLevelMax.gameObject.SetActive(true);
         }
     }
-    IEnumerator StartCoutine2() {
+    IEnumerator BackSelfCoutine() {
         yield return new WaitForSeconds(0.5f);
         self.SetActive(true);
         UpdateDisplay();

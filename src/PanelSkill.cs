@@ -208,7 +208,7 @@ public class PanelSkill : MonoBehaviour {
                     }
                     else
                     {
-                        Action btnJump = delegate ()
+                        Action retryDiamonds = delegate ()
                         {
                             // This is checked once more after the top-up prompt. If diamonds are
                             // still short, nothing happens.
@@ -232,8 +232,8 @@ public class PanelSkill : MonoBehaviour {
                             }
                         };
                         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
-                        PanelTanChu b = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
-                        b.InitBuy(3, upConsume[i].costDiamond - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count,btnJump);
+                        PanelTanChu tanChu = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
+                        tanChu.InitBuy(3, upConsume[i].costDiamond - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count,retryDiamonds);
 
                     }
                 };
@@ -262,8 +262,8 @@ public class PanelSkill : MonoBehaviour {
                 };
 
                 Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelTanChu);
-                PanelTanChu a = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
-                a.InitBuy(2, upConsume[i].costCoin - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, callBack);
+                PanelTanChu panel = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
+                panel.InitBuy(2, upConsume[i].costCoin - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, callBack);
             }
             else
             {

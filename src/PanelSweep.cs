@@ -27,7 +27,7 @@ public class PanelSweep : MonoBehaviour {
 
 	public float rhtthmTime;
 	int sweepEnergy;
-	int sweepTime;
+	int sweepCount;
 	bool isTen;
 	string[] produce;
 
@@ -46,7 +46,7 @@ public class PanelSweep : MonoBehaviour {
 		EventTriggerListener.Get(btnAgain.gameObject).SetEventHandle( EnumTouchEventType.OnClick, OnButtonClick);
 		EventTriggerListener.Get(btnGiveUp.gameObject).SetEventHandle( EnumTouchEventType.OnClick, OnButtonClick);
 		sweepEnergy = 1;
-		sweepTime = 0;
+		sweepCount = 0;
 		isTen = false;
 		// Negative chapter selections are clamped to 0 before indexing the produce table, which is
 		// read at [chapter][chapter + 1].
@@ -97,19 +97,19 @@ public class PanelSweep : MonoBehaviour {
 	{
 		if (go == btnSweep.gameObject) {
 			isTen = false;
-			sweepTime = 1;
+			sweepCount = 1;
 			OnClickSweep ();
 		}
 		else if (go == btnSweepTen.gameObject) {
 			isTen = true;
-			sweepTime = 10;
+			sweepCount = 10;
 			OnClickSweep ();
 		} 
 		else if (go == btnAgain.gameObject) {
 			// Again keeps the previous mode: a single sweep is reset to one run, a ten-times sweep
-			// keeps sweepTime at 10.
+			// keeps sweepCount at 10.
 			if (!isTen) {
-				sweepTime = 1;
+				sweepCount = 1;
 			}
 			OnClickSweep ();
 		}
@@ -122,7 +122,7 @@ public class PanelSweep : MonoBehaviour {
 	{
 		SoundManager.self.SetEffectAC(SoundManager.self.exit);
 		StopAllCoroutines ();
-		// For a single sweep the only row filled is sweepTime - 1, which is row 0 when sweepTime
+		// For a single sweep the only row filled is sweepCount - 1, which is row 0 when sweepCount
 		// is 1.
 		if (!isTen) {
 			// Opens the pop-up on its third page instead of sweeping when energy is short, and
@@ -134,16 +134,16 @@ public class PanelSweep : MonoBehaviour {
 			}
 			EnargyManager.self.CurEnargy -= sweepEnergy;
 			ClearItem ();
-			GetItem (sweepTime - 1, 1);
-			OrderRhythm (sweepTime - 1, sweepTime);
+			GetItem (sweepCount - 1, 1);
+			OrderRhythm (sweepCount - 1, sweepCount);
 		} else {
 			// Ten runs cost sweepEnergy * 10, so with sweepEnergy 1 the player needs 10 energy.
-			if (EnargyManager.self.CurEnargy < sweepEnergy * sweepTime) {
+			if (EnargyManager.self.CurEnargy < sweepEnergy * sweepCount) {
 				Singleton<UIManager>.mInstance.OpenUI (EnumUIType.PanelTanChu);
 				Singleton<UIManager>.mInstance.GetUIObject (EnumUIType.PanelTanChu).GetComponent<PanelTanChu> ().Init (3);
 				return;
 			}
-			EnargyManager.self.CurEnargy -= sweepEnergy * sweepTime;
+			EnargyManager.self.CurEnargy -= sweepEnergy * sweepCount;
 			ClearItem ();
 			GetItem (0, 10);
 			OrderRhythm (0, 10);
@@ -154,9 +154,9 @@ public class PanelSweep : MonoBehaviour {
 
 	void OrderRhythm(int start, int end)
 	{
-		for (int count = start; count < end; count++) {
-			goReward [count].SetActive (false);
-			goItems [count].SetActive (false);
+		for (int row = start; row < end; row++) {
+			goReward [row].SetActive (false);
+			goItems [row].SetActive (false);
 		}
 		// Content height scales with the row count, e.g. 10 rows give 1366 units.
 		things.sizeDelta = new Vector2 (524, 136.6f * end);
@@ -170,10 +170,10 @@ public class PanelSweep : MonoBehaviour {
 			Tool.SetLocalPositionY (things, (63 + (end - 1)) * (end - 1));
 			firstGetText.text = LanguageManager.instance.GetString ("本次奖励");
 		}
-		for (int count = start; count < end; count++) {
+		for (int row = start; row < end; row++) {
 			// Rows are hidden and then shown again within the same call.
-			goReward [count].SetActive (true);
-			goItems [count].SetActive (true);
+			goReward [row].SetActive (true);
+			goItems [row].SetActive (true);
 			SoundManager.self.SetEffectAC(SoundManager.self.recieve);
 		}
 	}
@@ -193,16 +193,16 @@ public class PanelSweep : MonoBehaviour {
 		// index itself is the loop counter, so rows index through index + times - 1 are filled.
 		for (int i = index + times; index < i; index++) {
 			for (int j = 0; j < Mathf.Min(produce.Length, 5); j++) {
-				string[] str = produce [j].Split (',');
+				string[] fields = produce [j].Split (',');
 				// Entries need exactly five comma fields: item id, an unused field, min, max and a
 				// chance from 0 to 1.
-				if (str.Length != 5) {
+				if (fields.Length != 5) {
 					continue;
 				}
-				ItemIdEnum itemIdEnum = (ItemIdEnum)int.Parse (str [0]);
-				int min = int.Parse (str [2]);
-				int max = int.Parse (str [3]);
-				float weight = float.Parse (str [4], System.Globalization.CultureInfo.InvariantCulture);
+				ItemIdEnum itemIdEnum = (ItemIdEnum)int.Parse (fields [0]);
+				int min = int.Parse (fields [2]);
+				int max = int.Parse (fields [3]);
+				float weight = float.Parse (fields [4], System.Globalization.CultureInfo.InvariantCulture);
 				float r = Random.Range (0f, 1f);
 				// The chance is a probability: a weight of 0.3 grants the item about 30% of the
 				// time.

@@ -180,14 +180,14 @@ public class PanelWeapon : MonoBehaviour
         Buy(1);
     }
 
-    private void Buy(int i)
+    private void Buy(int popupsLeft)
     {
-        // Retry after the top-up popup, with i one lower. Buy(1) can show the popup once; on the
-        // retry (i == 0) a remaining shortfall returns silently instead of opening another popup.
-        System.Action lookAction = () =>
+        // Retry after the top-up popup, with popupsLeft one lower. Buy(1) can show the popup once; on the
+        // retry (popupsLeft == 0) a remaining shortfall returns silently instead of opening another popup.
+        System.Action retryBuy = () =>
         {
-            i -= 1;
-            Buy(i);
+            popupsLeft -= 1;
+            Buy(popupsLeft);
         };
 
         // Models, sprites, descriptions and config rows are laid out as three weapons per
@@ -207,13 +207,13 @@ public class PanelWeapon : MonoBehaviour
             {
                 if (currentWeapon.costCoin > Payment.Instance.GetItem(ItemIdEnum.JinBi).Count)
                 {
-                    if (i == 0)
+                    if (popupsLeft == 0)
                     {
                         return;
                     }
                     UIManager.Instance.OpenUI(EnumUIType.PanelTanChu);
                     PanelTanChu _gui = UIManager.Instance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
-                    _gui.InitBuy(2, currentWeapon.costCoin - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, lookAction);
+                    _gui.InitBuy(2, currentWeapon.costCoin - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, retryBuy);
                 }
                 else if (curWeapon == 0 && DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponStageI < 3 && DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponLevel == 10)
                 {
@@ -242,23 +242,23 @@ public class PanelWeapon : MonoBehaviour
             CostItemNum costItem = weaponCost[DataManager.Instance.curPlayerI * 2 + curWeapon - 1];
             if (costItem.itemType == ItemIdEnum.JinBi && costItem.num > Payment.Instance.GetItem(ItemIdEnum.JinBi).Count)
             {
-                if (i == 0)
+                if (popupsLeft == 0)
                 {
                     return;
                 }
                 UIManager.Instance.OpenUI(EnumUIType.PanelTanChu);
                 PanelTanChu _gui = UIManager.Instance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
-                _gui.InitBuy(2, costItem.num - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, lookAction);
+                _gui.InitBuy(2, costItem.num - Payment.Instance.GetItem(ItemIdEnum.JinBi).Count, retryBuy);
             }
             else if (costItem.itemType == ItemIdEnum.ZuanShi && costItem.num > Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count)
             {
-                if (i == 0)
+                if (popupsLeft == 0)
                 {
                     return;
                 }
                 UIManager.Instance.OpenUI(EnumUIType.PanelTanChu);
                 PanelTanChu _gui = UIManager.Instance.GetUIObject(EnumUIType.PanelTanChu).GetComponent<PanelTanChu>();
-                _gui.InitBuy(3, costItem.num - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count, lookAction);
+                _gui.InitBuy(3, costItem.num - Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count, retryBuy);
             }
             else
             {
@@ -289,7 +289,7 @@ public class PanelWeapon : MonoBehaviour
         // rule as Buy.
         if ((curWeapon == 0 && DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponStageI < 3) || DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponLevel < ConfigData.Instance().equipConfigData[DataManager.Instance.curPlayerI * 3 + DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].weaponStageI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].weaponLevel].levelLimit)
         {
-            System.Action lookAction = () =>
+            System.Action buyMax = () =>
             {
                 Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
                 {
@@ -311,7 +311,7 @@ public class PanelWeapon : MonoBehaviour
                 }, true);
             };
             // Invoked right away: pressing the button starts the paid purchase directly.
-            lookAction();
+            buyMax();
         }
     }
 
@@ -357,11 +357,9 @@ public class PanelWeapon : MonoBehaviour
 
     public void UpdateDisplay()
     {
-        // These locals shadow the Text arrays of the same names; the Text fields are reached
-        // through this.
-        int[] property = new int[2];
-        int[] propertyAfter = new int[2];
-        int[] property_top = new int[2];
+        int[] stats = new int[2];
+        int[] statsAfter = new int[2];
+        int[] statsTop = new int[2];
 
         int weaponNum = DataManager.Instance.curPlayerI * 3 + curWeapon;
         forItemId = DataManager.Instance.GetWeaponItemId(DataManager.Instance.curPlayerI, curWeapon);
@@ -397,47 +395,47 @@ public class PanelWeapon : MonoBehaviour
         textName.text = string.Format("{0}", currentWeapon.name);
         textLevel.text = string.Format(LanguageManager.instance.GetString("等级") + ":{0}", currentWeapon.level);
 
-        property[0] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum].lifeAdd;
-        property[1] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum].atkAdd;
-        this.property[0].text = property[0].ToString();
-        this.property[1].text = property[1].ToString();
+        stats[0] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum].lifeAdd;
+        stats[1] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum].atkAdd;
+        property[0].text = stats[0].ToString();
+        property[1].text = stats[1].ToString();
         // At the cap the "after" values equal the current ones, so the difference is 0 and the
         // bonus text is left empty.
         if (levelNum == currentWeapon.levelLimit)
         {
-            propertyAfter[0] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum].lifeAdd;
-            propertyAfter[1] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum].atkAdd;
+            statsAfter[0] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum].lifeAdd;
+            statsAfter[1] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum].atkAdd;
         }
         else
         {
-            propertyAfter[0] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum + 1].lifeAdd;
-            propertyAfter[1] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum + 1].atkAdd;
+            statsAfter[0] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum + 1].lifeAdd;
+            statsAfter[1] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][levelNum + 1].atkAdd;
         }
-        if (propertyAfter[0] - property[0] == 0)
+        if (statsAfter[0] - stats[0] == 0)
         {
-            this.propertyAfter[0].text = string.Empty;
-        }
-        else
-        {
-            this.propertyAfter[0].text = string.Format("+{0}", propertyAfter[0] - property[0]);
-        }
-        if (propertyAfter[1] - property[1] == 0)
-        {
-            this.propertyAfter[1].text = string.Empty;
+            propertyAfter[0].text = string.Empty;
         }
         else
         {
-            this.propertyAfter[1].text = string.Format("+{0}", propertyAfter[1] - property[1]);
+            propertyAfter[0].text = string.Format("+{0}", statsAfter[0] - stats[0]);
+        }
+        if (statsAfter[1] - stats[1] == 0)
+        {
+            propertyAfter[1].text = string.Empty;
+        }
+        else
+        {
+            propertyAfter[1].text = string.Format("+{0}", statsAfter[1] - stats[1]);
         }
 
-        property_top[0] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][currentWeapon.levelLimit].lifeAdd;
-        property_top[1] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][currentWeapon.levelLimit].atkAdd;
+        statsTop[0] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][currentWeapon.levelLimit].lifeAdd;
+        statsTop[1] = ConfigData.Instance().equipConfigData[weaponNum][stageNum][currentWeapon.levelLimit].atkAdd;
         // The bars show progress toward the stage's cap values. Example: attack 30 with a cap of
         // 120 fills 0.25.
-        imgFill[0].fillAmount = property[0] * 1f / property_top[0];
-        imgFill[1].fillAmount = property[1] * 1f / property_top[1];
-        imgFillAfter[0].fillAmount = propertyAfter[0] * 1f / property_top[0];
-        imgFillAfter[1].fillAmount = propertyAfter[1] * 1f / property_top[1];
+        imgFill[0].fillAmount = stats[0] * 1f / statsTop[0];
+        imgFill[1].fillAmount = stats[1] * 1f / statsTop[1];
+        imgFillAfter[0].fillAmount = statsAfter[0] * 1f / statsTop[0];
+        imgFillAfter[1].fillAmount = statsAfter[1] * 1f / statsTop[1];
 
         for (int i = 0; i < 3; i++)
         {

@@ -55,7 +55,7 @@ public class SceneManager : MonoBehaviour
     /// Set when a fatal skill or QTE starts while the companion is in control.
     /// </summary>
     [System.NonSerialized] public bool isMustRecoverToPet;
-    private Player tempPlayer;
+    private Player replacedPlayer;
     void Awake() 
     {
         Instance = this;
@@ -240,8 +240,8 @@ public class SceneManager : MonoBehaviour
             }
             else
             {
-                GameObject tempGo = Instantiate(PlayerManager.Instance.petPrefabs[DataManager.Instance.curPetI],nowPlayer.curTransform.position,nowPlayer.curTransform.rotation);
-                Player.Instance = tempGo.gameObject.GetComponent<Player>();
+                GameObject petGo = Instantiate(PlayerManager.Instance.petPrefabs[DataManager.Instance.curPetI],nowPlayer.curTransform.position,nowPlayer.curTransform.rotation);
+                Player.Instance = petGo.gameObject.GetComponent<Player>();
             }
             LevelManger.Instance.NoticeEnemy(false);
             // The companion appears at the first layer x, keeping the hero's y and z.
@@ -337,29 +337,29 @@ public class SceneManager : MonoBehaviour
     /// <summary>
     /// 换角色
     /// </summary>
-    /// <param name="i"></param>
-    public void ChangePlayer(int i,int level,int weaponI,int weaponStageI,int weaponlv)
+    /// <param name="roleId"></param>
+    public void ChangePlayer(int roleId,int level,int weaponI,int weaponStageI,int weaponlv)
     {
         if (LevelManger.Instance.CurIsUsePet)
         {
             Singleton<UIManager>.mInstance.panelGame.SetChangePlayer(false);
         }
-        tempPlayer = Player.Instance;
+        replacedPlayer = Player.Instance;
         LevelManger.Instance.isUseAppointRole = true;
-        AppointRoleProperty tempProperty = new AppointRoleProperty();
-        tempProperty.RoleID = i;
-        tempProperty.level = level;
-        tempProperty.weaponID = weaponI;
-        tempProperty.weaponStageI = weaponStageI;
-        tempProperty.weaponLv = weaponlv;
-        tempProperty.roleStageI = 0;
-        LevelManger.Instance.AppointRolePropertys = tempProperty;
-        DataManager.Instance.curPlayerI = i;
-        GameObject tempGo = Instantiate(PlayerManager.Instance.rolePrefabs[i], tempPlayer.curTransform.position, tempPlayer.curTransform.rotation);
-        Player.Instance = tempGo.gameObject.GetComponent<Player>();
-        Player.Instance.curTransform.position = tempPlayer.curTransform.position;
-        Player.Instance.ChangeRotation(tempPlayer.isLookRight);
-        Destroy(tempPlayer.gameObject);
+        AppointRoleProperty appointProperty = new AppointRoleProperty();
+        appointProperty.RoleID = roleId;
+        appointProperty.level = level;
+        appointProperty.weaponID = weaponI;
+        appointProperty.weaponStageI = weaponStageI;
+        appointProperty.weaponLv = weaponlv;
+        appointProperty.roleStageI = 0;
+        LevelManger.Instance.AppointRolePropertys = appointProperty;
+        DataManager.Instance.curPlayerI = roleId;
+        GameObject roleGo = Instantiate(PlayerManager.Instance.rolePrefabs[roleId], replacedPlayer.curTransform.position, replacedPlayer.curTransform.rotation);
+        Player.Instance = roleGo.gameObject.GetComponent<Player>();
+        Player.Instance.curTransform.position = replacedPlayer.curTransform.position;
+        Player.Instance.ChangeRotation(replacedPlayer.isLookRight);
+        Destroy(replacedPlayer.gameObject);
         LevelManger.Instance.LookAllEnemy();
         Player.Instance.curGroundBoard = null;
     }

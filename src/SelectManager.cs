@@ -102,10 +102,10 @@ public class SelectManager : MonoBehaviour
             uiPlayers[DataManager.Instance.curPlayerI].gameObject.SetActive(true);
         // The 0.4 s wait lines up with the 0.5 s camera move, and the pet only appears if the pet
         // screen is still the current UI.
-        StartCoroutine(StartCoutine());
+        StartCoroutine(PetAppearCoutine());
     }
 
-    public IEnumerator StartCoutine()
+    public IEnumerator PetAppearCoutine()
     {
         tai.SetActive(false);
         yield return new WaitForSeconds(0.4f);
@@ -366,16 +366,16 @@ public class SelectManager : MonoBehaviour
         }
     }
 
-    public void AnimatorBtnShow(bool isTrue)
+    public void AnimatorBtnShow(bool isHide)
     {
         if (Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelSelectAoteman) != null && Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelSelectAoteman).GetComponent<PanelSelectAoteman>() != null)
         {
-            Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelSelectAoteman).GetComponent<PanelSelectAoteman>().AnimatorHide.gameObject.SetActive(!isTrue);
+            Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelSelectAoteman).GetComponent<PanelSelectAoteman>().AnimatorHide.gameObject.SetActive(!isHide);
         }
         //返回按钮隐藏
         if (Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.Top) != null && Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.Top).GetComponent<TopCompent>() != null)
         {
-            Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.Top).GetComponent<TopCompent>().gameObject.SetActive(!isTrue);
+            Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.Top).GetComponent<TopCompent>().gameObject.SetActive(!isHide);
         }
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class SetOrganAudioLoop : MonoBehaviour {
     public AudioClip organAudio;
     float audioLength;
-    float temp = 0f;
+    float timeUntilReplay = 0f;
     private void Awake()
     {
         // The clip's length sets the replay interval. A null clip throws here.
@@ -11,18 +11,18 @@ public class SetOrganAudioLoop : MonoBehaviour {
     }
     private void OnEnable()
     {
-        temp = 0f;
+        timeUntilReplay = 0f;
     }
     // Update is called once per frame
     void Update()
     {
         // Plays on the first frame after enable, then once per clip length.
-        if (temp <= 0)
+        if (timeUntilReplay <= 0)
         {
             SoundManager.self.SetEffectAC(organAudio);
-            temp = audioLength;
+            timeUntilReplay = audioLength;
         }
         else
-            temp -= Time.deltaTime;
+            timeUntilReplay -= Time.deltaTime;
     }
 }

@@ -411,9 +411,9 @@ public class ShopItem : MonoBehaviour
                 {
                     // Player 1 is not part of this check. Owning players 0, 2, 3 and 4 counts as
                     // having the bundle.
-                    bool buyMonster = DataManager.Instance._savePlayers[0].isHave && DataManager.Instance._savePlayers[2].isHave
+                    bool ownsAllHeroes = DataManager.Instance._savePlayers[0].isHave && DataManager.Instance._savePlayers[2].isHave
                         && DataManager.Instance._savePlayers[3].isHave && DataManager.Instance._savePlayers[4].isHave;
-                    if (DataManager.Instance.isBuyQuanJueSeLiBao || buyMonster)
+                    if (DataManager.Instance.isBuyQuanJueSeLiBao || ownsAllHeroes)
                     {
                         // Sets the flag from the roster and saves once, so later checks no longer
                         // depend on which players are owned.

@@ -4,17 +4,17 @@ public class ShowOrHideOrgan : MonoBehaviour
 {
     public bool isShow;
     public Transform[] OrganTfs;
-    bool isTriggle;
+    bool isTriggered;
     private void OnTriggerEnter(Collider other)
     {
         // Fires on the first trigger entry only; later entries do nothing.
-        if (!isTriggle)
+        if (!isTriggered)
         {
             for (int i = 0; i < OrganTfs.Length; i++)
             {
                 OrganTfs[i].gameObject.SetActive(isShow);
             }
-            isTriggle = true;
+            isTriggered = true;
         }
     }
 }

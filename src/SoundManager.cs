@@ -181,23 +181,23 @@ public class SoundManager : MonoBehaviour
         loopAS.Stop();
     }
 
-    AudioClip tempBgAudio;
+    AudioClip savedBgClip;
     /// <summary>
     /// 设置播放宠物全色的背景音频
     /// </summary>
     public void SetPlayPetRoleAudio(bool isStart)
     {
-        // tempBgAudio holds the clip to restore. Calling with true twice overwrites it with
+        // savedBgClip holds the clip to restore. Calling with true twice overwrites it with
         // bg_PetRole.
         if (isStart)
         {
-            tempBgAudio = bgAS.clip;
+            savedBgClip = bgAS.clip;
             SetPlayBgAC(bg_PetRole);
         }
         else
         {
-            SetPlayBgAC(tempBgAudio);
-            tempBgAudio = null;
+            SetPlayBgAC(savedBgClip);
+            savedBgClip = null;
         }
     }
 

@@ -30,11 +30,11 @@ public class SpriteNumber : MonoBehaviour
     }
 
     Image[] NumImage;
-    int nums;
+    int number;
     /// <summary>
     /// Starts at -1 so any first non-negative number differs from it.
     /// </summary>
-    int curnums = -1;
+    int shownNumber = -1;
 
 
 
@@ -56,9 +56,9 @@ public class SpriteNumber : MonoBehaviour
 
     void Update()
     {
-        if(NumImage != null && curnums != nums)
+        if(NumImage != null && shownNumber != number)
         {
-            curnums = nums;
+            shownNumber = number;
         }
     }
 
@@ -67,7 +67,7 @@ public class SpriteNumber : MonoBehaviour
     /// </summary>
     public void setNumber(int num)
     {
-        nums = num;
+        number = num;
     }
 
 }

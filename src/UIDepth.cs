@@ -25,13 +25,13 @@ public class UIDepth : MonoBehaviour {
         for (int i = 0; i < panelRTFs.Length; i++)
         {
             // Every listed panel must carry a Canvas, or setting sortingOrder throws.
-            Canvas comp = panelRTFs[i].GetComponent<Canvas>();
+            Canvas canvas = panelRTFs[i].GetComponent<Canvas>();
 
             if (panelRTFs[i].GetComponent<UnityEngine.UI.GraphicRaycaster>() == null)
             {
                 panelRTFs[i].gameObject.AddComponent<UnityEngine.UI.GraphicRaycaster>();
             }
-            comp.sortingOrder = 2 * i;
+            canvas.sortingOrder = 2 * i;
             Renderer[] renders = panelRTFs[i].GetComponentsInChildren<Renderer>(true);
             int depth = 2 * i + 1;
             for (int j = 0; j < renders.Length; j++)

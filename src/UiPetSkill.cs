@@ -26,11 +26,11 @@ public class UiPetSkill : RoleBase
         isComeBig = true;
         // Per-second scale step, so over moveTime seconds the pet goes from OriScale to
         // petAnimatorScale; moveTime must not be zero.
-        reduceScale = (petAnimatorScale - OriScale) / moveTime;
+        scaleStep = (petAnimatorScale - OriScale) / moveTime;
         curMoveTime = 0;
     }
 
-    private Vector3 reduceScale = Vector3.zero;
+    private Vector3 scaleStep = Vector3.zero;
     void Update()
     {
         animaInfo = petBigAni.GetCurrentAnimatorStateInfo(0);
@@ -38,7 +38,7 @@ public class UiPetSkill : RoleBase
         {
             if (isComeBig)
             {
-                petBigAni.transform.localScale += reduceScale * Time.deltaTime;
+                petBigAni.transform.localScale += scaleStep * Time.deltaTime;
                 curMoveTime += Time.deltaTime;
                 // After growing it plays Show and shows the skill; when Show ends, it shrinks back
                 // and then the small pet returns.
@@ -54,7 +54,7 @@ public class UiPetSkill : RoleBase
             }
             else
             {
-                petBigAni.transform.localScale -= reduceScale * Time.deltaTime;
+                petBigAni.transform.localScale -= scaleStep * Time.deltaTime;
                 curMoveTime += Time.deltaTime;
                 if (curMoveTime > moveTime)
                 {

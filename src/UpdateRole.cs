@@ -5,10 +5,10 @@ public class UpdateRole : MonoBehaviour
     public Animator myAnimator;
 
     /// <summary>
-    /// s must name a state on the animator's layers; Play switches at once without a transition.
+    /// stateName must name a state on the animator's layers; Play switches at once without a transition.
     /// </summary>
-    public void SetAnima(string s)
+    public void SetAnima(string stateName)
     {
-        myAnimator.Play(s);
+        myAnimator.Play(stateName);
     }
 }
