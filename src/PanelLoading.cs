@@ -66,7 +66,6 @@ public class PanelLoading : MonoBehaviour
         this.gameObject.SetActive(true);
         progressImg.fillAmount = 0;
         progressNum.text = "0%";
-        this.gameObject.SetActive(true);
     }
 
     public void exitPanel()
@@ -93,9 +92,7 @@ public class PanelLoading : MonoBehaviour
 
         //真正意义上的加载关卡开始！
         yield return new WaitForEndOfFrame();
-        AsyncOperation SceneAsyncOperation = new AsyncOperation();
-
-        SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
+        AsyncOperation SceneAsyncOperation = Application.LoadLevelAsync(sceneStr);
 
         while (!SceneAsyncOperation.isDone)
         {
@@ -266,8 +263,6 @@ public class PanelLoading : MonoBehaviour
     public IEnumerator StartLoadPool()
     {
         yield return new WaitForEndOfFrame();
-        SceneAsyncOperation_loadpool = new AsyncOperation();
-
         // Loads the "Data" scene. The field holds the operation so the 0.95 hold can poll it.
         SceneAsyncOperation_loadpool = Application.LoadLevelAsync("Data");
     }

@@ -47,10 +47,8 @@ public class PanelShowTips : MonoBehaviour
     /// <param name="word"></param>
     public void ShowWordTips(string word)
     {
-        // The GameObject argument converts to true through Unity's implicit bool, so this
-        // activates the panel.
         if (!gameObject.activeSelf)
-            gameObject.SetActive(gameObject);
+            gameObject.SetActive(true);
         words.Add(word);
     }
 

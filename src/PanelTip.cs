@@ -14,8 +14,7 @@ public class PanelTip : MonoBehaviour, IPointerClickHandler {
 	public void Init( bool isShowLight, Transform lightPos, bool isShowTip, string tip, Vector3 tipPos, bool isHideAuto, float hideTime)
 	{
 		if (isShowLight) {
-            Vector3 pos = Vector3.zero;
-            pos = lightPos.position;
+            Vector3 pos = lightPos.position;
             pos.z = lightTf.position.z;
             lightTf.position = pos;
 			lightTf.gameObject.SetActive (true);

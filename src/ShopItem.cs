@@ -90,7 +90,6 @@ public class ShopItem : MonoBehaviour
                                  Payment.Instance.AddItem(ItemIdEnum.JinBi, 65000);
                                  itemGetNews.Clear();
                                  itemGet itemGet = new itemGet();
-                                 itemGet = new itemGet();
                                  itemGet.itemEnum = ItemIdEnum.JinBi;
                                  itemGet.cnt = 65000;
                                  itemGetNews.Add(itemGet);
@@ -114,7 +113,6 @@ public class ShopItem : MonoBehaviour
                                  Payment.Instance.AddItem(ItemIdEnum.JinBi, 150000);
                                  itemGetNews.Clear();
                                  itemGet itemGet = new itemGet();
-                                 itemGet = new itemGet();
                                  itemGet.itemEnum = ItemIdEnum.JinBi;
                                  itemGet.cnt = 150000;
                                  itemGetNews.Add(itemGet);
@@ -140,7 +138,6 @@ public class ShopItem : MonoBehaviour
                                  Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 165);
                                  itemGetNews.Clear();
                                  itemGet itemGet = new itemGet();
-                                 itemGet = new itemGet();
                                  itemGet.itemEnum = ItemIdEnum.ZuanShi;
                                  itemGet.cnt = 165;
                                  itemGetNews.Add(itemGet);
@@ -166,7 +163,6 @@ public class ShopItem : MonoBehaviour
                                  Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 715);
                                  itemGetNews.Clear();
                                  itemGet itemGet = new itemGet();
-                                 itemGet = new itemGet();
                                  itemGet.itemEnum = ItemIdEnum.ZuanShi;
                                  itemGet.cnt = 715;
                                  itemGetNews.Add(itemGet);
@@ -190,7 +186,6 @@ public class ShopItem : MonoBehaviour
                                  Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 1500);
                                  itemGetNews.Clear();
                                  itemGet itemGet = new itemGet();
-                                 itemGet = new itemGet();
                                  itemGet.itemEnum = ItemIdEnum.ZuanShi;
                                  itemGet.cnt = 1500;
                                  itemGetNews.Add(itemGet);
@@ -292,7 +287,6 @@ public class ShopItem : MonoBehaviour
                             BuyEffect();
                             itemGetNews.Clear();
                             itemGet itemGet = new itemGet();
-                            itemGet = new itemGet();
                             itemGet.itemEnum = ItemIdEnum.JinBi;
                             itemGet.cnt = 2000;
                             itemGetNews.Add(itemGet);
@@ -319,7 +313,6 @@ public class ShopItem : MonoBehaviour
                             BuyEffect();
                             itemGetNews.Clear();
                             itemGet itemGet = new itemGet();
-                            itemGet = new itemGet();
                             itemGet.itemEnum = ItemIdEnum.ZuanShi;
                             itemGet.cnt = 15;
                             itemGetNews.Add(itemGet);
