@@ -3,11 +3,9 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 /// <summary>
 /// 战斗界面按钮控制
+/// Battle-screen buttons; it also hides locked skills and repeats the attack while it is held.
 /// </summary>
 public class BtnControlGame : MonoBehaviour {
-    /// <summary>
-    /// Battle-screen buttons; it also hides locked skills and repeats the attack while it is held.
-    /// </summary>
     public GamePanel gamePanel;
 
     public Button btnAutomatic;

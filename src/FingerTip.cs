@@ -55,7 +55,7 @@ public class FingerTip : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops the voice line only if this tip started one, then removes the tip and this finger
+    /// Stops the voice line whenever the tip has a voice clip, then removes the tip and this finger
     /// object itself.
     /// </summary>
     void OnDisable()

@@ -10,8 +10,7 @@ public class HideAttribute : PropertyAttribute
 }
 
 /// <summary>
-/// Stores a bool field name and whether the tagged field shows when that bool is true. isForGold is
-/// tagged with isUnregister and true.
+/// Stores a bool field name and whether the tagged field shows when that bool is true.
 /// </summary>
 [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
 public class VisibilityWithBoolAttribute : PropertyAttribute

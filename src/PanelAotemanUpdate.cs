@@ -155,7 +155,7 @@ public class PanelAotemanUpdate : MonoBehaviour
 
     /// <summary>
     /// Max level takes effect only if the payment result is OK and the hero is below levelLimit.
-    /// Otherwise it only refreshes the display.
+    /// A failed payment changes nothing; a paid one at the cap only refreshes the display.
     /// </summary>
     public void OnClickLevelMax()
     {

@@ -263,7 +263,7 @@ public class PanelChapterGoal : MonoBehaviour
                     DataManager.Instance._savePets[petI].petLevel = 1;
                     DataManager.Instance.SetSaveData();
                     Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, null, 1, petI);
+                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, null, 1, petI);
                     buyNext(false, petI);
                 };
                 // When diamonds are short, the popup is given the missing amount. For example, a
@@ -289,8 +289,7 @@ public class PanelChapterGoal : MonoBehaviour
         if (DataManager.Instance._savePets[0].petLevel < 20 && DataManager.Instance._savePets[0].isHave
             || (DataManager.Instance._savePets[1].petLevel < 20 || DataManager.Instance._savePets[2].petLevel < 20))
         {
-            // This loop picks the first owned pet under level 20. The range 0 to 2 comes from the
-            // length of _savePets.
+            // This loop picks the first owned pet under level 20, over every entry of _savePets.
             for (int i = 0; i < DataManager.Instance._savePets.Length; i++)
             {
                 if (DataManager.Instance._savePets[i].petLevel < 20 && DataManager.Instance._savePets[i].isHave)
@@ -313,7 +312,7 @@ public class PanelChapterGoal : MonoBehaviour
                                DataManager.Instance.SetSaveData();
                                DataManager.Instance.GetPower();
                                Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                               Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, delegate
+                               Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, delegate
                                {
                                    UpdateDisplay();
                                }, 2, i);
@@ -1060,7 +1059,7 @@ public class PanelChapterGoal : MonoBehaviour
                            DataManager.Instance.SetSaveData();
                            DataManager.Instance.GetPower();
                            Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                           Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, delegate
+                           Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, delegate
                            {
                                maxAction = null;
                                UpdateDisplay();
@@ -1147,8 +1146,7 @@ public class PanelChapterGoal : MonoBehaviour
 
     private void SetMiddleDown()
     {
-        // middleDown is assigned near the end of the class. It is shown only when isCanChapterBuy
-        // is set.
+        // middleDown (declared at the end of the class) is shown only when isCanChapterBuy is set.
         middleDown.SetActive(DataManager.Instance.isCanChapterBuy);
     }
     #endregion

@@ -54,7 +54,7 @@ public class PanelHoly : MonoBehaviour
         {
             UIManager.Instance.OpenUI(EnumUIType.PanelSelectAoteman);
         }
-        else if (SelectManager.self.nowPage == 2)
+        else if (SelectManager.self.nowPage == (int)DataManager.NowPage.Skill)
         {
             UIManager.Instance.OpenUI(EnumUIType.PanelSelectPet);
         }

@@ -170,7 +170,7 @@ public class PanelPetUpdate : MonoBehaviour
                         DataManager.Instance.SetSaveData();
                         DataManager.Instance.GetPower();
                         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, () =>
+                        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, () =>
                         {
                             gObjNotBuy.SetActive(false);
                             gObjNotMax.SetActive(false);

@@ -165,7 +165,7 @@ public class PanelPetUpdate2 : MonoBehaviour
             {
                 dm._savePets[petI].petStageI++;
                 UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
-                UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, UpdateDisplay);
+                UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, UpdateDisplay);
             }
             else
             {
@@ -212,7 +212,7 @@ public class PanelPetUpdate2 : MonoBehaviour
             dm.SetSaveData();
             dm.GetPower();
             UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
-            UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, () =>
+            UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, () =>
             {
                 StartCoroutine(prosperity.MaxPetStar(beforeStageI, UpdateDisplay));
             });
@@ -249,7 +249,7 @@ public class PanelPetUpdate2 : MonoBehaviour
             dm._savePets[petI].petLevel = 1;
             dm.SetSaveData();
             UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
-            UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(2, null, 1, petI);
+            UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, null, 1, petI);
             UpdateDisplay();
         };
         if (cost > Payment.Instance.GetItem(ItemIdEnum.ZuanShi).Count)

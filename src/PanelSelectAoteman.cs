@@ -134,7 +134,7 @@ public class PanelSelectAoteman : MonoBehaviour
                 // about one second whatever the frame rate. Example: 1200 gained over a 0.02 s
                 // frame gives a step of 24, then rounded to 20.
                 int add = (int)((powerNum - powerBefore) * Time.deltaTime);
-                // Steps with more than one digit are rounded down to a multiple of ten, so the low
+                // Steps with more than one digit are rounded toward zero to a multiple of ten, so the low
                 // digits stay steady while the counter runs.
                 if (add * 0.1 > 1 || add * 0.1 < -1)
                 {
@@ -426,7 +426,7 @@ public class PanelSelectAoteman : MonoBehaviour
         SoundManager.self.SetEffectAC(SoundManager.self.exit);
 
         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGift);
-        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(6);
+        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init((int)DataManager.PanelGiftSort.VIP);
     }
 
     public void OnClickAchievement()

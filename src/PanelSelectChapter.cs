@@ -184,7 +184,7 @@ public class PanelSelectChapter : MonoBehaviour
     {
         Logment.Instance.SetPageLog(false, "选关界面", "VIP按钮", Singleton<UIManager>.mInstance.beforePanelName);
         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGift);
-        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init(6);
+        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGift).GetComponent<PanelGift>().Init((int)DataManager.PanelGiftSort.VIP);
     }
 
     public void OnClickDraw()

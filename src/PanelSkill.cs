@@ -130,7 +130,7 @@ public class PanelSkill : MonoBehaviour {
         {
             Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelSelectAoteman);
         }
-        else if (SelectManager.self.nowPage == 2)
+        else if (SelectManager.self.nowPage == (int)DataManager.NowPage.Skill)
         {
             Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelSelectPet);
         }

@@ -230,7 +230,7 @@ public class PanelSweep : MonoBehaviour {
 				}
 				// Rewards are credited and saved per item as they roll, so each row shows only
 				// what was granted.
-				Payment.Instance.AddItem (itemIdEnum, count);	/// 获得道具  扫荡
+				Payment.Instance.AddItem (itemIdEnum, count);	// 获得道具  扫荡
 				DataManager.Instance.SetSaveData ();
 			}
 		}

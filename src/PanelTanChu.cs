@@ -184,7 +184,7 @@ public class PanelTanChu : MonoBehaviour {
 				// Requests only the shortfall, e.g. 100 - 40 = 60, and re-checks the balance after
 				// purchase before converting.
 				InitBuy(3,100 - Payment.Instance.GetItem (ItemIdEnum.ZuanShi).Count,() => {
-					/// 验证是否钻石到达100
+					// 验证是否钻石到达100
 					if (Payment.Instance.GetItem (ItemIdEnum.ZuanShi).Count >= 100) {
 						Payment.Instance.UseItem (ItemIdEnum.ZuanShi, 100, ItemIdEnum.TiLi);
 						EnargyManager.self.AddEnargy(20);
@@ -210,9 +210,9 @@ public class PanelTanChu : MonoBehaviour {
 			} else {
 				Payment.Instance.StartBuyItem(ItemId, (payResult, num, payType) =>
 					{
-						///关闭当前面板
+						// 关闭当前面板
 						OnClickBack();
-						///成功购买  并且 执行操作
+						// 成功购买  并且 执行操作
 						if (payResult.code == PayResultCode.Success && action != null){
 							action();
 						}
@@ -254,7 +254,7 @@ public class PanelTanChu : MonoBehaviour {
 	/// <summary>
 	/// 初始化 购买面板
 	/// </summary>
-	/// <param name="buyKind">Buy kind. 1==是 钻石购买.2==是金币购买， 3 是开通月卡.4==奥特水晶不足.5==碎片不足.6==下载4399体验卡</param>
+	/// <param name="buyKind">Buy kind. 1==是 钻石购买.2==是金币购买， 3==钻石不足.4==奥特水晶不足.5==碎片不足.6==下载4399体验卡</param>
 	/// <param name="num">Number.</param>
 	/// <param name="action">Action.</param>
 	public void InitBuy(int buyKind, int num, System.Action action, params object[] _params)

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// id is not serialized, so it is set in code and not kept from the inspector.
+/// id is not serialized, so the inspector does not keep it.
 /// </summary>
 [System.Serializable]
 public class QTEButtonTime
