@@ -164,54 +164,50 @@ public class PanelAotemanUpdate : MonoBehaviour
             DataManager.Instance.HideFinger();
         }
 
-        Action action = () =>
+        Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
         {
-            Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
+            if (payResult.code == PayResultCode.Success)
             {
-                if (payResult.code == PayResultCode.Success)
+                SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                // levelLimit comes from the config row for the current level.
+                if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
                 {
-                    SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                    // levelLimit comes from the config row for the current level.
-                    if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
+                    // Read before the overwrite below, so MaxStar can animate from the old
+                    // stage.
+                    int beforeStageI = DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI;
+                    DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
+                    // Must come after the level write: stars is read from the row for the new
+                    // level.
+                    DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].stars;
+                    DataManager.Instance.SetSaveData();
+                    DataManager.Instance.GetPower();
+                    UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
+                    UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, () =>
                     {
-                        // Read before the overwrite below, so MaxStar can animate from the old
-                        // stage.
-                        int beforeStageI = DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI;
-                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
-                        // Must come after the level write: stars is read from the row for the new
-                        // level.
-                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].stars;
-                        DataManager.Instance.SetSaveData();
-                        DataManager.Instance.GetPower();
-                        UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
-                        UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, () =>
+                        btnLevelUp.gameObject.SetActive(false);
+                        btnLevelMax.gameObject.SetActive(false);
+                        beforeAtmI = DataManager.Instance.curPlayerI;
+                        StartCoroutine(prosperity.MaxStar(beforeStageI, () =>
                         {
-                            btnLevelUp.gameObject.SetActive(false);
-                            btnLevelMax.gameObject.SetActive(false);
-                            beforeAtmI = DataManager.Instance.curPlayerI;
-                            StartCoroutine(prosperity.MaxStar(beforeStageI, () =>
+                            UpdateDisplay();
+                            Tool.SetCoroutine(this, () =>
                             {
-                                UpdateDisplay();
-                                Tool.SetCoroutine(this, () =>
+                                // Skips the power animation if another hero was selected
+                                // during the 1.5 s delay.
+                                if (beforeAtmI == DataManager.Instance.curPlayerI)
                                 {
-                                    // Skips the power animation if another hero was selected
-                                    // during the 1.5 s delay.
-                                    if (beforeAtmI == DataManager.Instance.curPlayerI)
-                                    {
-                                        SwitchPower();
-                                    }
-                                }, 1.5f);
-                            }));
-                        });
-                    }
-                    else
-                    {
-                        UpdateDisplay();
-                    }
+                                    SwitchPower();
+                                }
+                            }, 1.5f);
+                        }));
+                    });
                 }
-            }, true);
-        };
-        action();
+                else
+                {
+                    UpdateDisplay();
+                }
+            }
+        }, true);
         Logment.Instance.SetPageLog(false, "角色界面", "一键满级", UIManager.Instance.beforePanelName);
     }
 

@@ -205,34 +205,30 @@ public class PanelChapterGoal : MonoBehaviour
         //游玩中的英雄未满
         if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
         {
-            Action action = delegate
+            Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
             {
-                Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
+                if (payResult.code == PayResultCode.Success)
                 {
-                    if (payResult.code == PayResultCode.Success)
+                    SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                    // The level is checked again inside the callback, because it may have
+                    // changed while the purchase flow was open.
+                    if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
                     {
-                        SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                        // The level is checked again inside the callback, because it may have
-                        // changed while the purchase flow was open.
-                        if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
+                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
+                        // The stage follows the level. For example, with a levelLimit of 40
+                        // the stage becomes 40 / 5 + 1 = 9. This reads the row at the new
+                        // level, so the config row at levelLimit must exist.
+                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit / 5 + 1;
+                        DataManager.Instance.SetSaveData();
+                        DataManager.Instance.GetPower();
+                        Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
+                        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, delegate
                         {
-                            DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
-                            // The stage follows the level. For example, with a levelLimit of 40
-                            // the stage becomes 40 / 5 + 1 = 9. This reads the row at the new
-                            // level, so the config row at levelLimit must exist.
-                            DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit / 5 + 1;
-                            DataManager.Instance.SetSaveData();
-                            DataManager.Instance.GetPower();
-                            Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                            Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, delegate
-                            {
-                                UpdateDisplay();
-                            });
-                        }
+                            UpdateDisplay();
+                        });
                     }
-                }, true);
-            };
-            action();
+                }
+            }, true);
             Logment.Instance.SetPageLog(false, "关卡目标界面", "一键满级", Singleton<UIManager>.mInstance.beforePanelName);
             return;
         }
@@ -294,32 +290,28 @@ public class PanelChapterGoal : MonoBehaviour
             {
                 if (DataManager.Instance._savePets[i].petLevel < 20 && DataManager.Instance._savePets[i].isHave)
                 {
-                    Action actionPropelPet = delegate
-                   {
-                       Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
-                       {
-                           if (payResult.code == PayResultCode.Success)
-                           {
-                               SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                    Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
+                    {
+                        if (payResult.code == PayResultCode.Success)
+                        {
+                            SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
 
-                               // The loop ends with break right after this delegate starts. That
-                               // leaves i fixed at the chosen pet when the callback reads it
-                               // later.
-                               DataManager.Instance._savePets[i].petLevel = 20;
-                               // Level 20 goes with stage 5. Both values are fixed here rather
-                               // than read from config.
-                               DataManager.Instance._savePets[i].petStageI = 5;
-                               DataManager.Instance.SetSaveData();
-                               DataManager.Instance.GetPower();
-                               Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                               Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, delegate
-                               {
-                                   UpdateDisplay();
-                               }, 2, i);
-                           }
-                       }, true);
-                   };
-                    actionPropelPet();
+                            // The loop ends with break right after the purchase starts. That
+                            // leaves i fixed at the chosen pet when the callback reads it
+                            // later.
+                            DataManager.Instance._savePets[i].petLevel = 20;
+                            // Level 20 goes with stage 5. Both values are fixed here rather
+                            // than read from config.
+                            DataManager.Instance._savePets[i].petStageI = 5;
+                            DataManager.Instance.SetSaveData();
+                            DataManager.Instance.GetPower();
+                            Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
+                            Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, delegate
+                            {
+                                UpdateDisplay();
+                            }, 2, i);
+                        }
+                    }, true);
                     break;
                 }
             }
@@ -361,29 +353,25 @@ public class PanelChapterGoal : MonoBehaviour
                     if (DataManager.Instance._savePlayers[i].level < ConfigData.Instance().roleConfigData[i][DataManager.Instance._savePlayers[i].level].levelLimit)
                     {
 
-                        Action action = delegate
+                        Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
                         {
-                            Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
+                            if (payResult.code == PayResultCode.Success)
                             {
-                                if (payResult.code == PayResultCode.Success)
+                                SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                                if (DataManager.Instance._savePlayers[i].level < ConfigData.Instance().roleConfigData[i][DataManager.Instance._savePlayers[i].level].levelLimit)
                                 {
-                                    SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                                    if (DataManager.Instance._savePlayers[i].level < ConfigData.Instance().roleConfigData[i][DataManager.Instance._savePlayers[i].level].levelLimit)
+                                    DataManager.Instance._savePlayers[i].level = ConfigData.Instance().roleConfigData[i][DataManager.Instance._savePlayers[i].level].levelLimit;
+                                    DataManager.Instance._savePlayers[i].stageI = ConfigData.Instance().roleConfigData[i][DataManager.Instance._savePlayers[i].level].levelLimit / 5 + 1;
+                                    DataManager.Instance.SetSaveData();
+                                    DataManager.Instance.GetPower();
+                                    Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
+                                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, delegate
                                     {
-                                        DataManager.Instance._savePlayers[i].level = ConfigData.Instance().roleConfigData[i][DataManager.Instance._savePlayers[i].level].levelLimit;
-                                        DataManager.Instance._savePlayers[i].stageI = ConfigData.Instance().roleConfigData[i][DataManager.Instance._savePlayers[i].level].levelLimit / 5 + 1;
-                                        DataManager.Instance.SetSaveData();
-                                        DataManager.Instance.GetPower();
-                                        Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                                        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, delegate
-                                        {
-                                            UpdateDisplay();
-                                        }, 2, i);
-                                    }
+                                        UpdateDisplay();
+                                    }, 2, i);
                                 }
-                            }, true);
-                        };
-                        action();
+                            }
+                        }, true);
                         // The break fixes i before the async callback runs, so the callback
                         // upgrades the same hero this loop chose.
                         break;
@@ -1014,30 +1002,26 @@ public class PanelChapterGoal : MonoBehaviour
             ClosePet();
             maxAction = delegate
             {
-                Action actionPropel = delegate
-               {
-                   Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
-                   {
-                       if (payResult.code == PayResultCode.Success)
-                       {
-                           SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                           if (DataManager.Instance._savePlayers[index].level < ConfigData.Instance().roleConfigData[index][DataManager.Instance._savePlayers[index].level].levelLimit)
-                           {
-                               DataManager.Instance._savePlayers[index].level = ConfigData.Instance().roleConfigData[index][DataManager.Instance._savePlayers[index].level].levelLimit;
-                               DataManager.Instance._savePlayers[index].stageI = ConfigData.Instance().roleConfigData[index][DataManager.Instance._savePlayers[index].level].levelLimit / 5 + 1;
-                               DataManager.Instance.SetSaveData();
-                               DataManager.Instance.GetPower();
-                               Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                               Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, delegate
-                               {
-                                   maxAction = null;
-                                   UpdateDisplay();
-                               }, 2, index);
-                           }
-                       }
-                   }, true);
-               };
-                actionPropel();
+                Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
+                {
+                    if (payResult.code == PayResultCode.Success)
+                    {
+                        SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                        if (DataManager.Instance._savePlayers[index].level < ConfigData.Instance().roleConfigData[index][DataManager.Instance._savePlayers[index].level].levelLimit)
+                        {
+                            DataManager.Instance._savePlayers[index].level = ConfigData.Instance().roleConfigData[index][DataManager.Instance._savePlayers[index].level].levelLimit;
+                            DataManager.Instance._savePlayers[index].stageI = ConfigData.Instance().roleConfigData[index][DataManager.Instance._savePlayers[index].level].levelLimit / 5 + 1;
+                            DataManager.Instance.SetSaveData();
+                            DataManager.Instance.GetPower();
+                            Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
+                            Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, delegate
+                            {
+                                maxAction = null;
+                                UpdateDisplay();
+                            }, 2, index);
+                        }
+                    }
+                }, true);
             };
         }
         else
@@ -1047,27 +1031,23 @@ public class PanelChapterGoal : MonoBehaviour
             CloseRole();
             maxAction = delegate
             {
-                Action actionPropelPet = delegate
-               {
-                   Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
-                   {
-                       if (payResult.code == PayResultCode.Success)
-                       {
-                           SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                           DataManager.Instance._savePets[index].petLevel = 20;
-                           DataManager.Instance._savePets[index].petStageI = 5;
-                           DataManager.Instance.SetSaveData();
-                           DataManager.Instance.GetPower();
-                           Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                           Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, delegate
-                           {
-                               maxAction = null;
-                               UpdateDisplay();
-                           }, 2, index);
-                       }
-                   }, true);
-               };
-                actionPropelPet();
+                Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
+                {
+                    if (payResult.code == PayResultCode.Success)
+                    {
+                        SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                        DataManager.Instance._savePets[index].petLevel = 20;
+                        DataManager.Instance._savePets[index].petStageI = 5;
+                        DataManager.Instance.SetSaveData();
+                        DataManager.Instance.GetPower();
+                        Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
+                        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, delegate
+                        {
+                            maxAction = null;
+                            UpdateDisplay();
+                        }, 2, index);
+                    }
+                }, true);
             };
         }
     }
@@ -1110,29 +1090,25 @@ public class PanelChapterGoal : MonoBehaviour
 
     public void OnClickLevelMax()
     {
-        Action actionPropelLevel = delegate
+        Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
         {
-            Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
+            if (payResult.code == PayResultCode.Success)
             {
-                if (payResult.code == PayResultCode.Success)
+                SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                // There is no level check before this line, unlike the other upgrade
+                // callbacks. It sets the level to the limit read from the current row.
+                DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
+                DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit / 5 + 1;
+                DataManager.Instance.SetSaveData();
+                DataManager.Instance.GetPower();
+                Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
+                Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, delegate
                 {
-                    SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                    // There is no level check before this line, unlike the other upgrade
-                    // callbacks. It sets the level to the limit read from the current row.
-                    DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
-                    DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit / 5 + 1;
-                    DataManager.Instance.SetSaveData();
-                    DataManager.Instance.GetPower();
-                    Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1, delegate
-                    {
-                        UpdateDisplay();
-                    }, 2, DataManager.Instance.curPlayerI);
-                    levelMaxTf.gameObject.SetActive(false);
-                }
-            }, true);
-        };
-        actionPropelLevel();
+                    UpdateDisplay();
+                }, 2, DataManager.Instance.curPlayerI);
+                levelMaxTf.gameObject.SetActive(false);
+            }
+        }, true);
     }
     public void OnClickToStartGame()
     {

@@ -284,47 +284,43 @@ public class PanelOfUpdate : MonoBehaviour
 			DataManager.Instance.HideFinger();
 		}
 
-        System.Action buyStar = delegate ()
+        Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, delegate (PayResult payResult, int num, int payType)
         {
-            Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, delegate (PayResult payResult, int num, int payType)
+            if (payResult.code == PayResultCode.Success)
             {
-                if (payResult.code == PayResultCode.Success)
+                SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
                 {
-                    SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                    if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
+                    // The stage before maxing, handed to MaxStar as its starting point.
+                    var startStage = DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI;
+
+                    // Level must be set before the next line, so that stars are read from the
+                    // row at levelLimit rather than from the starting level.
+                    DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
+                    DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].stars;
+                    DataManager.Instance.SetSaveData();
+                    DataManager.Instance.GetPower();
+
+                    // The buttons are hidden at once rather than after the MaxStar animation,
+                    // so they cannot be tapped while it plays.
+                    btnLevelUp.gameObject.SetActive(false);
+                    btnLevelMax.gameObject.SetActive(false);
+                    objMax.SetActive(true);
+
+                    PanelAotemanUpdate.beforeAtmI = DataManager.Instance.curPlayerI;
+                    StartCoroutine(prosperity.MaxStar(startStage, () =>
                     {
-                        // The stage before maxing, handed to MaxStar as its starting point.
-                        var startStage = DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI;
-
-                        // Level must be set before the next line, so that stars are read from the
-                        // row at levelLimit rather than from the starting level.
-                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
-                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].stars;
-                        DataManager.Instance.SetSaveData();
-                        DataManager.Instance.GetPower();
-
-                        // The buttons are hidden at once rather than after the MaxStar animation,
-                        // so they cannot be tapped while it plays.
-                        btnLevelUp.gameObject.SetActive(false);
-                        btnLevelMax.gameObject.SetActive(false);
-                        objMax.SetActive(true);
-
-                        PanelAotemanUpdate.beforeAtmI = DataManager.Instance.curPlayerI;
-                        StartCoroutine(prosperity.MaxStar(startStage, () =>
-                        {
-                            UpdateDisplay();
-                        }));
-                    }
-                    else
-                    {
-                        // The hero was already at levelLimit when the purchase completed, so only
-                        // the display is refreshed.
                         UpdateDisplay();
-                    }
+                    }));
                 }
-            }, true);
-        };
-        buyStar.Invoke();
+                else
+                {
+                    // The hero was already at levelLimit when the purchase completed, so only
+                    // the display is refreshed.
+                    UpdateDisplay();
+                }
+            }
+        }, true);
         }
 		
         Logment.Instance.SetPageLog(false, "角色升级界面", "一键满级", Singleton<UIManager>.mInstance.beforePanelName);

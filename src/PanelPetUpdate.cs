@@ -153,47 +153,43 @@ public class PanelPetUpdate : MonoBehaviour
         SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
         if (DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel < ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit)
         {
-            System.Action action = () =>
+            Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
             {
-                Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
+                if (payResult.code == PayResultCode.Success)
                 {
-                    if (payResult.code == PayResultCode.Success)
+                    SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                    // The stage is captured before the level changes, so MaxPetStar can play
+                    // the stars from the old stage up to the new one.
+                    int beforeStageI = DataManager.Instance._savePets[DataManager.Instance.curPetI].petStageI;
+                    DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit;
+                    // This runs after petLevel is set to the limit, so it reads stars from the
+                    // config row at the limit level.
+                    DataManager.Instance._savePets[DataManager.Instance.curPetI].petStageI = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].stars;
+                    DataManager.Instance.SetSaveData();
+                    DataManager.Instance.GetPower();
+                    Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
+                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, () =>
                     {
-                        SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                        // The stage is captured before the level changes, so MaxPetStar can play
-                        // the stars from the old stage up to the new one.
-                        int beforeStageI = DataManager.Instance._savePets[DataManager.Instance.curPetI].petStageI;
-                        DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit;
-                        // This runs after petLevel is set to the limit, so it reads stars from the
-                        // config row at the limit level.
-                        DataManager.Instance._savePets[DataManager.Instance.curPetI].petStageI = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].stars;
-                        DataManager.Instance.SetSaveData();
-                        DataManager.Instance.GetPower();
-                        Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, () =>
+                        gObjNotBuy.SetActive(false);
+                        gObjNotMax.SetActive(false);
+                        // beforePetI is static and shared by every instance of this panel.
+                        beforePetI = DataManager.Instance.curPetI;
+                        StartCoroutine(prosperity.MaxPetStar(beforeStageI, () =>
                         {
-                            gObjNotBuy.SetActive(false);
-                            gObjNotMax.SetActive(false);
-                            // beforePetI is static and shared by every instance of this panel.
-                            beforePetI = DataManager.Instance.curPetI;
-                            StartCoroutine(prosperity.MaxPetStar(beforeStageI, () =>
+                            UpdateDisplay();
+                            Tool.SetCoroutine(this, () =>
                             {
-                                UpdateDisplay();
-                                Tool.SetCoroutine(this, () =>
+                                // If the player switched to another pet during the 1.5 second
+                                // delay, the power count-up is skipped.
+                                if (beforePetI == DataManager.Instance.curPetI)
                                 {
-                                    // If the player switched to another pet during the 1.5 second
-                                    // delay, the power count-up is skipped.
-                                    if (beforePetI == DataManager.Instance.curPetI)
-                                    {
-                                        SwitchPower();
-                                    }
-                                }, 1.5f);
-                            }));
-                        });
-                    }
-                }, true);
-            };
-            action();
+                                    SwitchPower();
+                                }
+                            }, 1.5f);
+                        }));
+                    });
+                }
+            }, true);
         }
         Logment.Instance.SetPageLog(false, "宠物界面", "一键满级", Singleton<UIManager>.mInstance.beforePanelName);
     }

@@ -458,33 +458,29 @@ public class PanelSelectAoteman : MonoBehaviour
         {
             DataManager.Instance.HideFinger();
         }
-        System.Action a = delegate()
-        {
-            Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, delegate(PayResult payResult, int num, int payType)
+        Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, delegate(PayResult payResult, int num, int payType)
+            {
+                if (payResult.code == PayResultCode.Success)
                 {
-                    if (payResult.code == PayResultCode.Success)
+                    SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                    // Checks the cap again inside the payment callback, so a purchase that
+                    // completes after the hero is already maxed changes nothing.
+                    if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
                     {
-                        SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                        // Checks the cap again inside the payment callback, so a purchase that
-                        // completes after the hero is already maxed changes nothing.
-                        if (DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level < ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit)
-                        {
-                            // Sets the level to the cap first, then reads the star count from the
-                            // config row for the new level.
-                            DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
-                            DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].stars;
-                            DataManager.Instance.SetSaveData();
+                        // Sets the level to the cap first, then reads the star count from the
+                        // config row for the new level.
+                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].levelLimit;
+                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].stageI = ConfigData.Instance().roleConfigData[DataManager.Instance.curPlayerI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].level].stars;
+                        DataManager.Instance.SetSaveData();
 
-                            Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                            Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1);
-                        }
-                        UpdateDisplay();
+                        Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
+                        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(1);
                     }
-
+                    UpdateDisplay();
                 }
-           , true);
-        };
-        a();
+
+            }
+       , true);
         Logment.Instance.SetPageLog(false, "角色界面", "一键满级", Singleton<UIManager>.mInstance.beforePanelName);
     }
 

@@ -428,30 +428,25 @@ public class PanelSelectPet : MonoBehaviour {
         // One-tap max level is offered only below the cap; the level is set only when the LSDK
         // payment reports success.
         if (DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel < ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit) {
-            Action LevelMax = () =>
+            Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (LSDK.PayResult payResult, int num, int payType) =>
             {
-                Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (LSDK.PayResult payResult, int num, int payType) =>
+                if (payResult.code == LSDK.PayResultCode.Success)
                 {
-                    if (payResult.code == LSDK.PayResultCode.Success)
+                    SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
+                    // Level is set to the cap first, so the stars are then read from the row
+                    // of the new level.
+                    DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit;
+                    DataManager.Instance._savePets[DataManager.Instance.curPetI].petStageI = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].stars;
+                    DataManager.Instance.SetSaveData();
+                    DataManager.Instance.GetPower();
+                    //	GetNew
+                    Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
+                    Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, () =>
                     {
-                        SoundManager.self.SetEffectAC(SoundManager.self.upgrade);
-                        // Level is set to the cap first, so the stars are then read from the row
-                        // of the new level.
-                        DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].levelLimit;
-                        DataManager.Instance._savePets[DataManager.Instance.curPetI].petStageI = ConfigData.Instance().petConfigData[DataManager.Instance.curPetI][DataManager.Instance._savePets[DataManager.Instance.curPetI].petLevel].stars;
-                        DataManager.Instance.SetSaveData();
-                        DataManager.Instance.GetPower();
-                        //	GetNew
-                        Singleton<UIManager>.mInstance.OpenUI(EnumUIType.PanelGetNew);
-                        Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init((int)DataManager.PanelGetNewSort.Pet, () =>
-                        {
-                            UpdateDisplay();
-                        });
-                    }
-                }, true);
-            };
-
-            LevelMax.Invoke();
+                        UpdateDisplay();
+                    });
+                }
+            }, true);
         }
         Logment.Instance.SetPageLog(false, "宠物界面", "一键满级", Singleton<UIManager>.mInstance.beforePanelName);
     }

@@ -180,20 +180,17 @@ public class PanelTanChu : MonoBehaviour {
 			// Closes after 0.2 s instead of at once.
 			Tool.SetCoroutine (this, OnClickBack, 200/1000f, true);
 		} else {
-			System.Action action = () => {
-				// Requests only the shortfall, e.g. 100 - 40 = 60, and re-checks the balance after
-				// purchase before converting.
-				InitBuy(3,100 - Payment.Instance.GetItem (ItemIdEnum.ZuanShi).Count,() => {
-					// 验证是否钻石到达100
-					if (Payment.Instance.GetItem (ItemIdEnum.ZuanShi).Count >= 100) {
-						Payment.Instance.UseItem (ItemIdEnum.ZuanShi, 100, ItemIdEnum.TiLi);
-						EnargyManager.self.AddEnargy(20);
-						DataManager.Instance.SetSaveData ();
-						Tool.SetCoroutine (this, OnClickBack, 200/1000f, true);
-					}
-				});
-			};
-			action.Invoke ();
+			// Requests only the shortfall, e.g. 100 - 40 = 60, and re-checks the balance after
+			// purchase before converting.
+			InitBuy(3,100 - Payment.Instance.GetItem (ItemIdEnum.ZuanShi).Count,() => {
+				// 验证是否钻石到达100
+				if (Payment.Instance.GetItem (ItemIdEnum.ZuanShi).Count >= 100) {
+					Payment.Instance.UseItem (ItemIdEnum.ZuanShi, 100, ItemIdEnum.TiLi);
+					EnargyManager.self.AddEnargy(20);
+					DataManager.Instance.SetSaveData ();
+					Tool.SetCoroutine (this, OnClickBack, 200/1000f, true);
+				}
+			});
 		}
 	}
 

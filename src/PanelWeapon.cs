@@ -289,29 +289,24 @@ public class PanelWeapon : MonoBehaviour
         // rule as Buy.
         if ((curWeapon == 0 && DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponStageI < 3) || DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponLevel < ConfigData.Instance().equipConfigData[DataManager.Instance.curPlayerI * 3 + DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].weaponStageI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].weaponLevel].levelLimit)
         {
-            System.Action buyMax = () =>
+            Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
             {
-                Payment.Instance.StartBuyItem(ItemIdEnum.YiJianManJi, (payResult, num, payType) =>
+                if (payResult.code == PayResultCode.Success)
                 {
-                    if (payResult.code == PayResultCode.Success)
+                    if (curWeapon == 0)
                     {
-                        if (curWeapon == 0)
-                        {
-                            // Weapon 0 jumps straight to its last stage before its level is set to
-                            // the cap.
-                            DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponStageI = 3;
-                        }
-
-                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponLevel = ConfigData.Instance().equipConfigData[DataManager.Instance.curPlayerI * 3 + DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].weaponStageI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].weaponLevel].levelLimit;
-                        DataManager.Instance.SetSaveData();
-                        UpdateDisplay();
-                        UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
-                        UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(3, null, 0, curWeapon);
+                        // Weapon 0 jumps straight to its last stage before its level is set to
+                        // the cap.
+                        DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponStageI = 3;
                     }
-                }, true);
-            };
-            // Invoked right away: pressing the button starts the paid purchase directly.
-            buyMax();
+
+                    DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[curWeapon].weaponLevel = ConfigData.Instance().equipConfigData[DataManager.Instance.curPlayerI * 3 + DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].weaponStageI][DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].saveWeapons[DataManager.Instance._savePlayers[DataManager.Instance.curPlayerI].weaponI].weaponLevel].levelLimit;
+                    DataManager.Instance.SetSaveData();
+                    UpdateDisplay();
+                    UIManager.Instance.OpenUI(EnumUIType.PanelGetNew);
+                    UIManager.Instance.GetUIObject(EnumUIType.PanelGetNew).GetComponent<PanelGetNew>().Init(3, null, 0, curWeapon);
+                }
+            }, true);
         }
     }
 

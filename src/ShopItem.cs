@@ -52,150 +52,126 @@ public class ShopItem : MonoBehaviour
         {
             case ItemIdEnum.JinBi10000:
                 {
-                    Action action = () =>
+                    Payment.Instance.StartBuyItem(ItemIdEnum.JinBi10000, (PayResult payResult, int num, int payType) =>
                     {
-                        Payment.Instance.StartBuyItem(ItemIdEnum.JinBi10000, (PayResult payResult, int num, int payType) =>
+                        if (payResult.code == PayResultCode.Success)
                         {
-                            if (payResult.code == PayResultCode.Success)
-                            {
-                                // The credited amount differs from the pack id: JinBi10000 grants
-                                // 20000 coins. cnt below must match so the popup shows what was
-                                // actually added.
-                                Payment.Instance.AddItem(ItemIdEnum.JinBi, 20000);
-                                itemGetNews.Clear();
-                                itemGet itemGet = new itemGet();
-                                itemGet.itemEnum = ItemIdEnum.JinBi;
-                                itemGet.cnt = 20000;
-                                itemGetNews.Add(itemGet);
-                                DataManager.Instance.AwardGetShow(itemGetNews);
-                                // Refreshes this entry and the whole shop before the effect plays.
-                                End();
-                                BuyEffect();
-                            }
-                        });
-                    };
-                    action();
+                            // The credited amount differs from the pack id: JinBi10000 grants
+                            // 20000 coins. cnt below must match so the popup shows what was
+                            // actually added.
+                            Payment.Instance.AddItem(ItemIdEnum.JinBi, 20000);
+                            itemGetNews.Clear();
+                            itemGet itemGet = new itemGet();
+                            itemGet.itemEnum = ItemIdEnum.JinBi;
+                            itemGet.cnt = 20000;
+                            itemGetNews.Add(itemGet);
+                            DataManager.Instance.AwardGetShow(itemGetNews);
+                            // Refreshes this entry and the whole shop before the effect plays.
+                            End();
+                            BuyEffect();
+                        }
+                    });
                 }
                 break;
             case ItemIdEnum.JinBi50000:
                 {
-                    Action action = () =>
-                    {
-                        Payment.Instance.StartBuyItem(ItemIdEnum.JinBi50000, (PayResult payResult, int num, int payType) =>
+                    Payment.Instance.StartBuyItem(ItemIdEnum.JinBi50000, (PayResult payResult, int num, int payType) =>
+                     {
+                         if (payResult.code == PayResultCode.Success)
                          {
-                             if (payResult.code == PayResultCode.Success)
-                             {
-                                 // JinBi50000 grants 65000 coins; keep cnt in step with this
-                                 // amount.
-                                 Payment.Instance.AddItem(ItemIdEnum.JinBi, 65000);
-                                 itemGetNews.Clear();
-                                 itemGet itemGet = new itemGet();
-                                 itemGet.itemEnum = ItemIdEnum.JinBi;
-                                 itemGet.cnt = 65000;
-                                 itemGetNews.Add(itemGet);
-                                 DataManager.Instance.AwardGetShow(itemGetNews);
-                                 End();
-                                 BuyEffect();
-                             }
-                         });
-                    };
-                    action();
+                             // JinBi50000 grants 65000 coins; keep cnt in step with this
+                             // amount.
+                             Payment.Instance.AddItem(ItemIdEnum.JinBi, 65000);
+                             itemGetNews.Clear();
+                             itemGet itemGet = new itemGet();
+                             itemGet.itemEnum = ItemIdEnum.JinBi;
+                             itemGet.cnt = 65000;
+                             itemGetNews.Add(itemGet);
+                             DataManager.Instance.AwardGetShow(itemGetNews);
+                             End();
+                             BuyEffect();
+                         }
+                     });
                 }
                 break;
             case ItemIdEnum.JinBi150000:
                 {
-                    Action action = () =>
-                    {
-                        Payment.Instance.StartBuyItem(ItemIdEnum.JinBi150000, (PayResult payResult, int num, int payType) =>
+                    Payment.Instance.StartBuyItem(ItemIdEnum.JinBi150000, (PayResult payResult, int num, int payType) =>
+                     {
+                         if (payResult.code == PayResultCode.Success)
                          {
-                             if (payResult.code == PayResultCode.Success)
-                             {
-                                 Payment.Instance.AddItem(ItemIdEnum.JinBi, 150000);
-                                 itemGetNews.Clear();
-                                 itemGet itemGet = new itemGet();
-                                 itemGet.itemEnum = ItemIdEnum.JinBi;
-                                 itemGet.cnt = 150000;
-                                 itemGetNews.Add(itemGet);
-                                 DataManager.Instance.AwardGetShow(itemGetNews);
-                                 End();
-                                 BuyEffect();
-                             }
-                         });
-                    };
-                    action();
+                             Payment.Instance.AddItem(ItemIdEnum.JinBi, 150000);
+                             itemGetNews.Clear();
+                             itemGet itemGet = new itemGet();
+                             itemGet.itemEnum = ItemIdEnum.JinBi;
+                             itemGet.cnt = 150000;
+                             itemGetNews.Add(itemGet);
+                             DataManager.Instance.AwardGetShow(itemGetNews);
+                             End();
+                             BuyEffect();
+                         }
+                     });
                 }
                 break;
             case ItemIdEnum.ZuanShi288:
                 {
-                    Action action = () =>
-                    {
-                        Payment.Instance.StartBuyItem(ItemIdEnum.ZuanShi288, (PayResult payResult, int num, int payType) =>
+                    Payment.Instance.StartBuyItem(ItemIdEnum.ZuanShi288, (PayResult payResult, int num, int payType) =>
+                     {
+                         if (payResult.code == PayResultCode.Success)
                          {
-                             if (payResult.code == PayResultCode.Success)
-                             {
-                                 // ZuanShi288 grants 165 diamonds; cnt below must carry the same
-                                 // number.
-                                 Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 165);
-                                 itemGetNews.Clear();
-                                 itemGet itemGet = new itemGet();
-                                 itemGet.itemEnum = ItemIdEnum.ZuanShi;
-                                 itemGet.cnt = 165;
-                                 itemGetNews.Add(itemGet);
-                                 DataManager.Instance.AwardGetShow(itemGetNews);
-                                 End();
-                                 BuyEffect();
-                             }
-                         });
-                    };
-                    action();
+                             // ZuanShi288 grants 165 diamonds; cnt below must carry the same
+                             // number.
+                             Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 165);
+                             itemGetNews.Clear();
+                             itemGet itemGet = new itemGet();
+                             itemGet.itemEnum = ItemIdEnum.ZuanShi;
+                             itemGet.cnt = 165;
+                             itemGetNews.Add(itemGet);
+                             DataManager.Instance.AwardGetShow(itemGetNews);
+                             End();
+                             BuyEffect();
+                         }
+                     });
                 }
                 break;
             case ItemIdEnum.ZuanShi888:
                 {
-                    Action action = () =>
-                    {
-                        Payment.Instance.StartBuyItem(ItemIdEnum.ZuanShi888, (PayResult payResult, int num, int payType) =>
+                    Payment.Instance.StartBuyItem(ItemIdEnum.ZuanShi888, (PayResult payResult, int num, int payType) =>
+                     {
+                         if (payResult.code == PayResultCode.Success)
                          {
-                             if (payResult.code == PayResultCode.Success)
-                             {
-                                 // ZuanShi888 grants 715 diamonds; cnt below must carry the same
-                                 // number.
-                                 Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 715);
-                                 itemGetNews.Clear();
-                                 itemGet itemGet = new itemGet();
-                                 itemGet.itemEnum = ItemIdEnum.ZuanShi;
-                                 itemGet.cnt = 715;
-                                 itemGetNews.Add(itemGet);
-                                 DataManager.Instance.AwardGetShow(itemGetNews);
-                                 End();
-                                 BuyEffect();
-                             }
-                         });
-                    };
-                    action();
+                             // ZuanShi888 grants 715 diamonds; cnt below must carry the same
+                             // number.
+                             Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 715);
+                             itemGetNews.Clear();
+                             itemGet itemGet = new itemGet();
+                             itemGet.itemEnum = ItemIdEnum.ZuanShi;
+                             itemGet.cnt = 715;
+                             itemGetNews.Add(itemGet);
+                             DataManager.Instance.AwardGetShow(itemGetNews);
+                             End();
+                             BuyEffect();
+                         }
+                     });
                 }
                 break;
             case ItemIdEnum.ZuanShi1500:
                 {
-                    Action action = () =>
-                    {
-                        Payment.Instance.StartBuyItem(ItemIdEnum.ZuanShi1500, (PayResult payResult, int num, int payType) =>
+                    Payment.Instance.StartBuyItem(ItemIdEnum.ZuanShi1500, (PayResult payResult, int num, int payType) =>
+                     {
+                         if (payResult.code == PayResultCode.Success)
                          {
-                             if (payResult.code == PayResultCode.Success)
-                             {
-                                 Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 1500);
-                                 itemGetNews.Clear();
-                                 itemGet itemGet = new itemGet();
-                                 itemGet.itemEnum = ItemIdEnum.ZuanShi;
-                                 itemGet.cnt = 1500;
-                                 itemGetNews.Add(itemGet);
-                                 DataManager.Instance.AwardGetShow(itemGetNews);
-                                 End();
-                                 BuyEffect();
-                             }
-                         });
-                    };
-                    action();
+                             Payment.Instance.AddItem(ItemIdEnum.ZuanShi, 1500);
+                             itemGetNews.Clear();
+                             itemGet itemGet = new itemGet();
+                             itemGet.itemEnum = ItemIdEnum.ZuanShi;
+                             itemGet.cnt = 1500;
+                             itemGetNews.Add(itemGet);
+                             DataManager.Instance.AwardGetShow(itemGetNews);
+                             End();
+                             BuyEffect();
+                         }
+                     });
                 }
                 break;
             // Gift bundles open PanelGift with a gift index (1, 2, 4, 3, 5, 12 per case) and hand
