@@ -158,13 +158,13 @@ public class DataManager : MonoBehaviour
             return;
         }
         JsonData data = JsonMapper.ToObject(json);
-        foreach (string name in SavedFields)
+        foreach (string fieldName in SavedFields)
         {
-            if (data.ContainsKey(name))
+            if (data.ContainsKey(fieldName))
             {
                 // LitJson writes a lone bool as "False", so single values are read directly.
-                JsonData value = data[name];
-                FieldInfo field = GetType().GetField(name);
+                JsonData value = data[fieldName];
+                FieldInfo field = GetType().GetField(fieldName);
                 field.SetValue(this, value.IsBoolean ? (bool)value : value.IsInt ? (int)value : JsonMapper.ToObject(value.ToJson(), field.FieldType));
             }
         }
@@ -174,9 +174,9 @@ public class DataManager : MonoBehaviour
     public void SetSaveData()
     {
         Dictionary<string, object> data = new Dictionary<string, object>();
-        foreach (string name in SavedFields)
+        foreach (string fieldName in SavedFields)
         {
-            data[name] = GetType().GetField(name).GetValue(this);
+            data[fieldName] = GetType().GetField(fieldName).GetValue(this);
         }
         data["wallet"] = Payment.Instance.wallet;
         PlayerPrefs.SetString("SaveData", JsonMapper.ToJson(data));

@@ -58,13 +58,13 @@ public class PanelIsBuy : MonoBehaviour
         this.callback = callback;
         this.panelType = panelType;
         objTips.SetActive(isTips);
-        string name = kind == 1
-            ? string.Format("{0}", ConfigData.Instance().roleConfigData[index][DataManager.Instance._savePlayers[index].level].name)
-            : string.Format("{0}", ConfigData.Instance().petConfigData[index][DataManager.Instance._savePets[index].petLevel].name);
+        string itemName = kind == 1
+            ? ConfigData.Instance().roleConfigData[index][DataManager.Instance._savePlayers[index].level].name
+            : ConfigData.Instance().petConfigData[index][DataManager.Instance._savePets[index].petLevel].name;
         LPayItem payItem = Payment.Instance.GetPayConfigItem(ItemId(), 1, DealPayReason.Purchase, false);
         textContent.text = payItem.priceInRMB > 0
-            ? string.Format(LanguageManager.instance.GetString("是否花费{0}元购买{1}？"), payItem.priceInRMB, name)
-            : string.Format(LanguageManager.instance.GetString("是否花费{0}钻石购买{1}？"), payItem.priceInDiamond, name);
+            ? string.Format(LanguageManager.instance.GetString("是否花费{0}元购买{1}？"), payItem.priceInRMB, itemName)
+            : string.Format(LanguageManager.instance.GetString("是否花费{0}钻石购买{1}？"), payItem.priceInDiamond, itemName);
     }
 
     ItemIdEnum ItemId()
