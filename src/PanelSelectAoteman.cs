@@ -335,7 +335,7 @@ public class PanelSelectAoteman : MonoBehaviour
             self.gameObject.SetActive(false);
             AnimatorShow.gameObject.SetActive(false);
             textTitle.text = LanguageManager.instance.GetString("角色升级");
-            StartCoroutine(LevelUpCoutine());
+            StartCoroutine(LevelUpCoroutine());
         }
         // An argument of 1 lets one shortage dialog open. A retry from that dialog passes 0.
         RoleLevelUp(1);
@@ -343,7 +343,7 @@ public class PanelSelectAoteman : MonoBehaviour
         Logment.Instance.SetPageLog(false, "角色界面", "升级按钮", Singleton<UIManager>.mInstance.beforePanelName);
     }
 
-    IEnumerator LevelUpCoutine()
+    IEnumerator LevelUpCoroutine()
     {
         btnLevelUp2.gameObject.SetActive(false);
         btnLevelMax.gameObject.SetActive(false);

@@ -260,7 +260,7 @@ public class PanelSelectPet : MonoBehaviour {
                 panelPetUpdate.gameObject.SetActive(false);
                 // The main pet page reappears after a 0.5 s delay, letting the camera return
                 // first.
-                StartCoroutine(BackSelfCoutine());
+                StartCoroutine(BackSelfCoroutine());
                 textTitle.text = LanguageManager.instance.GetString("选择宠物");
                 SelectManager.self.PetUpdateCamera(Oriv3MoveCamera, false);
                 SelectManager.self.retunPet();
@@ -419,7 +419,7 @@ public class PanelSelectPet : MonoBehaviour {
             SelectManager.self.PetUpdateCamera(Goalv3MoveCamera, true);
             self.SetActive(false);
             textTitle.text = LanguageManager.instance.GetString("宠物升级");
-            StartCoroutine(LevelUpCoutine());
+            StartCoroutine(LevelUpCoroutine());
         }
         SelectManager.self.CloseRole();
         Logment.Instance.SetPageLog(false, "宠物界面", "升级按钮", Singleton<UIManager>.mInstance.beforePanelName);
@@ -450,7 +450,7 @@ public class PanelSelectPet : MonoBehaviour {
         }
         Logment.Instance.SetPageLog(false, "宠物界面", "一键满级", Singleton<UIManager>.mInstance.beforePanelName);
     }
-    IEnumerator LevelUpCoutine() {
+    IEnumerator LevelUpCoroutine() {
         btnLevelUp2.gameObject.SetActive(false);
         btnLevelMax.gameObject.SetActive(false);
         panelPetUpdate.gameObject.SetActive(true);
@@ -463,7 +463,7 @@ public class PanelSelectPet : MonoBehaviour {
             btnLevelMax.gameObject.SetActive(true);
         }
     }
-    IEnumerator BackSelfCoutine() {
+    IEnumerator BackSelfCoroutine() {
         yield return new WaitForSeconds(0.5f);
         self.SetActive(true);
         UpdateDisplay();

@@ -77,7 +77,7 @@ public class PanelSevenLogin : MonoBehaviour {
         GameManager.Instance.saveSevenLoginData();
         isNoReceive = false;
         UpdateDisplay();
-        StartCoroutine(OpenMainCoutine());
+        StartCoroutine(OpenMainCoroutine());
         // After the increment, count minus one is the tile just claimed. Day seven is left out, as
         // the display loop never touches index 6 of these arrays.
         if(GameManager.Instance.saveGetLoginRewardNum < 7){
@@ -161,7 +161,7 @@ public class PanelSevenLogin : MonoBehaviour {
             sevenDayGou.gameObject.SetActive(true);
         }
     }
-    private IEnumerator OpenMainCoutine(){
+    private IEnumerator OpenMainCoroutine(){
     	// This leaves the claimed state on screen for half a second before switching to the main
     	// panel.
     	yield return new WaitForSeconds(0.5f);

@@ -102,10 +102,10 @@ public class SelectManager : MonoBehaviour
             uiPlayers[DataManager.Instance.curPlayerI].gameObject.SetActive(true);
         // The 0.4 s wait lines up with the 0.5 s camera move, and the pet only appears if the pet
         // screen is still the current UI.
-        StartCoroutine(PetAppearCoutine());
+        StartCoroutine(PetAppearCoroutine());
     }
 
-    public IEnumerator PetAppearCoutine()
+    public IEnumerator PetAppearCoroutine()
     {
         tai.SetActive(false);
         yield return new WaitForSeconds(0.4f);
